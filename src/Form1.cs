@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using SisSface;
 using System.Web;
 
 namespace PubVIP

@@ -8,7 +8,6 @@ using System.Media;
 using System.Security.Cryptography;
 using System.IO;
 using System.Text.RegularExpressions;
-using SissPayCore;
 
 namespace PubVIP
 {

@@ -1,0 +1,17 @@
+#!/usr/bin/env bash
+# Installs what a new machine lacks, builds PubVIP, its stand-ins and tests, and runs the tests under Mono and Xvfb.
+#   ./build.sh          install + build + test
+#   ./build.sh build    install + build only
+set -e
+cd "$(dirname "$0")"
+need=""
+for p in mono-complete xvfb xauth gcc libssl-dev; do dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"; done
+if [ -n "$need" ]; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null
+fi
+dotnet build tests/PubVIP.Tests/PubVIP.Tests.csproj -v q -nologo
+[ "$1" = build ] && exit 0
+out=tests/PubVIP.Tests/bin/Debug/net48
+export MONO_IOMAP=all
+xvfb-run -a mono "$out/xunit.console.exe" "$out/PubVIP.Tests.dll" -parallel none
