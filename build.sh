@@ -10,8 +10,13 @@ if [ -n "$need" ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null
 fi
+# the native stand-ins (stubs/native); src/PubVIP.csproj copies them beside the assemblies, where Mono finds them by name
+nat=stubs/native; mkdir -p $nat/bin
+gcc -shared -fPIC -O2 -o $nat/bin/libkernel32.so $nat/kernel32.c
+gcc -shared -fPIC -O2 -o $nat/bin/libdes.so $nat/des.c -lcrypto
+gcc -shared -fPIC -O2 -o $nat/bin/libdcrf32.so $nat/dcrf32.c
 dotnet build tests/PubVIP.Tests/PubVIP.Tests.csproj -v q -nologo
 [ "$1" = build ] && exit 0
 out=tests/PubVIP.Tests/bin/Debug/net48
 export MONO_IOMAP=all
-xvfb-run -a mono "$out/xunit.console.exe" "$out/PubVIP.Tests.dll" -parallel none
+xvfb-run -a mono "$out/xunit.console.exe" "$out/PubVIP.Tests.dll" -parallel none -noshadow  # no shadow copy: Mono looks for native libraries beside the loaded assembly

@@ -117,6 +117,7 @@ namespace PubVIP
 
     public enum ColumnControl
     {
+        None,
         CombBox,
         CheckBox,
         Calendar

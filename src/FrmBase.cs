@@ -1,4 +1,3 @@
-using SPC.Contracts;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

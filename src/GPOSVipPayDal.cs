@@ -73,7 +73,7 @@ namespace PubVIP
                         memo = "POS消费支付";
                     }
 
-                    DBHelper.ExecuteSql(sql,
+                    DBHelper.ExecuteSql(sql, new SqlParameter[] {
                         new SqlParameter("@vip_no", SISString.TryStr(vipNo)),
                         new SqlParameter("@branch_no", SISString.TryStr(branchNo)),
                         new SqlParameter("@flow_no", SISString.TryStr(flowNo)),
@@ -85,7 +85,7 @@ namespace PubVIP
                         new SqlParameter("@oper_id", SISString.TryStr(operId)),
                         new SqlParameter("@oper_date", SISString.TryDateTime(DateTime.Now)),
                         new SqlParameter("@memo", SISString.TryStr(memo))
-                    , tran);
+                    }, tran);
                 }
                 catch (Exception ex)
                 {
@@ -149,7 +149,7 @@ namespace PubVIP
                         memo = "POS消费支付";
                     }
 
-                    DBHelper.ExecuteSql(sql,
+                    DBHelper.ExecuteSql(sql, new SqlParameter[] {
                         new SqlParameter("@vip_no", SISString.TryStr(vipNo)),
                         new SqlParameter("@branch_no", SISString.TryStr(branchNo)),
                         new SqlParameter("@flow_no", SISString.TryStr(flowNo)),
@@ -161,7 +161,7 @@ namespace PubVIP
                         new SqlParameter("@oper_id", SISString.TryStr(operId)),
                         new SqlParameter("@oper_date", SISString.TryDateTime(DateTime.Now)),
                         new SqlParameter("@memo", SISString.TryStr(memo))
-                    , tran);
+                    }, tran);
                 }
                 catch (Exception ex)
                 {
@@ -570,7 +570,7 @@ namespace PubVIP
                         memo = "充值卡专项金额消费";
                     }
 
-                    DBHelper.ExecuteSql(sql,
+                    DBHelper.ExecuteSql(sql, new SqlParameter[] {
                         new SqlParameter("@vip_no", SISString.TryStr(vipNo)),
                         new SqlParameter("@branch_no", SISString.TryStr(branchNo)),
                         new SqlParameter("@flow_no", SISString.TryStr(flowNo)),
@@ -583,17 +583,17 @@ namespace PubVIP
                         new SqlParameter("@oper_date", SISString.TryDateTime(DateTime.Now)),
                         new SqlParameter("@memo", SISString.TryStr(memo)),
                         new SqlParameter("@other1", SISString.TryStr(other1))
-                    , tran);
+                    }, tran);
                     // Both writes share one transaction, so the flow row and the grant's dec_num
                     // commit or roll back together.
-                    DBHelper.ExecuteSql(sql2,
+                    DBHelper.ExecuteSql(sql2, new SqlParameter[] {
                         new SqlParameter("@pay_amt", SISString.TryDec(payAmt)),
                         new SqlParameter("@last_date", SISString.TryDateTime(DateTime.Now)),
                         new SqlParameter("@vip_no", SISString.TryStr(vipNo)),
                         new SqlParameter("@branch_no", SISString.TryStr(branchNo)),
                         new SqlParameter("@add_flowno", SISString.TryStr(addFlowNo)),
                         new SqlParameter("@flow_id", SISString.TryDec(flowId)),
-                    tran);
+                    }, tran);
                 }
                 catch (Exception ex)
                 {
@@ -710,7 +710,7 @@ namespace PubVIP
 
                     // On a refund, other1 holds rtnflowNo instead of the grant key used on
                     // payment.
-                    DBHelper.ExecuteSql(sql,
+                    DBHelper.ExecuteSql(sql, new SqlParameter[] {
                         new SqlParameter("@vip_no", SISString.TryStr(vipNo)),
                         new SqlParameter("@branch_no", SISString.TryStr(branchNo)),
                         new SqlParameter("@flow_no", SISString.TryStr(flowNo)),
@@ -723,15 +723,15 @@ namespace PubVIP
                         new SqlParameter("@oper_date", SISString.TryDateTime(DateTime.Now)),
                         new SqlParameter("@memo", SISString.TryStr(memo)),
                         new SqlParameter("@other1", SISString.TryStr(rtnflowNo))
-                    , tran);
+                    }, tran);
 
-                    DBHelper.ExecuteSql(sql2,
+                    DBHelper.ExecuteSql(sql2, new SqlParameter[] {
                         new SqlParameter("@pay_amt", SISString.TryDec(payAmt)),
                         new SqlParameter("@vip_no", SISString.TryStr(vipNo)),
                         new SqlParameter("@branch_no", SISString.TryStr(branchNo)),
                         new SqlParameter("@add_flowno", SISString.TryStr(addFlowNo)),
                         new SqlParameter("@flow_id", SISString.TryDec(flowId)),
-                    tran);
+                    }, tran);
 
                 }
                 catch (Exception ex)

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
-using VeltaTor;
 using System.Linq;
 
 using SqlSugar;
+using DbType = System.Data.DbType;
 
 namespace PubVIP
 {

@@ -1,4 +1,3 @@
-using SISS.GUID;
 using System;
 using System.Collections.Generic;
 using System.Data;

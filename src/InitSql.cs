@@ -1,13 +1,6 @@
-using GFunc;
-using SIS.BLL;
-using EVMETOR.DBMgr;
-using EVMETOR.GFunc;
-using EVMETOR.UI;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using static EVMETOR.DBMgr.DbManager;
-using static EVMETOR.GFunc.SIIniFile;
 
 namespace PubVIP
 {

@@ -4721,7 +4721,7 @@ namespace PubVIP
         /// </summary>
         public void GetMerchantDomain()
         {
-            YunVip.Entity.ReVipUriDomainDTO retinfo = null;
+            global::YunVip.Entity.ReVipUriDomainDTO retinfo = null;
             try
             {
                 SpContext spCont = SpContext.GetMcContext();

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Data.SQLite;
 using PubVIP;
-using SISS.GUID;
 
 namespace PubVIP
 {

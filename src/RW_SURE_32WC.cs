@@ -478,6 +478,11 @@ namespace PubVIP
             return false;
         }
 
+        public decimal GetCardAmt()
+        {
+            return 0;
+        }
+
         public void SetCardAmt(string cardId, decimal amount)
         {
         }

@@ -5,8 +5,6 @@ using System.Text;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
-using GFunc;
-using EvmetorPayCore;
 
 namespace PubVIP
 {
@@ -358,7 +356,7 @@ namespace PubVIP
             }
 
             //升级
-            if (SIIniFile.GetLocalSysParam("VipVersion", "VipUpDateVersion", "NONE", patch) != dbUpVersion)
+            if (GFunc.SIIniFile.GetLocalSysParam("VipVersion", "VipUpDateVersion", "NONE", patch) != dbUpVersion)
             {
                 List<string> upList = new List<string>();
                 if (!IsExistColumn("t_zt_vip_info", "send_flag"))
@@ -424,7 +422,7 @@ namespace PubVIP
                 catch
                 { }
 
-                SIIniFile.SetLocalSysParam("VipVersion", "VipUpDateVersion", dbUpVersion, patch);
+                GFunc.SIIniFile.SetLocalSysParam("VipVersion", "VipUpDateVersion", dbUpVersion, patch);
             }
         }
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using CalsLog;
 
 using SqlSugar;
 using Newtonsoft.Json.Linq;

@@ -1,14 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Windows.Forms;
-using System.IO;
-using System.Drawing.Imaging;
-using PubClass;
-using GiraffeFactory;
-using System.Collections;
 using System.Linq;
-using SqlSugar;
 using Newtonsoft.Json;
 
 namespace PubVIP

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Data;
-using System.Windows.Forms;
 using PubVIP.Model;
 using PubVIP.Virtual;
+using YunVip.Entity;
 
 namespace PubVIP
 {
@@ -2843,10 +2842,10 @@ namespace PubVIP
             }
             if (!string.IsNullOrEmpty(vipType))
             {
-                MemberLevelView re = yun.GetYunVipType(vipType);
-                if (re.returnCode == 1000)
+                MemberLevelView reTy = yun.GetYunVipType(vipType);
+                if (reTy.returnCode == 1000)
                 {
-                    retMod.levelId = re.dataInfo.id;
+                    retMod.levelId = reTy.dataInfo.id;
                 }
             }
             // Only offline top-ups (subtype 102) are listed, at most 1000 rows.
@@ -2927,10 +2926,10 @@ namespace PubVIP
             }
             if (!string.IsNullOrEmpty(vipType))
             {
-                MemberLevelView re = yun.GetYunVipType(vipType);
-                if (re.returnCode == 1000)
+                MemberLevelView reTy = yun.GetYunVipType(vipType);
+                if (reTy.returnCode == 1000)
                 {
-                    retMod.levelId = re.dataInfo.id;
+                    retMod.levelId = reTy.dataInfo.id;
                 }
             }
             retMod.operateSubType = 102;

@@ -1,5 +1,4 @@
 using System;
-using CalsLog;
 
 
 namespace PubVIP

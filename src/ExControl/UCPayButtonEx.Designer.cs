@@ -29,9 +29,9 @@ namespace PubVIP.ExControl
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.pnlback = new PubVIP.ExControl.PanelEx(this.components);
-            this.lbPay = new PubVIP.ExControl.LabelEx(this.components);
-            this.lbPayName = new PubVIP.ExControl.LabelEx(this.components);
+            this.pnlback = new PubVIP.PanelEx(this.components);
+            this.lbPay = new PubVIP.LabelEx(this.components);
+            this.lbPayName = new PubVIP.LabelEx(this.components);
             this.pnlback.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -29,15 +29,15 @@ namespace PubVIP.ExControl
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.pnlDate = new PubVIP.ExControl.PanelEx(this.components);
-            this.labelEx2 = new PubVIP.ExControl.LabelEx(this.components);
-            this.lbDate = new PubVIP.ExControl.LabelEx(this.components);
-            this.pnlPrice = new PubVIP.ExControl.PanelEx(this.components);
-            this.lbRealPrice = new PubVIP.ExControl.LabelEx(this.components);
-            this.lbYJ = new PubVIP.ExControl.LabelEx(this.components);
-            this.lbPrice = new PubVIP.ExControl.LabelEx(this.components);
-            this.lbRMB = new PubVIP.ExControl.LabelEx(this.components);
-            this.pnlBack = new PubVIP.ExControl.PanelEx(this.components);
+            this.pnlDate = new PubVIP.PanelEx(this.components);
+            this.labelEx2 = new PubVIP.LabelEx(this.components);
+            this.lbDate = new PubVIP.LabelEx(this.components);
+            this.pnlPrice = new PubVIP.PanelEx(this.components);
+            this.lbRealPrice = new PubVIP.LabelEx(this.components);
+            this.lbYJ = new PubVIP.LabelEx(this.components);
+            this.lbPrice = new PubVIP.LabelEx(this.components);
+            this.lbRMB = new PubVIP.LabelEx(this.components);
+            this.pnlBack = new PubVIP.PanelEx(this.components);
             this.pnlDate.SuspendLayout();
             this.pnlPrice.SuspendLayout();
             this.pnlBack.SuspendLayout();

@@ -1,0 +1,74 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace PubVIP
+{
+    // The module's own kinds of the standard controls. The designer files create them with the form's
+    // container, which disposes them with the form.
+
+    public class LabelEx : Label
+    {
+        public LabelEx() { }
+        public LabelEx(IContainer container) : this() { container.Add(this); }
+
+        /// <summary>
+        /// A free text the caller keeps with the label.
+        /// </summary>
+        public string UserProperty { get; set; }
+    }
+
+    public class TextBoxEx : TextBox
+    {
+        public TextBoxEx() { }
+        public TextBoxEx(IContainer container) : this() { container.Add(this); }
+    }
+
+    public class CheckBoxEx : CheckBox
+    {
+        public CheckBoxEx() { }
+        public CheckBoxEx(IContainer container) : this() { container.Add(this); }
+    }
+
+    public class RadioButtonEx : RadioButton
+    {
+        public RadioButtonEx() { }
+        public RadioButtonEx(IContainer container) : this() { container.Add(this); }
+    }
+
+    public class NumericUpDownEx : NumericUpDown
+    {
+        public NumericUpDownEx() { }
+        public NumericUpDownEx(IContainer container) : this() { container.Add(this); }
+    }
+
+    public class GroupBoxEx : GroupBox
+    {
+        public GroupBoxEx() { }
+        public GroupBoxEx(IContainer container) : this() { container.Add(this); }
+    }
+
+    public class ToolStripEx : ToolStrip
+    {
+        public ToolStripEx() { }
+        public ToolStripEx(IContainer container) : this() { container.Add(this); }
+    }
+
+    /// <summary>
+    /// A skinned button: the forms give it a transparent ForeColor, and then it draws its caption
+    /// itself, in the control text colour (grey when disabled).
+    /// </summary>
+    public class ButtonEx : Button
+    {
+        public ButtonEx() { }
+        public ButtonEx(IContainer container) : this() { container.Add(this); }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (ForeColor.A == 0)
+                TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? SystemColors.ControlText : SystemColors.GrayText,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordBreak);
+        }
+    }
+}
