@@ -1,8 +1,4 @@
 using PubVIP.ExControl;
-using YunMarket;
-using PubVIP._POS;
-using SisCrypt;
-using SissPayCore;
 
 namespace PubVIP
 {

@@ -5,10 +5,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using PubVIP.ExControl;
-using YunMarket;
-using PubVIP._POS;
-using SisCrypt;
-using SissPayCore;
 using SISS.GUID;
 
 namespace PubVIP

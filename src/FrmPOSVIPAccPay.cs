@@ -1,9 +1,4 @@
-using Com.Epaylinks.Pay;
 using Newtonsoft.Json.Linq;
-using EVMETOR.Database;
-using EVMETOR.Database.Condition;
-using EvmetorPayCore.DBModel;
-using EvmetorPayCore.DBModel.ZT;
 using System;
 using System.ComponentModel;
 using System.Data;

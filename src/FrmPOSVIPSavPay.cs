@@ -1,11 +1,5 @@
 namespace PubVIP
 {
-    using POSCore;
-    using EvmetorPayCore;
-    using PubBLL.YunPlatform.Vip;
-    using SISDataBase;
-    using SISDataBase.Inf;
-    using SISTools;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -19,7 +13,7 @@ namespace PubVIP
     {
         private GVipInfoBll _gInfoBll = new GVipInfoBll();
         private GVipTypeBll _gTypeBll = new GVipTypeBll();
-        private PubVIP.Bll.FaceSys.GPOSVipPayBll _gPosVipPayBll = new PubVIP.Bll.FaceSys.GPOSVipPayBll();
+        private GPOSVipPayBll _gPosVipPayBll = new GPOSVipPayBll();
         private YunVipBll yun = new YunVipBll();
         private IContainer components;
         public POSVipSalePayRtnList rtnList;

@@ -93,7 +93,7 @@ namespace PubVIP
             this.dgvList.Size = new System.Drawing.Size(396, 280);
             this.dgvList.TabIndex = 1;
             this.dgvList.DoubleClick += new System.EventHandler(this.dgvList_DoubleClick);
-            this.dgvList.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dgvList_KeyDown);
+            this.dgvList.OnEnterKeyDown += new PubVIP.DataGridViewEx.KeyDownCallbackHandler(this.dgvList_EnterKeyDown);
             // 
             // btnEsc
             // 

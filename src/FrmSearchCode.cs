@@ -71,13 +71,9 @@ namespace PubVIP
             }
         }
 
-        private void dgvList_KeyDown(object sender, KeyEventArgs e)
+        private void dgvList_EnterKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Return)
-            {
-                btnOK_Click(null, null);
-                e.Handled = true;
-            }
+            btnOK_Click(null, null);
         }
 
         private void dgvList_DoubleClick(object sender, EventArgs e)

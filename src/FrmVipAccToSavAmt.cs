@@ -4,9 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using PubBll;
-using PubModel;
-using PubLibrary;
 
 namespace PubVIP
 {

@@ -8,11 +8,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
-using SISS.GUID;
 using PubVIP.ExControl;
-using PubVIP.Login;
 using Newtonsoft.Json;
-using SissPayCore;
 using System.Collections;
 
 namespace PubVIP

@@ -157,7 +157,7 @@ namespace PubVIP
                     }
 
 
-                    this.GConn.CheckDbConnect();
+                    GConn.CheckDbConnect();
                     DataTable dt = null;
                     // Source order: the cloud when Yun_YesOrNo is "1", else the local store when
                     // not connected to the server, else the server. The record lookup and
@@ -280,7 +280,7 @@ namespace PubVIP
             }
             else if (e.KeyData == Keys.Return)
             {
-                this.GConn.CheckDbConnect();
+                GConn.CheckDbConnect();
                 string vipno = txtVipNo.Text.Trim();
                 // Input is cut to 20 characters before the empty check and ReplaceFix, e.g. a
                 // 25-character scan is looked up by its first 20.
