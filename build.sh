@@ -16,6 +16,7 @@ gcc -shared -fPIC -O2 -o $nat/bin/libkernel32.so $nat/kernel32.c
 gcc -shared -fPIC -O2 -o $nat/bin/libdes.so $nat/des.c -lcrypto
 gcc -shared -fPIC -O2 -o $nat/bin/libdcrf32.so $nat/dcrf32.c
 dotnet build tests/PubVIP.Tests/PubVIP.Tests.csproj -v q -nologo
+dotnet build examples/PosHost/PosHost.csproj -v q -nologo
 [ "$1" = build ] && exit 0
 out=tests/PubVIP.Tests/bin/Debug/net48
 export MONO_IOMAP=all

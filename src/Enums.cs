@@ -11,12 +11,12 @@ namespace PubVIP
     }
 
     /// <summary>
-    /// 会员注册方式
+    /// 会员注册方式（BindingRegisterRequest.registType：1 手机号，2 人脸）
     /// </summary>
     public enum RegistType
     {
-        Phone,
-        FaceReco
+        Phone = 1,
+        FaceReco = 2
     }
 
     /// <summary>

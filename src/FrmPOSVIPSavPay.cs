@@ -174,7 +174,6 @@ namespace PubVIP
         {
             LogWriter.WriteLog("btnCancel退出", false);
             base.Close();
-            base.Dispose();
         }
 
         private void btnFaceRec_Click(object sender, EventArgs e)

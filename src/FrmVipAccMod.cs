@@ -94,9 +94,10 @@ namespace PubVIP
             if (_grantString.Substring(0, 1) != "1")
             {
                 MsgBox.Show("您没有打开中台"+this.lbTitle.Text+"的权限！请于管理员联系！");
-                // btnEsc_Click closes and disposes the form inside Load, so the return is needed
-                // to stop any further control access.
-                btnEsc_Click(null, null);
+                // Closed, not disposed: ShowDialog is still running. The return stops any further
+                // control access.
+                this._isCancel = true;
+                Close();
                 return;
             }
 

@@ -502,7 +502,7 @@ namespace PubVIP
                 }
                 else
                 {
-                    saving_flag = _gvipType.GetVipAccOrSavCheck("saving_flag", vipInfo.type_no);
+                    saving_flag = _gvipType.GetVipAccOrSavCheck("saving_flag", vipInfo.vip_no);
                 }
             }
             // In branch model "2" a card from another branch is refused only when its type has

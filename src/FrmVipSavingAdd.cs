@@ -87,9 +87,10 @@ namespace PubVIP
             //验证是否有权限打开
             if (!MenuModel.GrantOpen)
             {
-                // Without the open right the form closes during Load, before any setup runs.
+                // Without the open right the form closes during Load, before any setup runs (closed, not disposed:
+                // ShowDialog is still running).
                 MsgBox.Show("您没有打开中台会员充值的权限！请于管理员联系！");
-                btnEsc_Click(null, null);
+                Close();
                 return;
             }
             //初始化界面

@@ -428,7 +428,7 @@ namespace PubVIP
             string sql = "select 1 from t_zt_vip_type where type_no = @data and " + column + " = '1' ";
 
             strSql.Append(sql);
-            object obj = _sqliteHelp.GetData(strSql.ToString(), new SQLiteParameter[] {
+            object obj = _sqliteHelp.GetSingle(strSql.ToString(), new SQLiteParameter[] {
                 new SQLiteParameter("@data", data)
             });
             if (obj != null)
@@ -529,7 +529,7 @@ namespace PubVIP
             // Status '0' is the only status treated as a valid card here.
             strSql.Append("select 1 from t_zt_vip_info where vip_no = @vip_no and status = '0' ");
 
-            object obj = _sqliteHelp.GetData(strSql.ToString(), new SQLiteParameter[] {
+            object obj = _sqliteHelp.GetSingle(strSql.ToString(), new SQLiteParameter[] {
                 new SQLiteParameter("@vip_no", vipNo)
             });
             if (obj != null)

@@ -27,7 +27,7 @@ namespace PubVIP
         }
 
         /// <summary>
-        /// Looks up a card by vip_mobile. The value is compared as given with no encryption, so the
+        /// Looks up a card by vip_mobile. The value is compared as given, so callers pass the encrypted phone.
         /// </summary>
         internal t_zt_vip_info GetVipInfoModByVipMobile(string vipMobile)
         {

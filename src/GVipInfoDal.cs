@@ -3302,10 +3302,8 @@ namespace PubVIP
         /// <returns></returns>
         public decimal getIncomeAmt(string vipNo)
         {
-            // @day is bound but has no value and is not used in this query.
             SqlParameter[] colums = new SqlParameter[] { 
-                new SqlParameter("@vipNo",SqlDbType.VarChar, 30),
-                new SqlParameter("@day",SqlDbType.Int)
+                new SqlParameter("@vipNo",SqlDbType.VarChar, 30)
             };
             colums[0].Value = SISString.TryStr(vipNo);
             StringBuilder strSql = new StringBuilder();

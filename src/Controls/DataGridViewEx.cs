@@ -91,8 +91,8 @@ namespace PubVIP
                     col = new DataGridViewTextBoxColumn();
                 col.Name = col.DataPropertyName = li.ColumnName;
                 col.HeaderText = li.HeadText;
-                col.Width = li.Width;
-                col.Visible = li.IsVisiable;
+                col.Width = Math.Max(li.Width, col.MinimumWidth); // a width of 0 is a column kept for its data, not shown
+                col.Visible = li.IsVisiable && li.Width > 0;
                 col.ReadOnly = li.IsReadonly;
                 col.Tag = li;
                 col.DefaultCellStyle.Alignment = li.Direction == AlignmentMethod.Right ? DataGridViewContentAlignment.MiddleRight

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Newtonsoft.Json;
@@ -65,10 +66,13 @@ namespace PubVIP.Tests
         // Runs act on the first visible T once it shows (inside the modal loop of the job), and
         // closes any message box that shows meanwhile, recording its text. After 15 s every open
         // form is closed, so a test fails instead of hanging.
+        private static Timer current;
+
         public static void WhenShown<T>(Action<T> act) where T : Form
         {
             Messages.Clear();
-            var timer = new Timer { Interval = 100 };
+            if (current != null) current.Dispose();   // a driver whose dialog never showed stops here
+            var timer = current = new Timer { Interval = 100 };
             int ticks = 0;
             bool done = false;
             timer.Tick += (s, e) =>
@@ -76,7 +80,8 @@ namespace PubVIP.Tests
                 ticks++;
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                 {
-                    Messages.Add(string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)));
+                    // Mono draws the text itself and keeps it in a private field
+                    Messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                     box.Close();
                 }
                 T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
