@@ -467,9 +467,8 @@ namespace PubVIP
         /// <returns></returns>
         internal DataTable GetPaymentJF(string vipType, string payway)
         {
-            // Unlike the other methods in this class, this goes through GCommonDal and does not
-            // use the local SQLite helper.
-            return GCommonDal.GetPaymentJF(vipType, payway);
+            gLocDB.sqlHelp = _sqliteHelp;
+            return gLocDB.GetPaymentJF(vipType, payway);
         }
     }
 }

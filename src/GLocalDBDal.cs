@@ -1020,7 +1020,7 @@ namespace PubVIP
             // values are put into the SQL text as literals, so both go through QuoteLiteral first.
             string strSql = string.Format(@"select ltrim(rtrim(substring(vip_sys_id,17,20))) as pay_way,vip_sys_name as pay_name, ltrim(rtrim(vip_sys_value)) as is_integral from t_zt_vip_system where vip_typeno='{0}' and vip_sys_id {2} '_paywayintegral_{1}' "
                 , QuoteLiteral(vipType), string.IsNullOrEmpty(payway) ? "%" : QuoteLiteral(payway), string.IsNullOrEmpty(payway) ? "like" : "=");
-            return DBHelper.GetData(strSql.ToString());
+            return _sqliteHelp.GetData(strSql.ToString());
         }
 
         /// <summary>

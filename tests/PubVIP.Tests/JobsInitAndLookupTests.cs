@@ -1,43 +1,218 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using Newtonsoft.Json;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace PubVIP.Tests
 {
+    // Jobs 1 (Init), 11 (down/upload), 12 (member look-ups), 13 (points of a sale), 14 (PLUS totals) and
+    // 19 (one-off upgrade, cloud domain). Till mode works on rows put into the local store; server mode
+    // runs against the empty stand-in.
     public class JobsInitAndLookupTests
     {
-        readonly W _o = new W();
-        public JobsInitAndLookupTests(ITestOutputHelper o) { }
-        class W { public void WriteLine(string s) { File.AppendAllText("/tmp/h1/out.txt", s + "\n"); } }
-
-        void Run(bool server)
+        // Init again on an AppDir that an earlier Init made, as the host does on its next start.
+        static PromManager InitAt(string appDir, bool server)
         {
-            string dir;
-            PromManager m = TestHost.Init(server, out dir);
-            _o.WriteLine("mode server=" + server);
-            _o.WriteLine("down " + m.PromDownVipInfo("{\"grantString\":\"11111\"}"));
-            _o.WriteLine("up " + m.PromUpVipInfo("{\"grantString\":\"11\"}"));
-            _o.WriteLine("info " + m.PromPOSGetVipInfo("V1"));
-            _o.WriteLine("price " + m.PromPOSVipPrice("V1"));
-            _o.WriteLine("daydis " + m.PromPOSGetVipDayDis("V1"));
-            _o.WriteLine("type " + m.PromPOSGetVipType());
-            _o.WriteLine("sys " + m.ProPOSGetSystem("VIPTYPE", "x"));
-            var sale = new List<t_rm_saleflow> { new t_rm_saleflow { item_no = "I1", sale_qnty = 1, sale_money = 10, sale_price = 10, flow_no = "F1", item_clsno = "01" } };
-            var pay = new List<t_rm_payflow> { new t_rm_payflow { vip_no = "V1", pay_amount = 10 } };
-            _o.WriteLine("acc " + m.PromPOSCountVipAcc(sale, pay, "V1"));
-            _o.WriteLine("plus " + m.PromPOSPlusVipSaleSum(sale, "V1", ""));
-            _o.WriteLine("month " + m.PromPOSGetPlusVipMonthSale("V1", "sale_amt"));
-            _o.WriteLine("year " + m.PromPOSGetPlusVipYearSale("V1", "sale_amt"));
-            _o.WriteLine("dis " + m.PromPOSGetPlusVipSaleDis());
-            _o.WriteLine("initphone " + m.InitVipPhoneAndAccSum());
-            m.GetMerchantDomain();
-            _o.WriteLine("log: " + string.Join("\n", Directory.GetFiles(dir, "*", SearchOption.AllDirectories)));
+            var parm = new InitParamClass
+            {
+                ProductId = "POS", ProductName = "PubVIP", ServerName = "127.0.0.1," + TestHost.ServerPort, Database = "hq",
+                LogId = "sa", LogPass = "", OperId = "1001", zbBranchNo = "00", BranchNo = "0001", StockNo = "0001",
+                AppDir = appDir, NeedLocalDb = "1", IsConnectServer = server ? "1" : "0", VipCardType = "0"
+            };
+            var m = new PromManager();
+            Assert.Equal("1", TestHost.Result(m.Init(JsonConvert.SerializeObject(parm))).ErrorCode);
+            return m;
         }
 
-        [Fact] public void ExploreServer() { Run(true); }
-        [Fact] public void ExploreTill() { Run(false); }
+        static SqliteHelper Local
+        {
+            get { return SpContext.GetMcContext().sqliteHelp; }
+        }
+
+        // A member V1 of type 01 (price rule B 0.9, member day 0.8, points x2 at "10 earns 1", card payments
+        // earn nothing) with 30 points, on PLUS plan P1 (5% back on item I1, PLUS price 10).
+        static PromManager TillWithMember()
+        {
+            PromManager m = TestHost.Init(false);
+            string mobile = LockFunc.delegateEncryptPhone("13800138000");
+            foreach (string sql in new[]
+            {
+                "insert into t_zt_vip_type(type_no,type_name,sell_way,discount,vipdate_discount,acc_flag,acc_rate) values('01','金卡','B',0.9,0.8,'1',2)",
+                "insert into t_zt_vip_info(vip_no,type_no,status,vip_name,vip_mobile) values('V1','01','0','张三','" + mobile + "')",
+                "insert into t_zt_vip_acc_sum(vip_no,branch_no,sum_surplusnum) values('V1','0001',30)",
+                @"insert into t_zt_vip_system(vip_typeno,vip_sys_id,vip_sys_value) values('01','pos_consume_type','1'),('01','pos_byonly_limit','10'),
+                  ('01','pos_byonly_limitnum','1'),('01','payway_integral','1'),('01','_paywayintegral_CRD','0'),('VIPTYPE','vip_tabcount','8')",
+                "insert into t_zt_vip_plusinfo(flow_id,plus_planno,vip_no,start_date,end_date,limit_consume) values(1,'P1','V1','2000-01-01','2099-01-01',500)",
+                "insert into t_zt_vip_plusflow(flow_id,vip_no,card_no,card_type,plus_no,start_date,end_date) values(1,'V1','V1','01','P1','2000-01-01','2099-01-01')",
+                @"insert into t_zt_vip_plusplan(flow_id,plus_planno,plus_planname,sale_price,vip_type,valid_days,rebate_flag,rebate_rate,spec_flag,stop_flag)
+                  values(1,'P1','Plan',99,'01',30,'3',0,'0','')",
+                "insert into t_zt_vip_plusplan_rebateitem(flow_id,plus_planno,rebate_flag,rebate_no,rebate_rate) values(1,'P1','3','I1',0.05)",
+                "insert into t_zt_vip_plus_iteminfo(sheet_no,item_no,branch_no,plus_price,start_date,end_date) values('S1','I1','0001',10,'2000-01-01','2099-01-01')"
+            })
+                Local.ExecuteSql(sql);
+            return m;
+        }
+
+        static List<t_rm_saleflow> Sale(string sellWay = "A")
+        {
+            return new List<t_rm_saleflow> { new t_rm_saleflow { flow_no = "F1", branch_no = "0001", item_no = "I1", item_clsno = "01",
+                sale_qnty = 10, sale_price = 10, source_price = 10, sale_money = 100, sell_way = sellWay } };
+        }
+
+        static List<t_rm_payflow> Pays()
+        {
+            return new List<t_rm_payflow>
+            {
+                new t_rm_payflow { vip_no = "V1", pay_way = "RMB", pay_amount = 60, convert_amt = 60, sale_amount = 100 },
+                new t_rm_payflow { vip_no = "V1", pay_way = "CRD", pay_amount = 40, convert_amt = 40, sale_amount = 100 }
+            };
+        }
+
+        static decimal Count(string sql)
+        {
+            return SISString.TryDec(Local.GetSingle(sql));
+        }
+
+        [Fact]
+        public void InitMakesTheTillStoreAndBuildsTheD3ReaderTheIniAndSettingsChoose()
+        {
+            string dir;
+            TestHost.Init(false, out dir);
+            string ini = Path.Combine(dir, "PubVip.INI");
+            Assert.True(File.Exists(Path.Combine(dir, "PubVIPData.db")));
+            Assert.NotEqual("NONE", GFunc.SIIniFile.GetLocalSysParam("VipVersion", "VipUpDateVersion", "NONE", ini));
+            Assert.Null(GVip.CardReadWirter);   // no reader chosen yet
+            Assert.Equal(6, SpContext.GetMcContext().Gparam.tabCount);
+
+            Local.ExecuteSql("insert into t_zt_vip_system(vip_typeno,vip_sys_id,vip_sys_value) values('VIPTYPE','pos_vip_card_type','1'),('VIPTYPE','vip_tabcount','8')");
+            GFunc.SIIniFile.SetLocalSysParam("vip", "vip_viptype", "德卡D3", ini);
+            GFunc.SIIniFile.SetLocalSysParam("vip", "vip_com", "COM1", ini);
+            try
+            {
+                InitAt(dir, false);
+                Assert.IsType<D3_M1>(GVip.CardReadWirter);
+                Assert.True(SpContext.GetMcContext().Gparam.ICInitBool);
+                Assert.Equal(8, SpContext.GetMcContext().Gparam.tabCount);
+            }
+            finally { GVip.CardReadWirter = null; }
+        }
+
+        [Fact]
+        public void InitOnTheServerRunsTheUpgradeAndReadsEmptySettings()
+        {
+            string dir;
+            TestHost.Init(true, out dir);
+            GParm g = SpContext.GetMcContext().Gparam;
+            Assert.True(g.IsConnectServer);
+            Assert.Equal("0", g.Yun_YesOrNo);
+            Assert.Equal(6, g.tabCount);
+            Assert.True(File.Exists(Path.Combine(dir, "PubVIPData.db")));
+            Assert.Null(GVip.CardReadWirter);
+        }
+
+        [Fact]
+        public void TransfersNeedTheServerAndTheUploadEmptiesTheTillsOfflineRecords()
+        {
+            PromManager till = TillWithMember();
+            string dir = SpContext.GetMcContext().Gparam.AppDir;
+            const string Offline = "必须在联网状态下才可使用该功能！";
+            Assert.Equal(Offline, TestHost.Result(till.PromDownVipInfo("{\"grantString\":\"11111\"}")).ErrorMessage);
+            Assert.Equal(Offline, TestHost.Result(till.PromUpVipInfo("{\"grantString\":\"1\"}")).ErrorMessage);
+            Assert.Equal("1", TestHost.Result(till.PromPOSCountVipAcc(Sale(), Pays(), "V1")).ErrorCode);
+            Assert.Equal("5.00", TestHost.Result(till.PromPOSPlusVipSaleSum(Sale(), "V1", "")).ErrorMessage);
+
+            PromManager server = InitAt(dir, true);
+            Assert.Equal("1", TestHost.Result(server.PromDownVipInfo("{\"grantString\":\"11111\"}")).ErrorCode);
+            Assert.Equal(1m, Count("select count(*) from t_zt_vip_info"));   // nothing on the server was deleted
+            Assert.Equal(1m, Count("select count(*) from t_zt_vip_acc_flow"));
+            Assert.Equal("1", TestHost.Result(server.PromUpVipInfo("{\"grantString\":\"1\"}")).ErrorCode);
+            Assert.Equal(0m, Count("select count(*) from t_zt_vip_acc_flow"));
+            Assert.Equal(0m, Count("select count(*) from t_zt_vip_savgiv_flow"));
+            Assert.Equal(0m, Count("select count(*) from t_zt_vip_plusconsume where newsale_qty <> 0"));
+        }
+
+        [Fact]
+        public void LookupsOnTheTillReadTheLocalStore()
+        {
+            PromManager m = TillWithMember();
+            t_zt_vip_info info = JsonConvert.DeserializeObject<t_zt_vip_info>(TestHost.Result(m.PromPOSGetVipInfo("V1")).ErrorMessage);
+            Assert.Equal(("张三", "13800138000", 30m, true, 500m), (info.vip_name, info.mobile, info.acc_integral, info.plusFlag, info.plusLimit_consume));
+            POSVipDisPrice price = JsonConvert.DeserializeObject<POSVipDisPrice>(TestHost.Result(m.PromPOSVipPrice("V1")).ErrorMessage);
+            Assert.Equal(("B", 0.9m), (price.sellWay, price.discount));
+            Assert.Equal(0.8m, m.PromPOSGetVipDayDis("V1"));
+            Assert.Equal("8", m.ProPOSGetSystem("VIPTYPE", "vip_tabcount"));
+
+            Assert.Equal("101", TestHost.Result(m.PromPOSGetVipInfo("V9")).ErrorCode);
+            Assert.Equal("0", TestHost.Result(m.PromPOSVipPrice("V9")).ErrorCode);
+            Assert.Equal(0m, m.PromPOSGetVipDayDis("V9"));
+            Assert.Equal("0", TestHost.Result(m.PromPOSGetVipType()).ErrorCode);   // types come from the server only
+        }
+
+        [Fact]
+        public void LookupsOnTheServerFindNoMember()
+        {
+            PromManager m = TestHost.Init(true);
+            Assert.Equal("101", TestHost.Result(m.PromPOSGetVipInfo("V1")).ErrorCode);
+            Assert.Equal("请输入正确的会员卡号，卡号不存在！", TestHost.Result(m.PromPOSVipPrice("V1")).ErrorMessage);
+            Assert.Equal(0m, m.PromPOSGetVipDayDis("V1"));
+            Assert.Equal("没有会员类别信息！", TestHost.Result(m.PromPOSGetVipType()).ErrorMessage);
+            Assert.Equal("", m.ProPOSGetSystem("VIPTYPE", "vip_tabcount"));
+        }
+
+        [Fact]
+        public void SalePointsOnTheTillLeaveOutPaymentsThatEarnNothing()
+        {
+            PromManager m = TillWithMember();
+            // (100 sold - 40 paid by card) / 10 x 1 point x type rate 2
+            t_zt_vip_acc_flow flow = JsonConvert.DeserializeObject<t_zt_vip_acc_flow>(TestHost.Result(m.PromPOSCountVipAcc(Sale(), Pays(), "V1")).ErrorMessage);
+            Assert.Equal((12m, 30m, 42m, "2"), (flow.acc_num, flow.old_accnum, flow.new_accnum, flow.oper_type));
+            Assert.Equal(12m, Count("select sum_surplusnum - 30 from t_zt_vip_acc_sum where vip_no = 'V1'"));
+
+            Assert.Equal("2", TestHost.Result(m.PromPOSCountVipAcc(Sale(), Pays(), "V9")).ErrorCode);   // no payment of this card
+            Assert.Equal("2", TestHost.Result(m.PromPOSCountVipAcc(Sale(), Pays(), "")).ErrorCode);
+        }
+
+        [Fact]
+        public void SalePointsOnTheServerGiveNothingForAnUnknownMember()
+        {
+            PromManager m = TestHost.Init(true);
+            t_zt_vip_acc_flow flow = JsonConvert.DeserializeObject<t_zt_vip_acc_flow>(TestHost.Result(m.PromPOSCountVipAcc(Sale(), Pays(), "V1")).ErrorMessage);
+            Assert.Equal(0m, flow.acc_num);
+        }
+
+        [Fact]
+        public void PlusSalesOnTheTillAddUpGiveTheRebateAndTakeItBackOnReturn()
+        {
+            PromManager m = TillWithMember();
+            Assert.Equal("5.00", TestHost.Result(m.PromPOSPlusVipSaleSum(Sale(), "V1", "")).ErrorMessage);
+            Assert.Equal("100.00", TestHost.Result(m.PromPOSGetPlusVipMonthSale("V1", "sale_amt")).ErrorMessage);
+            Assert.Equal("10.00", TestHost.Result(m.PromPOSGetPlusVipYearSale("V1", "sale_qty", "I1")).ErrorMessage);
+            List<t_zt_vip_plus_iteminfo> items = JsonConvert.DeserializeObject<List<t_zt_vip_plus_iteminfo>>(TestHost.Result(m.PromPOSGetPlusVipSaleDis()).ErrorMessage);
+            Assert.Equal(("I1", 10m), (items[0].item_no, items[0].plus_price));
+            Assert.Equal(DateTime.Now.Date.AddDays(30), SISString.TryDateTime(Local.GetSingle("select end_date from t_zt_vip_savgiv_flow")).Value.Date);
+
+            Assert.Equal("-5.00", TestHost.Result(m.PromPOSPlusVipSaleSum(Sale("B"), "V1", "F1")).ErrorMessage);
+            Assert.Equal("该会员未购买PLUS会员！", TestHost.Result(m.PromPOSPlusVipSaleSum(Sale(), "V9", "")).ErrorMessage);
+        }
+
+        [Fact]
+        public void PlusSalesOnTheServerFindNoPlusMember()
+        {
+            PromManager m = TestHost.Init(true);
+            Assert.Equal("该会员未购买PLUS会员！", TestHost.Result(m.PromPOSPlusVipSaleSum(Sale(), "V1", "")).ErrorMessage);
+            Assert.Equal("0.00", TestHost.Result(m.PromPOSGetPlusVipMonthSale("V1", "sale_amt")).ErrorMessage);
+            Assert.Equal("0.00", TestHost.Result(m.PromPOSGetPlusVipYearSale("V1", "sale_amt")).ErrorMessage);
+            Assert.Equal("1", TestHost.Result(m.PromPOSGetPlusVipSaleDis()).ErrorCode);
+        }
+
+        [Fact]
+        public void OneOffUpgradeAndDomainLookUpRunOnTheServer()
+        {
+            PromManager m = TestHost.Init(true);
+            Assert.True(m.InitVipPhoneAndAccSum());
+            m.GetMerchantDomain();   // no cloud service set: logged, nothing thrown
+        }
     }
 }

@@ -40,6 +40,9 @@ namespace PubVIP.Tests
                     };
                     byte[] b = Encoding.UTF8.GetBytes(reply);
                     ctx.Response.StatusCode = status;
+                    // Mono's HttpListener, closed while a kept-alive connection waits for its next request, writes
+                    // an empty response's headers on it; a client that reads late gets them after the reply.
+                    ctx.Response.KeepAlive = false;
                     ctx.Response.ContentLength64 = b.Length;
                     ctx.Response.OutputStream.Write(b, 0, b.Length);
                     ctx.Response.Close();
