@@ -20,4 +20,8 @@ dotnet build examples/PosHost/PosHost.csproj -v q -nologo
 [ "$1" = build ] && exit 0
 out=tests/PubVIP.Tests/bin/Debug/net48
 export MONO_IOMAP=all
-xvfb-run -a mono "$out/xunit.console.exe" "$out/PubVIP.Tests.dll" -parallel none -noshadow  # no shadow copy: Mono looks for native libraries beside the loaded assembly
+set -o pipefail
+# no shadow copy: Mono looks for native libraries beside the loaded assembly
+xvfb-run -a mono "$out/xunit.console.exe" "$out/PubVIP.Tests.dll" -parallel none -noshadow | tee "$out/xunit.txt"
+sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$out/xunit.txt" |
+  while read t e f s; do echo "$((t - e - f - s)) passed, $((e + f)) failed, $s skipped"; done
