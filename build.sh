@@ -5,7 +5,7 @@
 set -e
 cd "$(dirname "$0")"
 need=""
-for p in mono-complete xvfb xauth gcc libssl-dev; do dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"; done
+for p in mono-complete xvfb xauth gcc libssl-dev fonts-wqy-microhei; do dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"; done
 if [ -n "$need" ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null
