@@ -12,20 +12,6 @@ namespace PubVIP.Tests
     // runs against the empty stand-in.
     public class JobsInitAndLookupTests
     {
-        // Init again on an AppDir that an earlier Init made, as the host does on its next start.
-        static PromManager InitAt(string appDir, bool server)
-        {
-            var parm = new InitParamClass
-            {
-                ProductId = "POS", ProductName = "PubVIP", ServerName = "127.0.0.1," + TestHost.ServerPort, Database = "hq",
-                LogId = "sa", LogPass = "", OperId = "1001", zbBranchNo = "00", BranchNo = "0001", StockNo = "0001",
-                AppDir = appDir, NeedLocalDb = "1", IsConnectServer = server ? "1" : "0", VipCardType = "0"
-            };
-            var m = new PromManager();
-            Assert.Equal("1", TestHost.Result(m.Init(JsonConvert.SerializeObject(parm))).ErrorCode);
-            return m;
-        }
-
         static SqliteHelper Local
         {
             get { return SpContext.GetMcContext().sqliteHelp; }
@@ -91,7 +77,7 @@ namespace PubVIP.Tests
             GFunc.SIIniFile.SetLocalSysParam("vip", "vip_com", "COM1", ini);
             try
             {
-                InitAt(dir, false);
+                TestHost.InitAt(dir, false);
                 Assert.IsType<D3_M1>(GVip.CardReadWirter);
                 Assert.True(SpContext.GetMcContext().Gparam.ICInitBool);
                 Assert.Equal(8, SpContext.GetMcContext().Gparam.tabCount);
@@ -123,7 +109,7 @@ namespace PubVIP.Tests
             Assert.Equal("1", TestHost.Result(till.PromPOSCountVipAcc(Sale(), Pays(), "V1")).ErrorCode);
             Assert.Equal("5.00", TestHost.Result(till.PromPOSPlusVipSaleSum(Sale(), "V1", "")).ErrorMessage);
 
-            PromManager server = InitAt(dir, true);
+            PromManager server = TestHost.InitAt(dir, true);
             Assert.Equal("1", TestHost.Result(server.PromDownVipInfo("{\"grantString\":\"11111\"}")).ErrorCode);
             Assert.Equal(1m, Count("select count(*) from t_zt_vip_info"));   // nothing on the server was deleted
             Assert.Equal(1m, Count("select count(*) from t_zt_vip_acc_flow"));

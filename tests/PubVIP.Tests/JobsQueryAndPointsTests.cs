@@ -2,83 +2,26 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Xunit;
+using static PubVIP.Tests.TestHost;
 
 namespace PubVIP.Tests
 {
     // Jobs 5-7: member enquiry (server and till), points adjustment and points into stored value (server, empty database).
     public class JobsQueryAndPointsTests
     {
-        private static object Member(object form, string name, params object[] args)
-        {
-            for (var t = form.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (f != null) return f.GetValue(form);
-                var m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (m != null) return m.Invoke(form, args);
-            }
-            throw new MissingMemberException(form.GetType().Name, name);
-        }
-
-        private static readonly FieldInfo BoxText = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic)
-            .GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-
-        // Ends a dialog as the operator does (each of these screens closes on Esc), then makes sure it is closed.
-        private static void PressEsc(Form form)
-        {
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new KeyEventArgs(Keys.Escape) });
-            if (!form.IsDisposed) form.Close();
-        }
-
-        // Like TestHost.WhenShown, with one timer: act is posted to the dialog's loop (a timer tick is not re-entered
-        // while its handler runs, so the boxes act opens are handled by later ticks) and the dialog is closed after it (Esc);
-        // each message box is closed and its text (Mono keeps it in msgbox_text) added to texts.
-        // nested is posted likewise to the first other of the module's dialogs that shows. After 15 s every form is closed.
-        private static ResultClass Run<T>(Func<string> job, Action<T> act, List<string> texts, Action<Form> nested = null) where T : Form
-        {
-            var timer = new Timer { Interval = 50 };
-            int ticks = 0;
-            bool posted = false, nestedPosted = false;
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    texts.Add((string)BoxText.GetValue(box));
-                    box.Close();
-                }
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (!posted && form != null)
-                {
-                    posted = true;
-                    form.BeginInvoke((Action)(() => { act(form); if (!form.IsDisposed) PressEsc(form); }));
-                }
-                Form other = Application.OpenForms.OfType<FrmBase>().FirstOrDefault(f => f.Visible && !(f is T));
-                if (nested != null && !nestedPosted && other != null)
-                {
-                    nestedPosted = true;
-                    other.BeginInvoke((Action)(() => nested(other)));
-                }
-                if (++ticks > 300) foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-            };
-            timer.Start();
-            try { return TestHost.Result(job()); }
-            finally { timer.Stop(); timer.Dispose(); }
-        }
-
         [Fact]
         public void VipQueryUnknownCardSaysNotFoundAndCancels()
         {
             var mgr = TestHost.Init(true);
-            var texts = new List<string>();
-            var r = Run<FrmVipQuery>(() => mgr.POSVipQuery("{\"grantString\":\"11\"}"), f =>
+            ResultClass r = null;
+            var texts = Run<FrmVipQuery>(() => r = Result(mgr.POSVipQuery("{\"grantString\":\"11\"}")), f =>
             {
-                ((TextBox)Member(f, "txtVipNo")).Text = "8800999";
+                Member<TextBox>(f, "txtVipNo").Text = "8800999";
                 Member(f, "FrmVipQuery_KeyDown", null, new KeyEventArgs(Keys.Return));
-            }, texts);
+            });
             Assert.Equal("0", r.ErrorCode);
             Assert.Equal(new[] { "未输入有效会员卡号,请重新输入！" }, texts);
         }
@@ -87,12 +30,12 @@ namespace PubVIP.Tests
         public void VipAccModUnknownCardSaysNotFound()
         {
             var mgr = TestHost.Init(true);
-            var texts = new List<string>();
-            var r = Run<FrmVipAccMod>(() => mgr.POSVipAccMod("{\"grantString\":\"111\"}", "会员积分扣减"), f =>
+            ResultClass r = null;
+            var texts = Run<FrmVipAccMod>(() => r = Result(mgr.POSVipAccMod("{\"grantString\":\"111\"}", "会员积分扣减")), f =>
             {
-                ((TextBox)Member(f, "txtVipNo")).Text = "8800999";
+                Member<TextBox>(f, "txtVipNo").Text = "8800999";
                 Member(f, "txtVipNo_Validated", null, EventArgs.Empty);
-            }, texts);
+            });
             Assert.Equal("1", r.ErrorCode);
             Assert.Equal(new[] { "请输入正确的会员卡号！" }, texts);
         }
@@ -101,12 +44,12 @@ namespace PubVIP.Tests
         public void VipAccToSavAmtWithoutRateSaysSetTheRate()
         {
             var mgr = TestHost.Init(true);
-            var texts = new List<string>();
-            var r = Run<FrmVipAccToSavAmt>(() => mgr.VipAccToSavAmt("{\"grantString\":\"111\"}"), f =>
+            ResultClass r = null;
+            var texts = Run<FrmVipAccToSavAmt>(() => r = Result(mgr.VipAccToSavAmt("{\"grantString\":\"111\"}")), f =>
             {
-                ((TextBox)Member(f, "txtQVipNo")).Text = "8800999";
-                ((ToolStrip)Member(f, "tlTitle")).Items["tliQuery"].PerformClick(); // the form's own button is hidden
-            }, texts);
+                Member<TextBox>(f, "txtQVipNo").Text = "8800999";
+                Member<ToolStrip>(f, "tlTitle").Items["tliQuery"].PerformClick(); // the form's own button is hidden
+            });
             Assert.Equal("1", r.ErrorCode);
             Assert.Equal(new[] { "您没有设置多少积分转多少储值，请在“中台储值业务设置”中设置！" }, texts);
         }
@@ -127,7 +70,7 @@ namespace PubVIP.Tests
             {
                 foreach (string no in vipNos)
                 {
-                    ((TextBox)Member(f, "txtVipNo")).Text = no;
+                    Member<TextBox>(f, "txtVipNo").Text = no;
                     Member(f, "FrmVipQuery_KeyDown", null, new KeyEventArgs(Keys.Return));
                 }
             };
@@ -138,11 +81,11 @@ namespace PubVIP.Tests
         {
             var mgr = TestHost.Init(false);
             LocalMember("8801001", "0", 3, DateTime.Today.AddYears(1));
-            var texts = new List<string>();
-            var r = Run<FrmVipQuery>(() => mgr.POSVipQuery("{\"grantString\":\"11\"}"), f => ((Button)Member(f, "btnScanCode")).PerformClick(), texts,
+            ResultClass r = null;
+            var texts = Run<FrmVipQuery>(() => r = Result(mgr.POSVipQuery("{\"grantString\":\"11\"}")), f => Member<Button>(f, "btnScanCode").PerformClick(),
                 nested: scan =>
                 {
-                    ((TextBox)Member(scan, "txtCode")).Text = " 8801001 ";
+                    Member<TextBox>(scan, "txtCode").Text = " 8801001 ";
                     Member(scan, "btnOK_Click", null, EventArgs.Empty);
                 });
             Assert.Equal("1", r.ErrorCode);
@@ -158,8 +101,8 @@ namespace PubVIP.Tests
             LocalMember("8801002", "2", 3, DateTime.Today.AddYears(1));
             LocalMember("8801003", "0", 0, DateTime.Today.AddYears(1));
             LocalMember("8801004", "0", 3, DateTime.Today.AddDays(-1));
-            var texts = new List<string>();
-            var r = Run(() => mgr.POSVipQuery("{\"grantString\":\"11\"}"), Enter("8801002", "8801003", "8801004"), texts);
+            ResultClass r = null;
+            var texts = Run(() => r = Result(mgr.POSVipQuery("{\"grantString\":\"11\"}")), Enter("8801002", "8801003", "8801004"));
             Assert.Equal(("0", "取消录入会员！"), (r.ErrorCode, r.ErrorMessage));
             Assert.Equal(new[] { "卡[8801002]的状态为[挂失]，不可使用！", "卡[8801003]的使用次数已超过限用次数！", "卡[8801004]有效期未开始或已过有效期！" }, texts);
         }
@@ -173,11 +116,11 @@ namespace PubVIP.Tests
             LocalMember("8801001", "0", 3, DateTime.Today.AddYears(1));
             LocalMember("8801002", "2", 3, DateTime.Today.AddYears(1));
             LocalMember("8801005", "0", 3, DateTime.Today.AddYears(1));
-            var texts = new List<string>();
             var listed = new List<string>();
-            var r = Run(() => mgr.POSVipQuery("{\"grantString\":\"11\"}"), Enter("88010"), texts, nested: list =>
+            ResultClass r = null;
+            Run(() => r = Result(mgr.POSVipQuery("{\"grantString\":\"11\"}")), Enter("88010"), nested: list =>
             {
-                var grid = (DataGridView)Member(list, "dgvList");
+                var grid = Member<DataGridView>(list, "dgvList");
                 listed.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells["vip_no"].Value.ToString()));
                 grid.CurrentCell = grid.Rows[listed.IndexOf("8801005")].Cells["vip_no"];
                 Member(list, "btnOK_Click", null, EventArgs.Empty);
@@ -191,7 +134,7 @@ namespace PubVIP.Tests
         // and the focus on the points box.
         private static void ShowMember(FrmVipAccMod f)
         {
-            ((Control)Member(f, "txtAcc")).Focus();
+            Member<Control>(f, "txtAcc").Focus();
             Member(f, "SetFromValue", new t_zt_vip_info { vip_no = "8800999", card_flowno = "", vip_name = "Li", acc_integral = 120m, end_date = DateTime.Today });
         }
 
@@ -199,16 +142,15 @@ namespace PubVIP.Tests
         public void VipAccModSaveRefusesNoCardZeroPointsAndLongNote()
         {
             var mgr = TestHost.Init(true);
-            var texts = new List<string>();
-            Run<FrmVipAccMod>(() => mgr.POSVipAccMod("{\"grantString\":\"111\"}", "会员积分扣减"), f =>
+            var texts = Run<FrmVipAccMod>(() => mgr.POSVipAccMod("{\"grantString\":\"111\"}", "会员积分扣减"), f =>
             {
                 Member(f, "btnOK_Click", null, EventArgs.Empty);
                 ShowMember(f);
                 Member(f, "btnOK_Click", null, EventArgs.Empty);
-                ((TextBox)Member(f, "txtAcc")).Text = "5";
-                ((TextBox)Member(f, "txtMemo")).Text = new string('分', 26);
+                Member<TextBox>(f, "txtAcc").Text = "5";
+                Member<TextBox>(f, "txtMemo").Text = new string('分', 26);
                 Member(f, "btnOK_Click", null, EventArgs.Empty);
-            }, texts);
+            });
             Assert.Equal(new[] { "请先查询出会员信息！", "请输入正确的使用积分！", "备注信息输入超长，最多输入25个汉字，请重新输入！" }, texts);
         }
 
@@ -216,21 +158,20 @@ namespace PubVIP.Tests
         public void VipAccModDeductsWithinTheBalanceAndAwardAdds()
         {
             var mgr = TestHost.Init(true);
-            var texts = new List<string>();
             var shown = new List<string>();
             Action<FrmVipAccMod> enter = f =>
             {
                 ShowMember(f);
                 foreach (string acc in new[] { "150", "20" })
                 {
-                    ((TextBox)Member(f, "txtAcc")).Text = acc;
+                    Member<TextBox>(f, "txtAcc").Text = acc;
                     Member(f, "txtAcc_Leave", null, EventArgs.Empty);
                 }
-                shown.Add(((Control)Member(f, "lbUseAcc")).Text + " " + ((Control)Member(f, "lbSurplusAcc")).Text);
+                shown.Add(Member<Control>(f, "lbUseAcc").Text + " " + Member<Control>(f, "lbSurplusAcc").Text);
                 Member(f, "btnOK_Click", null, EventArgs.Empty); // the empty database takes no flow row: nothing saved, no message
             };
-            Run(() => mgr.POSVipAccMod("{\"grantString\":\"111\"}", "会员积分扣减"), enter, texts);
-            Run(() => mgr.POSVipAccMod("{\"grantString\":\"111\"}", "会员积分奖励"), enter, texts);
+            var texts = Run(() => mgr.POSVipAccMod("{\"grantString\":\"111\"}", "会员积分扣减"), enter);
+            texts.AddRange(Run(() => mgr.POSVipAccMod("{\"grantString\":\"111\"}", "会员积分奖励"), enter));
             Assert.Equal(new[] { "扣减积分时，使用积分不能大于当前可用积分，请重试！" }, texts);
             Assert.Equal(new[] { "20.00 100.00", "20.00 140.00" }, shown);
         }
@@ -239,16 +180,17 @@ namespace PubVIP.Tests
         public void VipAccToSavAmtChecksTheOpenAndEditRightsAndAQueriedCard()
         {
             var mgr = TestHost.Init(true);
-            var texts = new List<string>();
-            Assert.Equal("1", Run<FrmVipAccToSavAmt>(() => mgr.VipAccToSavAmt("{\"grantString\":\"011\"}"), f => { }, texts).ErrorCode);
+            ResultClass r = null;
+            var texts = Run<FrmVipAccToSavAmt>(() => r = Result(mgr.VipAccToSavAmt("{\"grantString\":\"011\"}")), f => { });
+            Assert.Equal("1", r.ErrorCode);
             bool? saveEnabled = null;
-            Run<FrmVipAccToSavAmt>(() => mgr.VipAccToSavAmt("{\"grantString\":\"101\"}"),
-                f => saveEnabled = ((ToolStrip)Member(f, "tlTitle")).Items["tliSave"].Enabled, texts);
-            Run<FrmVipAccToSavAmt>(() => mgr.VipAccToSavAmt("{\"grantString\":\"111\"}"), f =>
+            texts.AddRange(Run<FrmVipAccToSavAmt>(() => mgr.VipAccToSavAmt("{\"grantString\":\"101\"}"),
+                f => saveEnabled = Member<ToolStrip>(f, "tlTitle").Items["tliSave"].Enabled));
+            texts.AddRange(Run<FrmVipAccToSavAmt>(() => mgr.VipAccToSavAmt("{\"grantString\":\"111\"}"), f =>
             {
-                ((TextBox)Member(f, "txtQVipNo")).Text = "8800999";
-                ((ToolStrip)Member(f, "tlTitle")).Items["tliSave"].PerformClick();
-            }, texts);
+                Member<TextBox>(f, "txtQVipNo").Text = "8800999";
+                Member<ToolStrip>(f, "tlTitle").Items["tliSave"].PerformClick();
+            }));
             Assert.False(saveEnabled);
             Assert.Equal(new[] { "您没有打开中台会员积分转储值的权限！请于管理员联系！", "请先查询正确的会员卡号！" }, texts);
         }

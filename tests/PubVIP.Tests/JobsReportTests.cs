@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Reporting.WinForms;
 using Xunit;
+using static PubVIP.Tests.TestHost;
 
 namespace PubVIP.Tests
 {
@@ -15,16 +15,6 @@ namespace PubVIP.Tests
     // day-of-month picker (FrmDaySel).
     public class JobsReportTests
     {
-        static T Field<T>(object owner, string name)
-        {
-            for (var t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-                if (f != null) return (T)f.GetValue(owner);
-            }
-            return default(T);
-        }
-
         static ReportParameterEntity Report(string template)
         {
             var dt = new DataTable();
@@ -40,28 +30,6 @@ namespace PubVIP.Tests
             return e;
         }
 
-        // Closes the message boxes that show while act runs and returns their texts (Mono's box
-        // keeps its text in msgbox_text); it looks every 10 ms, before any other test's timer, and
-        // after 15 s it closes every form, so nothing hangs.
-        static List<string> ClosingMessages(System.Action act)
-        {
-            var texts = new List<string>();
-            var timer = new Timer { Interval = 10 };
-            int ticks = 0;
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    texts.Add(Field<string>(box, "msgbox_text"));
-                    box.Close();
-                }
-                if (++ticks > 1500) foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-            };
-            timer.Start();
-            try { act(); } finally { timer.Stop(); timer.Dispose(); }
-            return texts;
-        }
-
         [Fact]
         public void ReportPreviewShowsTheParametersAndRows()
         {
@@ -69,13 +37,12 @@ namespace PubVIP.Tests
             string shown = null;
             using (var form = new FrmReportPrint(Report("CommRdlc")))
             {
-                TestHost.WhenShown<FrmReportPrint>(f =>
+                Run<FrmReportPrint>(() => form.ShowDialog(), f =>
                 {
-                    shown = Field<ReportViewer>(f, "RvPrint").Controls[0].Text;
-                    Field<Button>(f, "btnPrint").PerformClick(); // no printer here: prints nothing
+                    shown = Member<ReportViewer>(f, "RvPrint").Controls[0].Text;
+                    Member<Button>(f, "btnPrint").PerformClick(); // no printer here: prints nothing
                     f.Close();
                 });
-                form.ShowDialog();
                 Assert.Equal("Members", form.Text);
             }
             Assert.Contains("title: Member list", shown);
@@ -100,8 +67,8 @@ namespace PubVIP.Tests
                 using (var form = new FrmReportPrint(r))
                 {
                     form.Show();
-                    LocalReport lr = Field<ReportViewer>(form, "RvPrint").LocalReport;
-                    doc.LoadXml(Field<Dictionary<string, string>>(lr, "Subreports")["CommRdlc"]);
+                    LocalReport lr = Member<ReportViewer>(form, "RvPrint").LocalReport;
+                    doc.LoadXml(Member<Dictionary<string, string>>(lr, "Subreports")["CommRdlc"]);
                 }
                 var ns = new XmlNamespaceManager(doc.NameTable);
                 ns.AddNamespace("r", doc.DocumentElement.NamespaceURI);
@@ -121,7 +88,7 @@ namespace PubVIP.Tests
             TestHost.Init(false);
             using (var form = new FrmReportPrint(Report("NoSuchTemplate")))
             {
-                List<string> texts = ClosingMessages(() => form.ShowDialog());
+                List<string> texts = Run<FrmReportPrint>(() => form.ShowDialog());
                 Assert.Equal(new[] { "加载的打印模板[NoSuchTemplate]不存在！" }, texts);
                 Assert.False(form.Visible);
             }
@@ -132,8 +99,9 @@ namespace PubVIP.Tests
         {
             using (var form = new FrmDaySel { rtnData = "05,12" })
             {
-                TestHost.WhenShown<FrmDaySel>(f => { Field<CheckBox>(f, "cb20").Checked = true; Field<Button>(f, "btnOK").PerformClick(); });
-                Assert.Equal(DialogResult.OK, form.ShowDialog());
+                DialogResult result = DialogResult.None;
+                Run<FrmDaySel>(() => result = form.ShowDialog(), f => { Member<CheckBox>(f, "cb20").Checked = true; Member<Button>(f, "btnOK").PerformClick(); });
+                Assert.Equal(DialogResult.OK, result);
                 Assert.Equal("05,12,20", form.rtnData);
             }
         }
@@ -144,8 +112,8 @@ namespace PubVIP.Tests
             using (var form = new FrmDaySel())
             {
                 form.Show();
-                int[] Ticked() => Enumerable.Range(1, 31).Where(d => Field<CheckBox>(form, "cb" + d).Checked).ToArray();
-                void Click(string name) => Field<Button>(form, name).PerformClick();
+                int[] Ticked() => Enumerable.Range(1, 31).Where(d => Member<CheckBox>(form, "cb" + d).Checked).ToArray();
+                void Click(string name) => Member<Button>(form, name).PerformClick();
                 Click("btnSign");
                 Assert.Equal(Enumerable.Range(1, 31).Where(d => d % 2 == 1), Ticked());
                 Click("btnNoAll");

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using PubVIP.ExControl;
 using Xunit;
+using static PubVIP.Tests.TestHost;
 
 namespace PubVIP.Tests
 {
@@ -14,54 +14,6 @@ namespace PubVIP.Tests
     // in server mode against the empty SQL Server stand-in.
     public class JobsTillPayTests
     {
-        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-        private static T Field<T>(object o, string name)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, Any);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            return default(T);
-        }
-
-        private static void Handler(object o, string name)
-        {
-            o.GetType().GetMethod(name, Any, null, new[] { typeof(object), typeof(EventArgs) }, null).Invoke(o, new object[] { null, null });
-        }
-
-        private static object Invoke(object o, string name, params object[] args)
-        {
-            return o.GetType().GetMethod(name, Any).Invoke(o, args);
-        }
-
-        private static readonly FieldInfo BoxText = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic).GetField("msgbox_text", Any);
-
-        // Runs act, answering every message box it opens with answer (just closing it when None), and
-        // returns the boxes' texts. Started before TestHost.WhenShown, its timer comes first on each tick.
-        private static List<string> Answering(DialogResult answer, Action act)
-        {
-            var texts = new List<string>();
-            var timer = new Timer { Interval = 50 };
-            DateTime deadline = DateTime.Now.AddSeconds(20);
-            timer.Tick += (s, e) =>
-            {
-                if (DateTime.Now > deadline)
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    texts.Add((string)BoxText.GetValue(box));
-                    if (answer != DialogResult.None) box.DialogResult = answer;
-                    box.Close();
-                }
-            };
-            timer.Start();
-            try { act(); }
-            finally { timer.Stop(); timer.Dispose(); }
-            return texts;
-        }
-
         private static string SalePayJson(SavPayState state, string vipNo)
         {
             return JsonConvert.SerializeObject(new POSVipSalePay
@@ -75,8 +27,8 @@ namespace PubVIP.Tests
         {
             PromManager mgr = TestHost.Init(true);
             ResultClass r = null;
-            List<string> msgs = Answering(DialogResult.None, () =>
-                r = TestHost.Result(mgr.PromPOSVIPPay(SalePayJson(SavPayState.PayAmt, "88001"), new List<t_rm_saleflow>())));
+            List<string> msgs = Run<FrmPOSVIPSavPay>(() =>
+                r = Result(mgr.PromPOSVIPPay(SalePayJson(SavPayState.PayAmt, "88001"), new List<t_rm_saleflow>())));
             Assert.Equal("0", r.ErrorCode);
             Assert.Equal("取消储值卡支付！", r.ErrorMessage);
             Assert.Equal(new[] { "请先在后台[中台会员--中台储值业务设置]中开启储值消费功能，请重试！" }, msgs);
@@ -89,16 +41,12 @@ namespace PubVIP.Tests
             var json = JsonConvert.SerializeObject(new POSVIPAccPay { vipNo = "88001", payAmt = 10m, branchNo = "0001", flowNo = "F0001", operId = "1001" });
             ResultClass r = null;
             string card = null;
-            List<string> msgs = Answering(DialogResult.None, () =>
+            List<string> msgs = Run<FrmPOSVIPAccPay>(() => r = Result(mgr.PromPOSVIPAccPay(json)), f =>
             {
-                TestHost.WhenShown<FrmPOSVIPAccPay>(f =>
-                {
-                    card = Field<TextBox>(f, "txtVipNo").Text;
-                    Handler(f, "txtVipNo_Validated");
-                    Handler(f, "btnOK_Click");
-                    Handler(f, "btnEsc_Click");
-                });
-                r = TestHost.Result(mgr.PromPOSVIPAccPay(json));
+                card = Member<TextBox>(f, "txtVipNo").Text;
+                Member(f, "txtVipNo_Validated", null, null);
+                Member(f, "btnOK_Click", null, null);
+                Member(f, "btnEsc_Click", null, null);
             });
             Assert.Equal("88001", card);
             Assert.Equal("0", r.ErrorCode);
@@ -113,15 +61,11 @@ namespace PubVIP.Tests
             var json = JsonConvert.SerializeObject(new POSPlusVIPGM { vipNo = "88001", vipName = "Li", mobile = "13800000000", vipType = "01", saleMan = "", shiftNo = "1" });
             ResultClass r = null;
             string[] pays = null;
-            List<string> msgs = Answering(DialogResult.None, () =>
+            List<string> msgs = Run<FrmPOSPlusPurchase>(() => r = Result(mgr.PromPOSPlusVIPPurchase(json)), f =>
             {
-                TestHost.WhenShown<FrmPOSPlusPurchase>(f =>
-                {
-                    pays = Field<Panel>(f, "plPay").Controls.Cast<UCPayButtonEx>().Where(b => b.IsSelect).Select(b => b.payID).ToArray();
-                    Handler(f, "btnPOSOK_Click");
-                    Handler(f, "btnPOSEsc_Click");
-                });
-                r = TestHost.Result(mgr.PromPOSPlusVIPPurchase(json));
+                pays = Member<Panel>(f, "plPay").Controls.Cast<UCPayButtonEx>().Where(b => b.IsSelect).Select(b => b.payID).ToArray();
+                Member(f, "btnPOSOK_Click", null, null);
+                Member(f, "btnPOSEsc_Click", null, null);
             });
             Assert.Equal(new[] { "RMB" }, pays);
             Assert.Equal("0", r.ErrorCode);
@@ -137,7 +81,7 @@ namespace PubVIP.Tests
             foreach (string answer in new[] { mgr.PromPOSVIPPay(SalePayJson(SavPayState.PayAmt, "88001"), null), mgr.PromPOSVIPAccPay(acc),
                 mgr.PromPOSVIPCancelAccPay(acc), mgr.PromPOSPlusVIPPurchase(JsonConvert.SerializeObject(new POSPlusVIPGM { vipNo = "88001" })) })
             {
-                ResultClass r = TestHost.Result(answer);
+                ResultClass r = Result(answer);
                 Assert.Equal("0", r.ErrorCode);
                 Assert.Equal("必须在联网状态下才可使用该功能！", r.ErrorMessage);
             }
@@ -149,18 +93,18 @@ namespace PubVIP.Tests
             TestHost.Init(true);
             using (var f = new FrmPOSVIPSavPay(SavPayState.PayAmt, 10m, 10m, "", "0001", "F0001", "", "1001", new List<t_rm_saleflow>()))
             {
-                var amt = Field<TextBox>(f, "txtxAmt");
-                var card = Field<TextBox>(f, "txtVipNo");
+                var amt = Member<TextBox>(f, "txtxAmt");
+                var card = Member<TextBox>(f, "txtVipNo");
                 Assert.Equal("默认付全款", amt.Text);
-                List<string> msgs = Answering(DialogResult.None, () =>
+                List<string> msgs = Run<FrmPOSVIPSavPay>(() =>
                 {
                     foreach (var step in new[] { new[] { "abc", "" }, new[] { "0", "" }, new[] { "20", "" }, new[] { "默认付全款", "" }, new[] { "默认付全款", "88001" } })
                     {
                         amt.Text = step[0];
                         card.Text = step[1];
-                        Handler(f, "btnOK_Click");
+                        Member(f, "btnOK_Click", null, null);
                     }
-                    Handler(f, "txtVipNo_Validated");
+                    Member(f, "txtVipNo_Validated", null, null);
                 });
                 Assert.Equal(new[] { "付款金额输入错误！", "请输入付款金额！", "付款金额不允许大于[10.00]，请重新输入！", "请先输入卡号！",
                     "当前卡余额为[0.00]不足，不可支付！", "请输入正确的会员卡号！" }, msgs);
@@ -175,15 +119,15 @@ namespace PubVIP.Tests
         {
             TestHost.Init(true);
             using (var cancel = new FrmPOSVIPSavPay(SavPayState.PayCancel, 10m, 10m, "88001", "0001", "F0002", "F0001", "1001", new List<t_rm_saleflow>()))
-                Assert.Equal("储值卡取消支付", Field<Label>(cancel, "lbTitle").Text);
+                Assert.Equal("储值卡取消支付", Member<Label>(cancel, "lbTitle").Text);
             var f = new FrmPOSVIPSavPay(SavPayState.BackAmt, 10m, 10m, "88001", "0001", "F0002", "F0001", "1001", new List<t_rm_saleflow>());
-            var amt = Field<TextBox>(f, "txtxAmt");
-            Assert.Equal("储值卡退款", Field<Label>(f, "lbTitle").Text);
+            var amt = Member<TextBox>(f, "txtxAmt");
+            Assert.Equal("储值卡退款", Member<Label>(f, "lbTitle").Text);
             Assert.Equal("10.00", amt.Text);
             Assert.False(amt.Enabled);
-            Assert.False(Field<TextBox>(f, "txtVipNo").Enabled);
+            Assert.False(Member<TextBox>(f, "txtVipNo").Enabled);
             // No stored-value payment is found on the original ticket F0001, so nothing is given back.
-            List<string> msgs = Answering(DialogResult.None, () => Handler(f, "btnOK_Click"));
+            List<string> msgs = Run<FrmPOSVIPSavPay>(() => Member(f, "btnOK_Click", null, null));
             Assert.Empty(msgs);
             Assert.Equal(DialogResult.OK, f.DialogResult);
             Assert.Null(f.rtnList);
@@ -202,12 +146,12 @@ namespace PubVIP.Tests
             using (var f = new FrmPOSVIPSavPay(SavPayState.PayAmt, 23m, 23m, "", "0001", "F0001", "", "1001", sale))
             {
                 // classes and brands match on their leading pairs of characters, items on the whole code
-                Assert.Equal(16m, Invoke(f, "SaleListClsPayAmt", "C", "01,", 0m));
-                Assert.Equal(12m, Invoke(f, "SaleListClsPayAmt", "C", "0102,0301,", 0m));
-                Assert.Equal(16m, Invoke(f, "SaleListClsPayAmt", "P", "B7,", 0m));
-                Assert.Equal(7m, Invoke(f, "SaleListClsPayAmt", "I", "A2,", 0m));
-                Assert.Equal(0m, Invoke(f, "SaleListClsPayAmt", "I", "A,", 0m));
-                Assert.Equal(23m, Invoke(f, "SaleListClsPayAmt", "D", "", 0m));
+                Assert.Equal(16m, Member(f, "SaleListClsPayAmt", "C", "01,", 0m));
+                Assert.Equal(12m, Member(f, "SaleListClsPayAmt", "C", "0102,0301,", 0m));
+                Assert.Equal(16m, Member(f, "SaleListClsPayAmt", "P", "B7,", 0m));
+                Assert.Equal(7m, Member(f, "SaleListClsPayAmt", "I", "A2,", 0m));
+                Assert.Equal(0m, Member(f, "SaleListClsPayAmt", "I", "A,", 0m));
+                Assert.Equal(23m, Member(f, "SaleListClsPayAmt", "D", "", 0m));
             }
         }
 
@@ -217,12 +161,12 @@ namespace PubVIP.Tests
             TestHost.Init(true);
             using (var f = new FrmPOSVIPAccPay("", 10m, "0001", "F0001", "1001"))
             {
-                var box = Field<TextBox>(f, "txtPayAcc");
+                var box = Member<TextBox>(f, "txtPayAcc");
                 box.Text = "12";
                 Func<char, bool> refused = c =>
                 {
                     var e = new KeyPressEventArgs(c);
-                    Invoke(f, "txtPayAcc_KeyPress", box, e);
+                    Member(f, "txtPayAcc_KeyPress", box, e);
                     return e.Handled;
                 };
                 Assert.False(refused('5'));
@@ -240,7 +184,7 @@ namespace PubVIP.Tests
         {
             PromManager mgr = TestHost.Init(true);
             var json = JsonConvert.SerializeObject(new POSVIPAccPay { vipNo = "88001", payAmt = 10m, accNum = 100m, branchNo = "0001", flowNo = "F0001", operId = "1001" });
-            ResultClass r = TestHost.Result(mgr.PromPOSVIPCancelAccPay(json));
+            ResultClass r = Result(mgr.PromPOSVIPCancelAccPay(json));
             Assert.Equal("0", r.ErrorCode);
             Assert.Equal("取消会员卡积分支付失败！", r.ErrorMessage);
         }
@@ -250,21 +194,18 @@ namespace PubVIP.Tests
             plus_planno = "P01", plus_planname = "Gold", sale_price = 99m, source_price = 120m, valid_days = 30, vip_type = "ALL", limit_consume = 500m
         };
 
-        private static List<string> Purchase(Action<FrmPOSPlusPurchase> act, out ResultClass r)
+        // Every message box is answered Yes.
+        private static List<string> Purchase(Action<FrmPOSPlusPurchase> act, out ResultClass r, Action<Form> nested = null)
         {
             PromManager mgr = TestHost.Init(true);
             var json = JsonConvert.SerializeObject(new POSPlusVIPGM { vipNo = "88001", vipName = "Li", mobile = "13800000000", vipType = "01", saleMan = "", shiftNo = "1" });
             string answer = null;
-            List<string> msgs = Answering(DialogResult.Yes, () =>
+            List<string> msgs = Run<FrmPOSPlusPurchase>(() => answer = mgr.PromPOSPlusVIPPurchase(json), f =>
             {
-                TestHost.WhenShown<FrmPOSPlusPurchase>(f =>
-                {
-                    act(f);
-                    Handler(f, "btnPOSEsc_Click");
-                });
-                answer = mgr.PromPOSPlusVIPPurchase(json);
-            });
-            r = TestHost.Result(answer);
+                act(f);
+                Member(f, "btnPOSEsc_Click", null, null);
+            }, text => DialogResult.Yes, nested);
+            r = Result(answer);
             return msgs;
         }
 
@@ -275,36 +216,29 @@ namespace PubVIP.Tests
             ResultClass r;
             List<string> msgs = Purchase(f =>
             {
-                Invoke(f, "uc_EventSelectedPlus", Plan);
-                info = Field<Label>(f, "lbInfo1").Text;
-                var man = Field<TextBox>(f, "txtSaleMan");
+                Member(f, "uc_EventSelectedPlus", Plan);
+                info = Member<Label>(f, "lbInfo1").Text;
+                var man = Member<TextBox>(f, "txtSaleMan");
                 foreach (string code in new[] { "12", "1234" })
                 {
                     man.Text = code;
-                    Handler(f, "btnPOSOK_Click");
+                    Member(f, "btnPOSOK_Click", null, null);
                 }
-                // F7: the salesman picked in FrmSearchCode comes back as "[code]name", which needs no lookup
-                var pick = new Timer { Interval = 50 };
-                pick.Tick += (s, e) =>
-                {
-                    FrmSearchCode search = Application.OpenForms.OfType<FrmSearchCode>().FirstOrDefault(x => x.Visible);
-                    if (search == null) return;
-                    pick.Stop();
-                    var table = new DataTable();
-                    table.Columns.Add("type_no");
-                    table.Columns.Add("type_name");
-                    table.Rows.Add("1001", "Zhang");
-                    var grid = Field<DataGridViewEx>(search, "dgvList");
-                    grid.DtSource = table;
-                    grid.DataBind();
-                    Handler(search, "btnOK_Click");
-                };
-                pick.Start();
-                Invoke(f, "FrmPOSPlusPurchase_KeyDown", null, new KeyEventArgs(Keys.F7));
-                pick.Dispose();
+                // F7: the salesman picked in FrmSearchCode (nested below) comes back as "[code]name", which needs no lookup
+                Member(f, "FrmPOSPlusPurchase_KeyDown", null, new KeyEventArgs(Keys.F7));
                 picked = man.Text;
-                Handler(f, "btnPOSOK_Click");
-            }, out r);
+                Member(f, "btnPOSOK_Click", null, null);
+            }, out r, search =>
+            {
+                var table = new DataTable();
+                table.Columns.Add("type_no");
+                table.Columns.Add("type_name");
+                table.Rows.Add("1001", "Zhang");
+                var grid = Member<DataGridViewEx>(search, "dgvList");
+                grid.DtSource = table;
+                grid.DataBind();
+                Member(search, "btnOK_Click", null, null);
+            });
             Assert.Equal("方案编号：P01，方案名称：Gold，售价：￥99.00，会员类别：所有类别，每月限额：500.00。", info);
             Assert.Equal("[1001]Zhang", picked);
             Assert.Equal(new[] { "请输入正确的4位营业员编号！", "当前输入的营业员编号不存在，请重新输入！",
@@ -324,12 +258,12 @@ namespace PubVIP.Tests
             {
                 SpContext.GetMcContext().Gparam.SPay_shopno = "S0001";
                 SpContext.GetMcContext().Gparam.SPay_sisspayapi = "http://127.0.0.1:1";
-                Invoke(f, "FrmPOSPlusPurchase_KeyDown", null, new KeyEventArgs(Keys.F4));
-                selected = Field<Panel>(f, "plPay").Controls.Cast<UCPayButtonEx>().Where(b => b.IsSelect).Select(b => b.payID).ToArray();
-                Invoke(f, "uc_EventSelectedPlus", Plan);
-                Handler(f, "btnPOSOK_Click");
+                Member(f, "FrmPOSPlusPurchase_KeyDown", null, new KeyEventArgs(Keys.F4));
+                selected = Member<Panel>(f, "plPay").Controls.Cast<UCPayButtonEx>().Where(b => b.IsSelect).Select(b => b.payID).ToArray();
+                Member(f, "uc_EventSelectedPlus", Plan);
+                Member(f, "btnPOSOK_Click", null, null);
                 SissPayCore.PayMain.TestAnswer = req => new SissPayCore.PayReturnToProduct { tradeflag = 1, total_amount = req.total_amount, out_trade_no = req.flow_no };
-                try { Handler(f, "btnPOSOK_Click"); }
+                try { Member(f, "btnPOSOK_Click", null, null); }
                 finally { SissPayCore.PayMain.TestAnswer = null; }
             }, out r);
             Assert.Equal(new[] { "SXP" }, selected);

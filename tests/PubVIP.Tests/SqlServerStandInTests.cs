@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using System.Reflection;
-using System.Windows.Forms;
 using Xunit;
 
 namespace PubVIP.Tests
@@ -58,11 +57,8 @@ namespace PubVIP.Tests
             SpContext.GetMcContext().Gparam = new GParm { IsConnectServer = true, ProductName = "PubVIP" };
 
             // the message box that tells of the switch is closed as soon as it shows
-            Timer closer = new Timer { Interval = 200 };
-            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms) { f.Close(); break; } };
-            closer.Start();
-            bool relogin = GConn.CheckDbConnect();
-            closer.Dispose();
+            bool relogin = false;
+            TestHost.Run<FrmBase>(() => relogin = GConn.CheckDbConnect());
 
             Assert.True(relogin);
             Assert.False(SpContext.GetMcContext().Gparam.IsConnectServer);

@@ -10,7 +10,7 @@ using Newtonsoft.Json;
 namespace PubVIP.Tests
 {
     // Does the host's part for the job tests: the SQL Server stand-in, a fresh AppDir, the LockFunc
-    // delegates, Init, and a driver for the modal dialogs the jobs open.
+    // delegates, Init, a reader of private members and a driver for the modal dialogs the jobs open.
     internal static class TestHost
     {
         private static SqlServerStandIn.Server server;
@@ -36,6 +36,18 @@ namespace PubVIP.Tests
             appDir = Path.Combine(Path.GetTempPath(), "pubvip-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(appDir);
             HandInLockFunc();
+            return InitAt(appDir, onServer);
+        }
+
+        public static PromManager Init(bool onServer)
+        {
+            string appDir;
+            return Init(onServer, out appDir);
+        }
+
+        // Init on an AppDir that an earlier Init made, as the host does on its next start.
+        public static PromManager InitAt(string appDir, bool onServer)
+        {
             var parm = new InitParamClass
             {
                 ProductId = "POS", ProductName = "PubVIP", ServerName = "127.0.0.1," + ServerPort, Database = "hq",
@@ -49,55 +61,80 @@ namespace PubVIP.Tests
             return mgr;
         }
 
-        public static PromManager Init(bool onServer)
-        {
-            string appDir;
-            return Init(onServer, out appDir);
-        }
-
         public static ResultClass Result(string json)
         {
             return JsonConvert.DeserializeObject<ResultClass>(json);
         }
 
-        // Texts of the message boxes closed by CloseMessages.
-        public static readonly List<string> Messages = new List<string>();
-
-        // Runs act on the first visible T once it shows (inside the modal loop of the job), and
-        // closes any message box that shows meanwhile, recording its text. After 15 s every open
-        // form is closed, so a test fails instead of hanging.
-        private static Timer current;
-
-        public static void WhenShown<T>(Action<T> act) where T : Form
+        // A private member of a screen (or any object): a field's value, or a method called with args; the
+        // nearest declaration counts, base types included.
+        public static object Member(object o, string name, params object[] args)
         {
-            Messages.Clear();
-            if (current != null) current.Dispose();   // a driver whose dialog never showed stops here
-            var timer = current = new Timer { Interval = 100 };
+            const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly;
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, Own);
+                if (f != null) return f.GetValue(o);
+                MethodInfo m = t.GetMethod(name, Own);
+                if (m != null) return m.Invoke(o, args);
+            }
+            throw new MissingMemberException(o.GetType().Name, name);
+        }
+
+        public static T Member<T>(object o, string name, params object[] args)
+        {
+            return (T)Member(o, name, args);
+        }
+
+        private static readonly Type BoxType = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
+
+        // Runs job (a job that opens a modal dialog, or steps that open message boxes) and drives what it opens, with one
+        // timer: act (if given) is posted to the loop of the first visible T (a timer tick is not re-entered while its
+        // handler runs, so the boxes act opens are handled by later ticks), and a T still open after it is ended with Esc,
+        // as the operator does; nested is posted likewise to the first other of the module's dialogs that shows. Each
+        // message box is answered with answer(text) (closed when that is None or no answer is given) and its text (Mono
+        // keeps it in msgbox_text) returned. After 15 s every form is closed, so a test fails instead of hanging; the
+        // timer stops when job returns.
+        public static List<string> Run<T>(Action job, Action<T> act = null, Func<string, DialogResult> answer = null,
+            Action<Form> nested = null) where T : Form
+        {
+            var texts = new List<string>();
+            var timer = new Timer { Interval = 50 };
             int ticks = 0;
-            bool done = false;
+            bool posted = false, nestedPosted = false;
             timer.Tick += (s, e) =>
             {
-                ticks++;
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType() == BoxType).ToList())
                 {
-                    // Mono draws the text itself and keeps it in a private field
-                    Messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                    string text = Member<string>(box, "msgbox_text");
+                    texts.Add(text);
+                    box.DialogResult = answer == null ? DialogResult.None : answer(text);
                     box.Close();
                 }
                 T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (!done && form != null)
+                if (act != null && !posted && form != null)
                 {
-                    done = true;
-                    act(form);
+                    posted = true;
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        act(form);
+                        if (!form.Visible || form.DialogResult != DialogResult.None) return;
+                        Member(form, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+                        if (!form.IsDisposed) form.Close();
+                    }));
                 }
-                if (ticks > 150 || (done && !Application.OpenForms.OfType<T>().Any()))
+                Form other = Application.OpenForms.OfType<FrmBase>().FirstOrDefault(f => f.Visible && !(f is T));
+                if (nested != null && !nestedPosted && other != null)
                 {
-                    timer.Stop();
-                    timer.Dispose();
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
+                    nestedPosted = true;
+                    other.BeginInvoke((Action)(() => nested(other)));
                 }
+                if (++ticks > 300) foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
             };
             timer.Start();
+            try { job(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return texts;
         }
     }
 }
