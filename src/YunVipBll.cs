@@ -599,7 +599,7 @@ namespace PubVIP
                         dr["sum_deductionnum"] = accMod.haveUsedScore;
                         dr["acc_integral"] = accMod.surplusScore;
                     }
-                    FinanceAccount savMod = yun.GetSavVipInfoMod(vipNo).dataInfo;
+                    FinanceAccount savMod = yun.GetSavVipInfoMod(item.cardNo).dataInfo;
                     if (savMod != null)
                     {
                         dr["pay_sumamt"] = SISString.TryDec(savMod.consumeAmount*100);
