@@ -115,7 +115,7 @@ namespace PubVIP
         }
 
         /// <summary>
-        /// True when the card has been issued (send_flag '1'), which also freezes branch_no in
+        /// True when the card has been issued (send_flag '1'), which also freezes branch_no in SaveVipInfo.
         /// </summary>
         internal bool GetVipSendCheck(string vipNo)
         {

@@ -3,7 +3,7 @@ using System.Data.SqlClient;
 namespace PubVIP
 {
     /// <summary>
-    /// 移动支付（思迅支付）业务类
+    /// 移动支付业务类
     /// </summary>
     internal class MobilePayBll
     {

@@ -9,8 +9,6 @@ namespace PubVIP
     public class SIChineseCalendar
     {
         private static readonly ChineseLunisolarCalendar _calendar = new ChineseLunisolarCalendar();
-        private int _cMonth;
-        private int _cDay;
 
         public SIChineseCalendar(DateTime dt)
         {
@@ -26,24 +24,18 @@ namespace PubVIP
             {
                 month--;
             }
-            _cMonth = month;
-            _cDay = _calendar.GetDayOfMonth(dt);
+            ChineseMonth = month;
+            ChineseDay = _calendar.GetDayOfMonth(dt);
         }
 
         /// <summary>
         /// 农历月份
         /// </summary>
-        public int ChineseMonth
-        {
-            get { return _cMonth; }
-        }
+        public int ChineseMonth { get; }
 
         /// <summary>
         /// 农历日
         /// </summary>
-        public int ChineseDay
-        {
-            get { return _cDay; }
-        }
+        public int ChineseDay { get; }
     }
 }

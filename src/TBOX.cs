@@ -1,9 +1,9 @@
+// Plain stand-in for the TBOX card reader (reader type "天宝TBOX" or "TBOX"): its vendor library is not to be
+// had here, so no card is ever present (an empty card id, nothing written, amount 0).
 namespace PubVIP
 {
     /// <summary>
-    /// 天宝TBOX 读卡器。
-    /// Plain stand-in for the TBOX reader device: its vendor library is not to be had here, so no card
-    /// is ever present (an empty card id, nothing written, amount 0).
+    /// 天宝TBOX 读卡器
     /// </summary>
     public class TBOX : IReadWriter
     {

@@ -1,39 +1,36 @@
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace PubVIP
 {
     /// <summary>
-    /// Touch key of the till screens (number pad, pay keys). It paints itself: the face in BaseColor,
-    /// or a gradient from BeginColor to BaseColor when IsGrass is on; a BorderColor frame when
-    /// IsDrawBorder is on; a DirectionColor corner mark when IsDirection is on; MyText centred in
-    /// MyFont and MyForeColor (ForeColor when MyForeColor is empty, grey when disabled).
+    /// Touch key of the till screens (number pad, pay keys). It paints itself: the face in BaseColor;
+    /// a BorderColor frame when IsDrawBorder is on; MyText centred in MyFont and MyForeColor
+    /// (ForeColor when MyForeColor is empty, grey when disabled).
     /// </summary>
     public class ButtonForPos : Button, ISupportInitialize
     {
         private Color _baseColor = Color.White;
-        private Color _beginColor = Color.White;
         private Color _borderColor = Color.Silver;
-        private Color _directionColor = Color.Transparent;
         private Color _myForeColor = Color.Empty;
-        private bool _isDirection, _isDrawBorder, _isGrass;
+        private bool _isDrawBorder;
         private Font _myFont;
         private string _myText = "";
 
         public Color BaseColor { get { return _baseColor; } set { _baseColor = value; Invalidate(); } }
-        public Color BeginColor { get { return _beginColor; } set { _beginColor = value; Invalidate(); } }
         public Color BorderColor { get { return _borderColor; } set { _borderColor = value; Invalidate(); } }
-        public Color DirectionColor { get { return _directionColor; } set { _directionColor = value; Invalidate(); } }
         public Color MyForeColor { get { return _myForeColor; } set { _myForeColor = value; Invalidate(); } }
-        public bool IsDirection { get { return _isDirection; } set { _isDirection = value; Invalidate(); } }
         public bool IsDrawBorder { get { return _isDrawBorder; } set { _isDrawBorder = value; Invalidate(); } }
-        public bool IsGrass { get { return _isGrass; } set { _isGrass = value; Invalidate(); } }
         public Font MyFont { get { return _myFont; } set { _myFont = value; Invalidate(); } }
         public string MyText { get { return _myText; } set { _myText = value; Invalidate(); } }
 
-        // Set by the designer files; the keys here show a single caption, so nothing draws with them.
+        // Set by the designer files; the keys here show a single caption on a plain face (IsGrass and
+        // IsDirection are always off), so nothing draws with them.
+        public Color BeginColor { get; set; }
+        public Color DirectionColor { get; set; }
+        public bool IsDirection { get; set; }
+        public bool IsGrass { get; set; }
         public Font UpFont { get; set; }
         public Font DownFont { get; set; }
         public Color? PriceColor { get; set; }
@@ -47,14 +44,8 @@ namespace PubVIP
             Graphics g = e.Graphics;
             Rectangle r = ClientRectangle;
             if (r.Width <= 0 || r.Height <= 0) return;
-            using (Brush face = IsGrass ? new LinearGradientBrush(r, BeginColor, BaseColor, LinearGradientMode.Vertical) : (Brush)new SolidBrush(BaseColor))
+            using (Brush face = new SolidBrush(BaseColor))
                 g.FillRectangle(face, r);
-            if (IsDirection)
-            {
-                int d = r.Height / 4;
-                using (Brush mark = new SolidBrush(DirectionColor))
-                    g.FillPolygon(mark, new[] { new Point(r.Right, r.Bottom - d), new Point(r.Right, r.Bottom), new Point(r.Right - d, r.Bottom) });
-            }
             if (IsDrawBorder)
                 using (Pen pen = new Pen(BorderColor))
                     g.DrawRectangle(pen, 0, 0, r.Width - 1, r.Height - 1);

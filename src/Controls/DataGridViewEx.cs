@@ -47,16 +47,11 @@ namespace PubVIP
         /// Back colour of the editable text columns.
         /// </summary>
         public Color Editcolor { get; set; } = Color.Snow;
-        /// <summary>
-        /// Enter moves to the next cell, as Tab does (when no OnEnterKeyDown handler takes it).
-        /// </summary>
-        public bool EnterToNextCell { get; set; }
-        /// <summary>
-        /// True while DataBind is binding, so handlers can skip the events the binding raises.
-        /// </summary>
-        public bool IsDataLoading { get; set; }
 
-        // Set by the designer files; every grid here has its footer off and its keys as they are.
+        // Set by the designer files and screens; every grid here has its footer off, its keys as they are
+        // (Enter stays the grid's own move unless OnEnterKeyDown takes it) and no handler that waits for binding.
+        public bool EnterToNextCell { get; set; }
+        public bool IsDataLoading { get; set; }
         public bool FooterVisible { get; set; }
         public int SummaryRowSpace { get; set; }
         public bool IsDefaultCmdKey { get; set; }
@@ -108,15 +103,7 @@ namespace PubVIP
         /// </summary>
         public void DataBind()
         {
-            IsDataLoading = true;
-            try
-            {
-                DataSource = DtSource;
-            }
-            finally
-            {
-                IsDataLoading = false;
-            }
+            DataSource = DtSource;
         }
 
         protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
@@ -133,14 +120,10 @@ namespace PubVIP
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if (keyData == Keys.Enter)
+            if (keyData == Keys.Enter && OnEnterKeyDown != null)
             {
-                if (OnEnterKeyDown != null)
-                {
-                    OnEnterKeyDown(this, new KeyEventArgs(keyData));
-                    return true;
-                }
-                if (EnterToNextCell) return ProcessTabKey(Keys.Tab);
+                OnEnterKeyDown(this, new KeyEventArgs(keyData));
+                return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);
         }

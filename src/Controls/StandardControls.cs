@@ -9,8 +9,7 @@ namespace PubVIP
 
     public class LabelEx : Label
     {
-        public LabelEx() { }
-        public LabelEx(IContainer container) : this() { container.Add(this); }
+        public LabelEx(IContainer container) { container.Add(this); }
 
         /// <summary>
         /// A free text the caller keeps with the label.
@@ -20,38 +19,32 @@ namespace PubVIP
 
     public class TextBoxEx : TextBox
     {
-        public TextBoxEx() { }
-        public TextBoxEx(IContainer container) : this() { container.Add(this); }
+        public TextBoxEx(IContainer container) { container.Add(this); }
     }
 
     public class CheckBoxEx : CheckBox
     {
-        public CheckBoxEx() { }
-        public CheckBoxEx(IContainer container) : this() { container.Add(this); }
+        public CheckBoxEx(IContainer container) { container.Add(this); }
     }
 
     public class RadioButtonEx : RadioButton
     {
-        public RadioButtonEx() { }
-        public RadioButtonEx(IContainer container) : this() { container.Add(this); }
+        public RadioButtonEx(IContainer container) { container.Add(this); }
     }
 
     public class NumericUpDownEx : NumericUpDown
     {
-        public NumericUpDownEx() { }
-        public NumericUpDownEx(IContainer container) : this() { container.Add(this); }
+        public NumericUpDownEx(IContainer container) { container.Add(this); }
     }
 
     public class GroupBoxEx : GroupBox
     {
-        public GroupBoxEx() { }
-        public GroupBoxEx(IContainer container) : this() { container.Add(this); }
+        public GroupBoxEx(IContainer container) { container.Add(this); }
     }
 
     public class ToolStripEx : ToolStrip
     {
-        public ToolStripEx() { }
-        public ToolStripEx(IContainer container) : this() { container.Add(this); }
+        public ToolStripEx(IContainer container) { container.Add(this); }
     }
 
     /// <summary>
@@ -60,8 +53,7 @@ namespace PubVIP
     /// </summary>
     public class ButtonEx : Button
     {
-        public ButtonEx() { }
-        public ButtonEx(IContainer container) : this() { container.Add(this); }
+        public ButtonEx(IContainer container) { container.Add(this); }
 
         protected override void OnPaint(PaintEventArgs e)
         {

@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Globalization;
 using System.Reflection;
 using System.Text;
 
@@ -22,9 +21,7 @@ namespace PubVIP.Properties
 
         private sealed class ByName : global::System.Resources.ResourceManager
         {
-            public override object GetObject(string name) { return GetObject(name, null); }
-
-            public override object GetObject(string name, CultureInfo culture)
+            public override object GetObject(string name)
             {
                 PropertyInfo property = typeof(Resources).GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic);
                 return property == null ? null : property.GetValue(null);

@@ -16,9 +16,9 @@ using System.Windows.Forms;
 
 namespace Microsoft.Reporting.WinForms
 {
-    public enum ProcessingMode { Local, Remote }
-    public enum DisplayMode { Normal, PrintLayout }
-    public enum ZoomMode { Percent, FullPage, PageWidth }
+    public enum ProcessingMode { Local }
+    public enum DisplayMode { PrintLayout }
+    public enum ZoomMode { FullPage }
 
     public class ReportParameter
     {
@@ -92,7 +92,6 @@ namespace Microsoft.Reporting.WinForms
     public class ReportViewer : UserControl
     {
         private readonly TextBox _text = new TextBox { Multiline = true, ReadOnly = true, WordWrap = false, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
-        private DisplayMode _displayMode;
 
         public ReportViewer()
         {
@@ -115,11 +114,10 @@ namespace Microsoft.Reporting.WinForms
         public void Reset()
         {
             LocalReport = new LocalReport(this);
-            ProcessingMode = ProcessingMode.Local;
             _text.Clear();
         }
 
-        public void SetDisplayMode(DisplayMode mode) { _displayMode = mode; }
+        public void SetDisplayMode(DisplayMode mode) { }
 
         internal void Render()
         {

@@ -45,27 +45,22 @@ namespace SqlSugar
         public List<T> ToList()
         {
             string cols = string.Join(",", SugarSql.Columns(typeof(T)).Select(p => "[" + p.Name + "]"));
-            return _ado.Query<T>("SELECT " + cols + " FROM " + _source + WhereSql, _pars.ToArray());
+            return _ado.Query<T>("SELECT " + cols + " FROM " + _source + SugarSql.Where(_wheres), _pars.ToArray());
         }
 
         /// <summary>Page pageIndex (from 1) of pageSize rows in the order given; total receives the count of all rows.</summary>
         public DataTable ToDataTablePage(int pageIndex, int pageSize, ref int total)
         {
-            total = Convert.ToInt32(_ado.GetScalar("SELECT COUNT(1) FROM " + _source + WhereSql, _pars.ToArray()));
+            total = Convert.ToInt32(_ado.GetScalar("SELECT COUNT(1) FROM " + _source + SugarSql.Where(_wheres), _pars.ToArray()));
             List<SugarParameter> pars = new List<SugarParameter>(_pars)
             {
                 new SugarParameter("@SugarRowBegin", (pageIndex - 1) * pageSize + 1),
                 new SugarParameter("@SugarRowEnd", pageIndex * pageSize)
             };
             DataTable dt = _ado.GetDataTable("SELECT * FROM (SELECT ROW_NUMBER() OVER(ORDER BY " + (_orderBy ?? "(SELECT 0)") + ") AS SugarRowIndex, * FROM "
-                + _source + WhereSql + ") SugarPageTable WHERE SugarRowIndex BETWEEN @SugarRowBegin AND @SugarRowEnd ORDER BY SugarRowIndex", pars.ToArray());
+                + _source + SugarSql.Where(_wheres) + ") SugarPageTable WHERE SugarRowIndex BETWEEN @SugarRowBegin AND @SugarRowEnd ORDER BY SugarRowIndex", pars.ToArray());
             if (dt.Columns.Contains("SugarRowIndex")) dt.Columns.Remove("SugarRowIndex");
             return dt;
-        }
-
-        private string WhereSql
-        {
-            get { return _wheres.Count == 0 ? "" : " WHERE " + string.Join(" AND ", _wheres); }
         }
     }
 
@@ -158,12 +153,12 @@ namespace SqlSugar
 
         /// <summary>
         /// Without entities: the SetColumns values where the Where holds. With entities: one UPDATE each, of the
-        /// chosen columns, where the Where holds or else where the table's primary key equals the entity's.
+        /// chosen columns (UpdateColumns), where the Where holds or else where the table's primary key equals the entity's.
         /// </summary>
         public int ExecuteCommand()
         {
             if (_entities.Count == 0)
-                return _ado.ExecuteCommand("UPDATE [" + _table + "] SET " + string.Join(",", _sets) + WhereSql(_wheres), _pars.ToArray());
+                return _ado.ExecuteCommand("UPDATE [" + _table + "] SET " + string.Join(",", _sets) + SugarSql.Where(_wheres), _pars.ToArray());
             int rows = 0;
             foreach (T entity in _entities)
             {
@@ -178,7 +173,7 @@ namespace SqlSugar
                     if (keys.Count == 0) throw new InvalidOperationException("Table " + _table + " has no primary key to update by.");
                     wheres = keys.Select(k => "[" + k + "] = " + SugarSql.Param(pars, typeof(T).GetProperty(k, SugarSql.Flags).GetValue(entity, null))).ToList();
                 }
-                rows += _ado.ExecuteCommand("UPDATE [" + _table + "] SET " + string.Join(",", sets) + WhereSql(wheres), pars.ToArray());
+                rows += _ado.ExecuteCommand("UPDATE [" + _table + "] SET " + string.Join(",", sets) + SugarSql.Where(wheres), pars.ToArray());
             }
             return rows;
         }
@@ -190,15 +185,8 @@ namespace SqlSugar
                 object cols = _columnsOf(entity);
                 return cols.GetType().GetProperties().Select(p => new KeyValuePair<string, object>(p.Name, p.GetValue(cols, null)));
             }
-            IEnumerable<PropertyInfo> props = _columns != null
-                ? _columns.Select(c => typeof(T).GetProperty(c, SugarSql.Flags))
-                : SugarSql.Columns(typeof(T)).Where(p => !_ado.Keys(_table)[1].Contains(p.Name));
-            return props.Select(p => new KeyValuePair<string, object>(p.Name, p.GetValue(entity, null)));
-        }
-
-        private static string WhereSql(List<string> wheres)
-        {
-            return wheres.Count == 0 ? "" : " WHERE " + string.Join(" AND ", wheres);
+            return _columns.Select(c => typeof(T).GetProperty(c, SugarSql.Flags))
+                .Select(p => new KeyValuePair<string, object>(p.Name, p.GetValue(entity, null)));
         }
     }
 
@@ -221,8 +209,7 @@ namespace SqlSugar
 
         public int ExecuteCommand()
         {
-            return _ado.ExecuteCommand("DELETE FROM [" + typeof(T).Name + "]"
-                + (_wheres.Count == 0 ? "" : " WHERE " + string.Join(" AND ", _wheres)), _pars.ToArray());
+            return _ado.ExecuteCommand("DELETE FROM [" + typeof(T).Name + "]" + SugarSql.Where(_wheres), _pars.ToArray());
         }
     }
 
@@ -238,6 +225,12 @@ namespace SqlSugar
                 .Where(p => p.CanRead && p.GetIndexParameters().Length == 0)
                 .Where(p => !p.GetCustomAttributes(typeof(SugarColumnAttribute), true).Cast<SugarColumnAttribute>().Any(a => a.IsIgnore))
                 .ToList();
+        }
+
+        /// <summary>" WHERE a AND b ...", or "" without conditions.</summary>
+        internal static string Where(List<string> wheres)
+        {
+            return wheres.Count == 0 ? "" : " WHERE " + string.Join(" AND ", wheres);
         }
 
         /// <summary>Adds the value as a new parameter and returns its name.</summary>
