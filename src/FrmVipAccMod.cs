@@ -637,14 +637,16 @@ namespace PubVIP
             {
                 return;
             }
-            // Captured before SetDefaultValue, which clears txtPhone along with every other input.
+            // Captured before SetDefaultValue, which clears txtPhone and txtVipNo along with every
+            // other input.
             string strMobile = this.txtPhone.Text;
+            string strVipNo = this.txtVipNo.Text;
             //当会员卡文本框无内容时则清空界面初始化
             this.SetDefaultValue();
 
-            if (!string.IsNullOrEmpty(this.txtVipNo.Text) && string.IsNullOrEmpty(strMobile))
+            if (!string.IsNullOrEmpty(strVipNo) && string.IsNullOrEmpty(strMobile))
             {
-                strMobile = this.txtVipNo.Text;
+                strMobile = strVipNo;
             }
             if (string.IsNullOrEmpty(strMobile))
             {

@@ -1404,7 +1404,7 @@ namespace PubVIP
             }
             string tempVip = "";
             if (GFunc.MsgCheck() != "-1")
-                tempVip = GFunc.GetCardID();
+                tempVip = GFunc.GetCardID(true);
             else
                 tempVip = "-1";
             // An empty read means a blank card, and writing goes on without asking. "-1" aborts

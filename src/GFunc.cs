@@ -340,9 +340,9 @@ namespace PubVIP
         /// 获取卡ID
         /// </summary>
         /// <returns></returns>
-        internal static string GetCardID()
+        internal static string GetCardID(bool blankCard = false)
         {
-            return GReader.GetCardID();
+            return GReader.GetCardID(blankCard);
         }
 
         internal static bool SetCardId(string vipNo)

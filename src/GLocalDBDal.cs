@@ -267,10 +267,11 @@ namespace PubVIP
 					             sale_qty = ifnull(sale_qty,0) + 1,
 					             sum_surplusnum = ifnull(sum_surplusnum,0) + @totalPoints,
                                  sale_sumamt = ifnull(sale_sumamt,0) + @sale_amt
-				                  where vip_no = @cardid";
+				                  where vip_no = @cardid and branch_no = @branch_no";
 
             SQLiteParameter[] parameter = new SQLiteParameter[] { 
                     new SQLiteParameter("@cardid", cardID),
+                                new SQLiteParameter("@branch_no", branchNo),
                                 new SQLiteParameter("@totalPoints",totalPoints),
                                 new SQLiteParameter("@sale_amt", saleAmt) };
             return _sqliteHelp.ExecuteSql(upSQL, parameter);            

@@ -13,13 +13,16 @@ namespace PubVIP
         /// <summary>
         /// 读卡
         /// </summary>
+        /// <param name="blankCard">写卡时为True：空白卡返回""</param>
         /// <returns>VIP卡号</returns>
-        public static string GetCardID()
+        public static string GetCardID(bool blankCard = false)
         {
             string str = "";
             try
             {
                 str = GVip.CardReadWirter.GetCardId();
+                if (blankCard && string.IsNullOrEmpty(str))
+                    return "";
             }
             catch (Exception ex)
             {

@@ -61,14 +61,14 @@ namespace PubVIP
                 if (returnValue > 0)
                 {
                     decimal balanceAmt = 0;
-                    // Type "3" and every type other than "6" use after_num as the balance change.
-                    // Type "6" uses 0, so it never reaches SetVipNoRedualAmt.
+                    // Only type "3" (points into stored value) uses after_num as the balance
+                    // change. Every other type uses 0, so it never reaches SetVipNoRedualAmt.
                     if (model.oper_type == "3")
                         balanceAmt = model.after_num;
                     else if (model.oper_type == "6")
                         balanceAmt = 0;
                     else
-                        balanceAmt = model.after_num;
+                        balanceAmt = 0;
                     if (model.oper_type != "6" && balanceAmt != 0)
                         if (!_gvipDal.SetVipNoRedualAmt(model.vip_no, balanceAmt))
                             LogWriter.WriteLog("会员卡[" + model.vip_no + "]积分支付扣减余额更新失败！", true);

@@ -4,7 +4,7 @@ using System.Data;
 namespace PubVIP
 {
     /// <summary>
-    /// 会员档案业务类：每个方法交给同名的 GVipInfoDal 方法
+    /// 会员档案业务类：每个方法交给同名的 GVipInfoDal 方法，会员列表的手机号解密后返回
     /// </summary>
     internal class GVipInfoBll
     {
@@ -15,7 +15,20 @@ namespace PubVIP
         /// </summary>
         internal DataTable GetVipInfoDt(string value, bool scan)
         {
-            return _gvipDal.GetVipInfoDt(value, scan);
+            // 手机号解密，同 GLocalDBBll.GetVipInfoDt
+            DataTable vipInfoDt = _gvipDal.GetVipInfoDt(value, scan);
+            if (vipInfoDt != null)
+            {
+                foreach (DataRow row in vipInfoDt.Rows)
+                {
+                    string decStr = SISString.TryStr(row["vip_mobile"]);
+                    if (!string.IsNullOrEmpty(decStr))
+                    {
+                        row["vip_mobile"] = GFunc.StrDeccryptPhone(decStr);
+                    }
+                }
+            }
+            return vipInfoDt;
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace PubVIP
             switch (txtId)
             {
                 #region
+                case "#0110": { result = "未读到卡号！"; break; }
                 case "#0301": { result = "开始进入系统"; break; }
                 case "#0302": { result = "收银员:{0} 时间:{1}"; break; }
                 case "#0303": { result = "当前收银员没有<{0}>权限，请输入授权。"; break; }

@@ -900,9 +900,9 @@ namespace PubVIP
                     SqliteDal szDal = new SqliteDal(spCont.sqliteHelp);
                     DBHelper.SetSqlConn();
 
-                    // Cloud mode downloads only the rule tables (flags 2 and 3). Types, profiles
-                    // and deletions come from the server path only. PLUS data is downloaded in
-                    // both modes.
+                    // Cloud mode downloads only the rule tables (flags 2 and 3). Types, profiles,
+                    // points balances and deletions come from the server path only. PLUS data is
+                    // downloaded in both modes.
                     if (spCont.Gparam.Yun_YesOrNo == "1")
                     {
                         if (parm.grantString.Substring(2, 1) == "1")
@@ -956,7 +956,12 @@ namespace PubVIP
                             LogWriter.WriteLog("会员积分规则set下载结束", false);
                         }
 
-
+                        if (parm.grantString.Substring(4, 1) == "1")
+                        {
+                            LogWriter.WriteLog("会员积分汇总下载开始", false);
+                            szDal.DownLoadVipAccSum(spCont.Gparam.BranchNo);
+                            LogWriter.WriteLog("会员积分汇总下载结束", false);
+                        }
 
 
                     }
@@ -4091,7 +4096,7 @@ namespace PubVIP
                         }
                         // A plan that is missing or has an empty plan number is only logged. The
                         // sale continues without any rebate.
-                        if (plan == null || (plan != null && plan.plus_planno.Length < 1))
+                        if (plan == null || string.IsNullOrEmpty(plan.plus_planno))
                         {
                             LogWriter.WriteLog("当前生效方案信息未查询到，已过期或已终止！", false);
                         }

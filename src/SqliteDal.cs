@@ -802,10 +802,9 @@ namespace PubVIP
                 {
                     foreach (DataRow dr in dt.Rows)
                     {
-                        // Deletes by vip_no alone, which removes every local branch row for that
-                        // member before the insert.
-                        string strsql = "delete from t_zt_vip_acc_sum where vip_no = '{0}' ";
-                        strsql = string.Format(strsql.ToString(), dr["vip_no"].ToString().Replace("'", "''"));
+                        // Deletes the member's row for this branch before the insert.
+                        string strsql = "delete from t_zt_vip_acc_sum where vip_no = '{0}' and branch_no = '{1}' ";
+                        strsql = string.Format(strsql.ToString(), dr["vip_no"].ToString().Replace("'", "''"), dr["branch_no"].ToString().Replace("'", "''"));
 
                         this._sqliteHelp.ExecuteSql(strsql, null, tran);
 

@@ -123,7 +123,8 @@ namespace PosHost
                 "PromPOSVIPCancelAccPay: " + m.PromPOSVIPCancelAccPay(accPay)));
             add("PromPOSPlusVIPPurchase", () => m.PromPOSPlusVIPPurchase(J(new POSPlusVIPGM { vipNo = Vip, vipName = "Ann", mobile = "13800138000",
                 vipType = "01", saleMan = Oper, shiftNo = "1", flownoRand = Flow })));
-            add("PromDownVipInfo", () => Lines("PromDownVipInfo: " + m.PromDownVipInfo(grant), "PromUpVipInfo: " + m.PromUpVipInfo(grant)));
+            add("PromDownVipInfo", () => Lines("PromDownVipInfo: " + m.PromDownVipInfo(J(new PromSetClass { grantString = "11111" })),
+                "PromUpVipInfo: " + m.PromUpVipInfo(grant)));
             add("PromPOSGetVipInfo", () => Lines("PromPOSGetVipInfo: " + m.PromPOSGetVipInfo(Vip), "PromPOSVipPrice: " + m.PromPOSVipPrice(Vip),
                 "PromPOSGetVipDayDis: " + m.PromPOSGetVipDayDis(Vip), "PromPOSGetVipType: " + m.PromPOSGetVipType(),
                 "ProPOSGetSystem: " + m.ProPOSGetSystem("VIPTYPE", "use_pub_yunvip")));

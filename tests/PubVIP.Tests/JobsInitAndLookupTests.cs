@@ -161,6 +161,16 @@ namespace PubVIP.Tests
         }
 
         [Fact]
+        public void SalePointsOnTheTillGoIntoTheSaleBranchRowOnly()
+        {
+            PromManager m = TillWithMember();
+            Local.ExecuteSql("insert into t_zt_vip_acc_sum(vip_no,branch_no,sum_surplusnum) values('V1','0002',10)");
+            m.PromPOSCountVipAcc(Sale(), Pays(), "V1");
+            Assert.Equal(10m, Count("select sum_surplusnum from t_zt_vip_acc_sum where branch_no = '0002'"));
+            Assert.Equal(52m, JsonConvert.DeserializeObject<t_zt_vip_info>(TestHost.Result(m.PromPOSGetVipInfo("V1")).ErrorMessage).acc_integral);
+        }
+
+        [Fact]
         public void SalePointsOnTheServerGiveNothingForAnUnknownMember()
         {
             PromManager m = TestHost.Init(true);
@@ -181,6 +191,17 @@ namespace PubVIP.Tests
 
             Assert.Equal("-5.00", TestHost.Result(m.PromPOSPlusVipSaleSum(Sale("B"), "V1", "F1")).ErrorMessage);
             Assert.Equal("该会员未购买PLUS会员！", TestHost.Result(m.PromPOSPlusVipSaleSum(Sale(), "V9", "")).ErrorMessage);
+        }
+
+        [Fact]
+        public void PlusSalesOnTheTillUnderAStoppedPlanAreCountedWithoutRebate()
+        {
+            PromManager m = TillWithMember();
+            Local.ExecuteSql("update t_zt_vip_plusplan set stop_flag = '1'");
+            ResultClass r = TestHost.Result(m.PromPOSPlusVipSaleSum(Sale(), "V1", ""));
+            Assert.Equal(("1", ""), (r.ErrorCode, r.ErrorMessage));
+            Assert.Equal(0m, Count("select count(*) from t_zt_vip_savgiv_flow"));
+            Assert.Equal("100.00", TestHost.Result(m.PromPOSGetPlusVipMonthSale("V1", "sale_amt")).ErrorMessage);
         }
 
         [Fact]
