@@ -5,11 +5,18 @@
 set -e
 cd "$(dirname "$0")"
 need=""
-for p in mono-complete xvfb xauth gcc libssl-dev fonts-wqy-microhei; do dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"; done
+for p in mono-complete xvfb xauth gcc libssl-dev fonts-wqy-microhei fonts-arphic-uming; do dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"; done
 if [ -n "$need" ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null
 fi
+# the forms ask for 宋体; without it Mono's labels get a font taller than their fixed height and draw nothing
+alias=/etc/fonts/conf.d/65-pubvip-songti.conf
+[ -f $alias ] || cat > $alias <<'XML'
+<?xml version="1.0"?>
+<!DOCTYPE fontconfig SYSTEM "fonts.dtd">
+<fontconfig><alias binding="strong"><family>宋体</family><prefer><family>AR PL UMing CN</family></prefer></alias></fontconfig>
+XML
 # the native stand-ins (stubs/native); src/PubVIP.csproj copies them beside the assemblies, where Mono finds them by name
 nat=stubs/native; mkdir -p $nat/bin
 gcc -shared -fPIC -O2 -o $nat/bin/libkernel32.so $nat/kernel32.c

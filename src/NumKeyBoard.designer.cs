@@ -176,7 +176,7 @@ namespace PubVIP
             this.tableLayoutPanelEx1.Controls.Add(this.buttonForPos8, 2, 1);
             this.tableLayoutPanelEx1.Controls.Add(this.buttonForPos9, 3, 1);
             this.tableLayoutPanelEx1.Controls.Add(this.buttonForPos10, 4, 1);
-            this.tableLayoutPanelEx1.Controls.Add(this.buttonForPos14, 2, 2);
+            this.tableLayoutPanelEx1.Controls.Add(this.buttonForPos14, 3, 2);
             this.tableLayoutPanelEx1.Controls.Add(this.buttonForPos15, 4, 2);
             this.tableLayoutPanelEx1.Controls.Add(this.buttonForPos13, 2, 2);
             this.tableLayoutPanelEx1.Controls.Add(this.buttonForPos12, 1, 2);

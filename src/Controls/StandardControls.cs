@@ -49,7 +49,7 @@ namespace PubVIP
 
     /// <summary>
     /// A skinned button: the forms give it a transparent ForeColor, and then it draws its caption
-    /// itself, in the control text colour (grey when disabled).
+    /// itself, in the control text colour; a disabled one keeps the grey caption the base draws.
     /// </summary>
     public class ButtonEx : Button
     {
@@ -58,8 +58,8 @@ namespace PubVIP
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (ForeColor.A == 0)
-                TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? SystemColors.ControlText : SystemColors.GrayText,
+            if (ForeColor.A == 0 && Enabled)
+                TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, SystemColors.ControlText,
                     TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordBreak);
         }
     }
