@@ -62,14 +62,10 @@ namespace PubVIP
                 {
                     decimal balanceAmt = 0;
                     // Only type "3" (points into stored value) uses after_num as the balance
-                    // change. Every other type uses 0, so it never reaches SetVipNoRedualAmt.
+                    // change. Every other type keeps 0, so it never reaches SetVipNoRedualAmt.
                     if (model.oper_type == "3")
                         balanceAmt = model.after_num;
-                    else if (model.oper_type == "6")
-                        balanceAmt = 0;
-                    else
-                        balanceAmt = 0;
-                    if (model.oper_type != "6" && balanceAmt != 0)
+                    if (balanceAmt != 0)
                         if (!_gvipDal.SetVipNoRedualAmt(model.vip_no, balanceAmt))
                             LogWriter.WriteLog("会员卡[" + model.vip_no + "]积分支付扣减余额更新失败！", true);
                     return returnValue;
