@@ -1370,7 +1370,7 @@ namespace PubVIP
                 vipState = SISString.TryStr(_gvipBll.GetVipState(vipNo, "send_flag"));
                 if (vipState == "1")
                 {
-                    MsgBox.Show(Language.GetString("#0466"));
+                    MsgBox.Show(Language.GetString("#0467"));
                     return false;
                 }
             }
