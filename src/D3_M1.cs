@@ -106,9 +106,10 @@ namespace PubVIP
         }
 
         private bool _IsRwPassEmpty = false;
+        private Int32 _CurIcdev = -1;
         private void PrepareRwCard() 
         {
-            Int32 icdev = dc_init(_PortNum, _BaudRate);
+            Int32 icdev = _CurIcdev;
             if (icdev < 0)
                 throw new ApplicationException("读写器初始化失败");
 
@@ -151,7 +152,7 @@ namespace PubVIP
         /// <returns></returns>
         public string GetCardId()
         {
-            Int32 icdev = dc_init(_PortNum, _BaudRate);
+            Int32 icdev = _CurIcdev = dc_init(_PortNum, _BaudRate);
             StringBuilder sb = new StringBuilder();
             try
             {
@@ -184,7 +185,7 @@ namespace PubVIP
         public bool SetCardId(string cardId)
         {
             bool bf = false;
-            Int32 icdev = dc_init(_PortNum, _BaudRate);
+            Int32 icdev = _CurIcdev = dc_init(_PortNum, _BaudRate);
             try
             {
                 PrepareRwCard();
@@ -215,7 +216,7 @@ namespace PubVIP
         /// <returns></returns>
         public decimal GetCardAmt()
         {
-            Int32 icdev = dc_init(_PortNum, _BaudRate);
+            Int32 icdev = _CurIcdev = dc_init(_PortNum, _BaudRate);
             decimal amt = 0;
             try
             {
@@ -249,7 +250,7 @@ namespace PubVIP
         /// <param name="amount"></param>
         public void SetCardAmt(string cardId, decimal amount)
         {
-            Int32 icdev = dc_init(_PortNum, _BaudRate);
+            Int32 icdev = _CurIcdev = dc_init(_PortNum, _BaudRate);
             try
             {
                 PrepareRwCard();
