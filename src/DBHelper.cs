@@ -470,6 +470,7 @@ namespace PubVIP
 
 
 
+            bool wasOpen = _conn != null && _conn.State == ConnectionState.Open;
             try
             {
                 // Both GetData(string) overloads delegate here with PageIndex 0 and PageNum -1,
@@ -503,10 +504,10 @@ namespace PubVIP
             }
             finally
             {
-                // The shared connection is closed after every call, even one that found it already
-                // open. A transaction begun with BeginSQLTrans on _conn would have its connection
-                // closed underneath it.
-                if (_conn != null)
+                // The shared connection is closed only when this call opened it. A connection that
+                // was already open, for example one holding a transaction begun with
+                // BeginSQLTrans, is left open.
+                if (_conn != null && !wasOpen)
                 {
                     _conn.Close();
                 }
