@@ -72,7 +72,7 @@ namespace PubVIP
 
 
         /// <summary>
-        /// The ColumnControl and status constructors never assign this, so they leave the enum's
+        /// The ColumnControl constructors never assign this, so they leave the enum's
         /// zero value here.
         /// </summary>
         private AlignmentMethod _direction;
@@ -489,6 +489,8 @@ namespace PubVIP
         public DataColumnParm(string columnName, string headText, int width,AlignmentMethod direction ,bool isStatus, string statusText)
         {
             _columnName = columnName;
+            _width = width;
+            _direction = direction;
             _headText = headText;
             _isStatus = isStatus;
             _statusText = statusText;
@@ -497,6 +499,8 @@ namespace PubVIP
         public DataColumnParm(string columnName, string headText, int width, AlignmentMethod direction, bool isStatus, string statusText,bool isPrint)
         {
             _columnName = columnName;
+            _width = width;
+            _direction = direction;
             _headText = headText;
             _isStatus = isStatus;
             _statusText = statusText;
