@@ -237,6 +237,10 @@ namespace PubVIP
                         }
                     }
                 }
+                if (first)
+                {
+                    sb.Append("NULL");
+                }
                 sb.Append(") ");
             }
             // Only the first OrderBy column is used.
