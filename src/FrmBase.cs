@@ -146,6 +146,7 @@ namespace PubVIP
             int headcol = 0;
             for (int listno = 0; listno < svifstr.Length; listno++)
             {
+                headcol = -1;
                 foreach (DataColumnParm li in grid.ListColumn)
                 {
                     if (li.ColumnName == sclistr[listno])
@@ -154,6 +155,7 @@ namespace PubVIP
                         break;
                     }
                 }
+                if (headcol < 0) continue;
                 DataColumnParm liec = grid.ListColumn[headcol] as DataColumnParm;
                 // These settings are written back into the shared DataColumnParm, so later
                 // rebuilds and printing see the user's choices.
@@ -517,6 +519,14 @@ namespace PubVIP
             labels[2].Dock = DockStyle.Right;
             labels[1].Dock = DockStyle.Top;
             labels[3].Dock = DockStyle.Bottom;
+            labels[0].MouseDown += BorderMouseDown;
+            labels[1].MouseDown += BorderMouseDown;
+            labels[2].MouseDown += BorderMouseDown;
+            labels[3].MouseDown += BorderMouseDown;
+            labels[0].MouseMove += WMouseMove;
+            labels[1].MouseMove += NMouseMove;
+            labels[2].MouseMove += EMouseMove;
+            labels[3].MouseMove += SMouseMove;
             UpdateBorder();
         }
 
