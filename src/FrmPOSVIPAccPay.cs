@@ -516,7 +516,12 @@ namespace PubVIP
                         this.lbRule.Text = "可以使用 " + AccRule.ToString("0.00") + " 积分兑换 " + AccAmt.ToString("0.00") + " 元";
                     }
                     else
+                    {
+                        _accVipNo = "";
+                        lbVipNo.Text = "";
+                        txtRuleAmt.Text = "0.00";
                         return;
+                    }
                 }
                 else
                 {
@@ -530,6 +535,8 @@ namespace PubVIP
                     SignAmt = decimal.Parse(_gTypeBll.GetVipTypeColumnData("max_jf_amt", viInfo.type_no));
                     DayAmt = decimal.Parse(_gTypeBll.GetVipTypeColumnData("daymax_jf_amt", viInfo.type_no));
                 }
+                // The money amount is worked out again with the new card's ratio and limits.
+                txtPayAcc_TextChanged(null, null);
             }
             catch (Exception err)
             {
