@@ -383,10 +383,17 @@ namespace PubVIP
                 acc = gvipBll.GetVipAccNum(txtVipNo.Text.Trim());
             } 
             
-            // Zero or less on re-read means the points were already used, so the form is reset.
+            // Zero or less on re-read means the points were already used, and a balance that
+            // differs from the queried one means it changed, so the form is reset.
             if (acc <= 0)
             {
                 MsgBox.Show("此卡剩余积分此时已为零，不能转储值！可能已被其他用户刚转过储值！");
+                InitFrm();
+                return;
+            }
+            if (acc != nudVipAcc.Value)
+            {
+                MsgBox.Show("此卡积分已变动，请重新查询后再转储值！");
                 InitFrm();
                 return;
             }
@@ -446,7 +453,11 @@ namespace PubVIP
                     else
                     {
                         // In local mode this applies the flow record to the card balance.
-                        if (gVipABll.SetVipAccNum(gModel) <= 0) return;
+                        if (gVipABll.SetVipAccNum(gModel) <= 0)
+                        {
+                            MsgBox.Show("转储值失败！写积分异常，请重试！");
+                            return;
+                        }
                     }
 
                     MsgBox.Show("转储值成功！");
@@ -459,10 +470,18 @@ namespace PubVIP
 
                     this.btnToSavAmt.Enabled = true;
                 }
+                else
+                {
+                    MsgBox.Show("转储值失败！写积分流水异常，请重试！");
+                }
             }
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                this.btnToSavAmt.Enabled = true;
             }
         }
 
@@ -724,7 +743,8 @@ namespace PubVIP
 
             this.nudVipAcc.Value = vipModel.acc_integral;
             this.nudVipAmt.Value = vipModel.residual_amt;
-            // Tag is set last, only after every check has passed.
+            // Tag is set last, after every card check has passed, and is cleared again when the
+            // points cannot be converted.
             this.txtQVipNo.Tag = vipModel.vip_no; //记忆查询得到的实际卡号
 
             #endregion
@@ -738,12 +758,14 @@ namespace PubVIP
                 nudThisAcc.Value = vipModel.acc_integral;
                 nudSupAcc.Value = vipModel.acc_integral;
                 nudVipRedAmt.Value = vipModel.residual_amt;
+                this.txtQVipNo.Tag = null;
                 return;
             }
 
 
             if (Math.Round(vipModel.acc_integral / toAcc, 4) * toAmt > 1000000 && btnToSavAmt.Enabled)
             {
+                this.txtQVipNo.Tag = null;
                 nudThisAcc.Focus();
                 nudThisAcc.Select(0, nudThisAcc.Value.ToString().Length);
                 MsgBox.Show("本次积分转储值金额太大，不能转存，请重试！");
