@@ -59,13 +59,14 @@ namespace PubVIP
         string SavVipQuery = string.Empty;
         #region 样式
         /// <summary>
-        /// Leaves the default grants, an empty query mode and QueryValues unset.
+        /// Leaves the default grants and an empty query mode; QueryValues gets its one entry.
         /// </summary>
         public FrmVipCard()
         {
             InitializeComponent();
 
             _spCont = SpContext.GetMcContext();
+            QueryValues = new List<string>() { string.Empty };
         }
 
         /// <summary>
@@ -158,6 +159,7 @@ namespace PubVIP
                     btnQuery_Click(null, null);
                     break;
                 case Keys.F6:
+                    if (!tlTitle.Items["tliSave"].Enabled) return;
                     btnSave_Click(null, null);
                     break;
                 case Keys.F9:
@@ -210,6 +212,12 @@ namespace PubVIP
             {
                 tlTitle.Items["tliReadIC"].Enabled = false;
                 tlTitle.Items["tliSend"].Enabled = false;
+            }
+            //查询模式不可写卡、保存
+            if (_grantString.Substring(2, 1) == "0")
+            {
+                tlTitle.Items["tliSend"].Enabled = false;
+                tlTitle.Items["tliSave"].Enabled = false;
             }
         }
 

@@ -127,6 +127,20 @@ namespace PubVIP.Tests
             boxes = Run<FrmVipSavingAdd>(() => result = Result(mgr.VipSavingAdd("{\"grantString\":\"011\"}")));
             Assert.Equal("1", result.ErrorCode);
             Assert.Equal(new[] { "您没有打开中台会员充值的权限！请于管理员联系！" }, boxes);
+
+            // a query-only desk (third flag 0) neither saves nor writes a card by its keys
+            string card = UseD3Reader("8800123");
+            try
+            {
+                boxes = Run<FrmVipCard>(() => mgr.POSVipCard("{\"grantString\":\"110\"}", "QueryICD"), f =>
+                {
+                    foreach (Keys key in new[] { Keys.F6, Keys.F2 })
+                        Member(f, "FrmVipCard_KeyDown", null, new KeyEventArgs(key));
+                    Click(f, "tliClose");
+                }, PutCardOn);
+                Assert.Empty(boxes);
+            }
+            finally { DropD3Reader(card); }
         }
 
         [Fact]
