@@ -126,7 +126,7 @@ namespace PubVIP
                 v.start_date = SISString.TryDateTime(dr["start_date"]);
                 v.end_date = SISString.TryDateTime(dr["end_date"]);
                 v.vip_pwd = SISString.TryStr(dr["vip_pwd"]).Trim();
-                v.residual_amt = SISString.TryDec(v.residual_amt);
+                v.residual_amt = SISString.TryDec(dr["residual_amt"]);
 
                 return v;
             }
