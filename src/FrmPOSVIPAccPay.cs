@@ -140,14 +140,14 @@ namespace PubVIP
             {
                 // In card input mode the timer wipes the card box on every tick while the box has
                 // focus, so a number must arrive and be submitted within one interval. The
-                // interval is in milliseconds, and a setting of zero or below falls back to 600.
+                // setting is in seconds, and a setting of zero or below falls back to 600.
                 string saveCardTime = GFunc.SIIniFile.GetLocalSysParam("pos", "saveCardClearTime", "600", _spCont.Gparam.IniFilePath);
                 int diffTime = SISString.TryInt(saveCardTime, 600);
                 if (diffTime <= 0)
                 {
                     diffTime = 600;
                 }
-                this.timer1.Interval = diffTime;
+                this.timer1.Interval = diffTime * 1000;
                 this.timer1.Enabled = true;
             }
             else

@@ -925,7 +925,7 @@ namespace PubVIP
                 {
                     num = 600;
                 }
-                this.timer1.Interval = num;
+                this.timer1.Interval = num * 1000;
                 this.timer1.Enabled = true;
             }
             if (GFunc.GetSysValue(GFunc.SysType, "cardpay_by_phone") == "1")

@@ -113,15 +113,15 @@ namespace PubVIP
             // 表示是否输入卡号
             if (_spCont.Gparam.VipNOInput)
             {
-                // The interval defaults to 600 and falls back to 600 when zero or negative.
-                // Timer.Interval is in milliseconds, so 600 means 0.6 seconds between ticks.
+                // The interval defaults to 600 and falls back to 600 when zero or negative. The
+                // setting is in seconds and Timer.Interval is in milliseconds, so it is scaled by 1000.
                 string timeOut = GFunc.SIIniFile.GetLocalSysParam("pos", "saveCardClearTime", "600", _spCont.Gparam.IniFilePath);
                 int iTimeOut = SISString.TryInt(timeOut, 600);
                 if (iTimeOut <= 0)
                 {
                     iTimeOut = 600;
                 }
-                this.timer1.Interval = iTimeOut;
+                this.timer1.Interval = iTimeOut * 1000;
                 this.timer1.Enabled = true;
             }
             else

@@ -82,9 +82,9 @@ namespace PubVIP
                 {
                     time = 600;
                 }
-                // Timer.Interval is in milliseconds, so the default 600 clears the focused box
-                // every 0.6 s. Zero or negative settings fall back to 600.
-                timer1.Interval = time;
+                // The setting is in seconds and Timer.Interval is in milliseconds, so the value is
+                // scaled by 1000. Zero or negative settings fall back to 600.
+                timer1.Interval = time * 1000;
                 timer1.Enabled = true;
             }
             #endregion

@@ -114,15 +114,15 @@ namespace PubVIP
             if (NoInputVipNo)
             {
 
-                // Timer intervals are in milliseconds. A missing, non-numeric, zero or negative
-                // setting becomes 600.
+                // The setting is in seconds and timer intervals are in milliseconds. A missing,
+                // non-numeric, zero or negative setting becomes 600.
                 string SaveTime = GFunc.SIIniFile.GetLocalSysParam("pos", "saveCardClearTime", "600", _spCon.Gparam.IniFilePath);
                 int interval = SISString.TryInt(SaveTime, 600);
                 if (interval <= 0)
                 {
                     interval = 600;
                 }
-                this.timer1.Interval = interval;
+                this.timer1.Interval = interval * 1000;
                 this.timer1.Enabled = true;
             }
             // 初始化工具栏
