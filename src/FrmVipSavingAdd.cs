@@ -530,6 +530,7 @@ namespace PubVIP
                 vipSavingMod.flow_no = flow_no;
                 //待添加赠送明细list
                 List<t_zt_vip_savgiv_flow> addGiftList = new List<t_zt_vip_savgiv_flow>();
+                ZXAdd = false;
                 if (dgvVipDis.RowCount > 0)
                 {
                     int i = 1;
@@ -619,9 +620,8 @@ namespace PubVIP
                     // record into oper_type "6" and replaces its memo.
                     if (isAddFlag)
                     {
-                        // ZXAdd is a field, and this class never sets it back to false. Once one
-                        // top-up on this form builds a special-purpose row, later positive top-ups
-                        // on the same form also skip the cloud save.
+                        // ZXAdd is cleared at the start of each top-up, so only a top-up that
+                        // builds a special-purpose row skips the cloud save.
                         ZXAdd = true;
                         t_zt_vip_savgiv_flow SavgiveMod = new t_zt_vip_savgiv_flow();
                         SavgiveMod.vip_no = vipSavingMod.vip_no;
@@ -656,6 +656,7 @@ namespace PubVIP
                  // the special-purpose text.
                  vipSavingMod.memo += tradeNo;
                 decimal vipRedualAmt = 0;
+                bool writeIC = false;
                 /// IC+
                 if (_spCon.Gparam.VipSavCardType == "1" && this.ReadIC && _spCon.Gparam.ICInitBool)
                 {
@@ -669,11 +670,7 @@ namespace PubVIP
                         vipRedualAmt = this._gvipBll.GetVipNoRedualAmt(vipSavingMod.vip_no);
                     }
                     vipRedualAmt = vipRedualAmt + vipSavingMod.add_amt + redAmt;
-                    //写入IC 
-                    if (GFunc.MsgCheck() != "-1")
-                    {
-                        GFunc.SetCardAmt(vipSavingMod.vip_no, vipRedualAmt);
-                    }
+                    writeIC = true;
                     this.ReadIC = false;
                 }
                 //插入充值记录，更新会员余额，插入赠送充值纪录,
@@ -702,6 +699,11 @@ namespace PubVIP
                 if (addGiftList.Count > 0)
                 {
                     controlBool = gVipSBll.SaveVipSavingZXAdd(addGiftList);
+                    if (!controlBool)
+                    {
+                        MsgBox.Show("充值失败！");
+                        return;
+                    }
                 }
 
                 t_rm_payflow payFlow = null;
@@ -736,6 +738,11 @@ namespace PubVIP
 
                 if (controlBool)
                 {
+                    //写入IC 
+                    if (writeIC && GFunc.MsgCheck() != "-1")
+                    {
+                        GFunc.SetCardAmt(vipSavingMod.vip_no, vipRedualAmt);
+                    }
                     if (EventActionDown != null)
                     {
                         ResponsePOSVipPayCharge ret_vip = new ResponsePOSVipPayCharge();
@@ -1279,11 +1286,17 @@ namespace PubVIP
             vipNo = vipNo.Trim();
             txtVipNoSel.Text = vipNo;
             // ReadIC is held false while the lookup runs. This stops btnQuery_Click from comparing
-            // against the previous card, and afterwards the loaded card is marked as read from the
-            // chip.
+            // against the previous card, and afterwards the card is marked as read from the chip
+            // only if the lookup loaded it.
+            object prevTag = txtVipNo.Tag;
+            txtVipNo.Tag = null;
             this.ReadIC = false;
             this.txtVipNoSel_Leave(null, null);
-            this.ReadIC = true;
+            this.ReadIC = txtVipNo.Tag != null;
+            if (txtVipNo.Tag == null)
+            {
+                txtVipNo.Tag = prevTag;
+            }
         }
         #endregion
 

@@ -213,6 +213,19 @@ namespace PubVIP.Tests
             Assert.Empty(events);
         }
 
+        // The card read looks the member up, which the empty database cannot answer: loadedByRead stands for a lookup
+        // that loaded the member read from the card (the form then marks it as read from the chip).
+        private static List<string> TopUpAfterCardRead(PromManager mgr, bool loadedByRead)
+        {
+            return Run<FrmVipSavingAdd>(() => mgr.VipSavingAdd("{\"grantString\":\"111\",\"shift_no\":\"1\"}"), f =>
+            {
+                Click(f, "tliReadIC");
+                if (loadedByRead) typeof(FrmVipSavingAdd).GetField("ReadIC", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(f, true);
+                TopUp(f, 100, 100);
+                Click(f, "tliClose");
+            }, PutCardOn);
+        }
+
         [Fact]
         public void TopUpOfTheCardReadWritesItsNewBalanceOnTheCard()
         {
@@ -220,16 +233,23 @@ namespace PubVIP.Tests
             string card = UseD3Reader("8800123");
             try
             {
-                List<string> boxes = Run<FrmVipSavingAdd>(() => mgr.VipSavingAdd("{\"grantString\":\"111\",\"shift_no\":\"1\"}"), f =>
-                {
-                    Click(f, "tliReadIC");
-                    TopUp(f, 100, 100);
-                    Click(f, "tliClose");
-                }, PutCardOn);
                 Assert.Equal(new[] { Language.GetString("#0440"), "输入的会员卡号不存在！请重试！", Language.GetString("#0440"), "充值成功！" },
-                    boxes);
+                    TopUpAfterCardRead(mgr, true));
                 Assert.Equal(100m, GVip.CardReadWirter.GetCardAmt());
                 Assert.Equal("8800123", GVip.CardReadWirter.GetCardId());
+            }
+            finally { DropD3Reader(card); }
+        }
+
+        [Fact]
+        public void TopUpAfterACardReadWhoseLookupFailedLeavesTheCardAlone()
+        {
+            PromManager mgr = TestHost.Init(true);
+            string card = UseD3Reader("8800123");
+            try
+            {
+                Assert.Equal(new[] { Language.GetString("#0440"), "输入的会员卡号不存在！请重试！", "充值成功！" }, TopUpAfterCardRead(mgr, false));
+                Assert.Equal(0m, GVip.CardReadWirter.GetCardAmt());
             }
             finally { DropD3Reader(card); }
         }
