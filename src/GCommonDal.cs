@@ -411,10 +411,10 @@ namespace PubVIP
                     try
                     {
                         // The first row of the batch always deletes the existing rules matching
-                        // its key before inserting. Later rows delete only for types 4 and 9. For
+                        // its key before inserting. Later rows delete for every type except 5 to 8. For
                         // types 5 to 8 the first delete removes every rule of that member type and
                         // rule type, so those later rows just add to the fresh set.
-                        if (index == 1 || vip.vip_jftype == "4" || vip.vip_jftype == "9")  // 数量达标，会员等级 已经全部删除
+                        if (index == 1 || !(vip.vip_jftype == "5" || vip.vip_jftype == "6" || vip.vip_jftype == "7" || vip.vip_jftype == "8"))  // 数量达标，会员等级 已经全部删除
                         {
                             DBHelper.ExecuteSql(strDel, delParameters, sqlTran);
                         }
