@@ -58,6 +58,7 @@ namespace PubVIP
             // The same transaction carries the insert, and the finally block closes its connection
             // whatever the outcome.
             IDbTransaction tran = DBHelper.BeginSQLTrans();
+            IDbConnection conn = tran.Connection;
             try
             {
                 // add_amt stores the amount taken from the card (payAmt). pay_amt stores the
@@ -111,9 +112,9 @@ namespace PubVIP
             }
             finally
             {
-                if (tran.Connection != null && tran.Connection.State != System.Data.ConnectionState.Closed)
+                if (conn != null && conn.State != System.Data.ConnectionState.Closed)
                 {
-                    tran.Connection.Close();
+                    conn.Close();
                 }
             }
 
@@ -307,7 +308,7 @@ namespace PubVIP
             StringBuilder sb = new StringBuilder();
             sb.AppendFormat(@"select 1 from t_zt_vip_recharge_flow a where a.vip_no = '{0}' and a.flow_no = '{1}' and a.branch_no = '{2}' and a.oper_type = '3'
             and a.com_no > ( select isnull(MAX(b.com_no),0) from t_zt_vip_recharge_flow b 
-                                where oper_type = '3' and b.branch_no = a.branch_no and b.vip_no = a.vip_no and b.flow_no = a.flow_no)", SqlStr(vipNo), SqlStr(flowNo), SqlStr(branchNo));
+                                where oper_type = '2' and b.branch_no = a.branch_no and b.vip_no = a.vip_no and b.flow_no = a.flow_no)", SqlStr(vipNo), SqlStr(flowNo), SqlStr(branchNo));
             object a = DBHelper.GetSingle(sb.ToString());
             if (a != null)
             {
@@ -384,7 +385,7 @@ namespace PubVIP
             StringBuilder sb = new StringBuilder();
             sb.AppendFormat(@"select 1 from t_zt_vip_recharge_flow a where a.vip_no = '{0}' and a.flow_no = '{1}' and a.branch_no = '{2}' and a.oper_type = '3'
             and a.com_no > ( select isnull(MAX(b.com_no),0) from t_zt_vip_recharge_flow b 
-                                where oper_type = '3' and b.branch_no = a.branch_no and b.vip_no = a.vip_no and b.flow_no = a.flow_no)", SqlStr(vipNo), SqlStr(flowNo), SqlStr(branchNo));
+                                where oper_type = '2' and b.branch_no = a.branch_no and b.vip_no = a.vip_no and b.flow_no = a.flow_no)", SqlStr(vipNo), SqlStr(flowNo), SqlStr(branchNo));
             object a = DBHelper.GetSingle(sb.ToString());
             if (a != null)
             {
@@ -507,7 +508,7 @@ namespace PubVIP
             // is_sel starts at '0' on every row.
             string str = @"select '0' as is_sel,flow_id,
 	                        (case num1 
-		                            when 1 then (case when {0} - ISNULL(dec_num,0) < {0} *(pay_rate / 100.00) then {0} - ISNULL(dec_num,0) else {0} *(pay_rate / 100.00) end)
+		                            when 1 then (case when giv_amt - ISNULL(dec_num,0) < {0} *(pay_rate / 100.00) then giv_amt - ISNULL(dec_num,0) else {0} *(pay_rate / 100.00) end)
 		                            else (case when giv_amt - ISNULL(dec_num,0) < giv_amt *(pay_rate / 100.00) then giv_amt - ISNULL(dec_num,0) else giv_amt *(pay_rate / 100.00) end) end) as pay_amt,
 	                        giv_amt - ISNULL(dec_num,0) as gift_amt,
 	                        limit_type,check_cls,begin_date,end_date,pay_rate,
