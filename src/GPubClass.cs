@@ -233,7 +233,7 @@ namespace PubVIP
                         dt.Rows.Add(new object[] { "1", "消费品牌" });
                         dt.Rows.Add(new object[] { "2", "消费商品" });
                     }
-                    if (colName == "approve_flag" || colName == "stop_flag")
+                    if (colName == "approve_flag")
                     {
                         dt.Rows.Add(new object[] { "0", "0" });
                         dt.Rows.Add(new object[] { "1", "1" });
