@@ -76,7 +76,7 @@ namespace PubVIP
                     req.discountable_amount = payAmt.ToString("0.00");
 
                     req.undiscountable_amount = "0.00";
-                    req.server_ip = "sisspayapi.sissyun.com.cn";
+                    req.server_ip = this.spCon.Gparam.SPay_sisspayapi;
                     req.siss_pay_id = this.spCon.Gparam.SPay_shopno;
                     req.order_title = "扫码支付-"+ this.spCon.Gparam.BranchName;
                     req.total_amount = payAmt.ToString("0.00");
