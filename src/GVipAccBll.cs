@@ -603,11 +603,11 @@ namespace PubVIP
                     continue;
                 }
 
-                // Category lookup tries the full code, then prefixes of 2, 4, ... characters
-                // shorter than the full length. Example: "010203" tries "010203", then "01", then
-                // "0102", and stops. With no match, the type-level ratio is used instead.
-                int ij = 0;
+                // Category lookup tries the full code, then shorter prefixes, dropping 2
+                // characters each time. Example: "010203" tries "010203", then "0102", then
+                // "01", and stops. With no match, the type-level ratio is used instead.
                 ls_itemcls = saleflow.item_clsno;
+                int ij = ls_itemcls.Length;
                 do
                 {
                     row = lVipSet.ContainsKey(ls_itemcls) ? lVipSet[ls_itemcls] : null;
@@ -617,15 +617,15 @@ namespace PubVIP
                         break;
                     }
 
-                    ij = ij + li_clslen;
+                    ij = ij - li_clslen;
 
-                    if (ij >= saleflow.item_clsno.Length)
+                    if (ij <= 0)
                     {
                         break;
                     }
 
                     ls_itemcls = saleflow.item_clsno.Substring(0, ij);
-                } while (ij < saleflow.item_clsno.Length);
+                } while (ij > 0);
 
                 saleflow.temp_vip_jf = 0;
                 lnVipAmt = lnVipAmt + saleflow.sale_money;
@@ -1135,10 +1135,10 @@ namespace PubVIP
                     continue;
                 }
 
-                // Brand rules are probed by prefix in the same way as categories. Here each
-                // attempt queries the store separately.
-                int ij = 0;
+                // Brand rules are probed by prefix in the same way as categories, longest first.
+                // Here each attempt queries the store separately.
                 string ls_itemcls = saleflow.item_brand;
+                int ij = ls_itemcls.Length;
                 do
                 {
                     row = GetVipSet(_vipType, "9", ls_itemcls);
@@ -1147,14 +1147,14 @@ namespace PubVIP
                         break;
                     }
 
-                    ij = ij + li_clslen;
-                    if (ij >= saleflow.item_brand.Length)
+                    ij = ij - li_clslen;
+                    if (ij <= 0)
                     {
                         break;
                     }
 
                     ls_itemcls = saleflow.item_brand.Substring(0, ij);
-                } while (ij < saleflow.item_brand.Length);
+                } while (ij > 0);
 
                 saleflow.temp_vip_jf = 0;
                 lnVipAmt = lnVipAmt + saleflow.sale_money;

@@ -171,6 +171,24 @@ namespace PubVIP.Tests
         }
 
         [Fact]
+        public void CategoryPointsOnTheTillTakeTheDeepestCategoryRule()
+        {
+            PromManager m = TillWithMember();
+            Local.ExecuteSql("update t_zt_vip_system set vip_sys_value = '4' where vip_typeno = '01' and vip_sys_id = 'pos_consume_type'");
+            Local.ExecuteSql(@"insert into t_zt_vip_jfset(vip_typeno,vip_jftype,vip_item_cls,low_amt,hight_amt,vip_amt,vip_num)
+                               values('01','4','01',0,0,10,1),('01','4','0102',0,0,10,3)");
+            var sale = new List<t_rm_saleflow>
+            {
+                new t_rm_saleflow { flow_no = "F1", branch_no = "0001", item_no = "I2", item_clsno = "0105", sale_price = 5, source_price = 5, sale_money = 50, sell_way = "A" },
+                new t_rm_saleflow { flow_no = "F1", branch_no = "0001", item_no = "I3", item_clsno = "010203", sale_price = 5, source_price = 5, sale_money = 50, sell_way = "A" }
+            };
+            var pays = new List<t_rm_payflow> { new t_rm_payflow { vip_no = "V1", pay_way = "RMB", pay_amount = 100, convert_amt = 100, sale_amount = 100 } };
+            // 50 at "10 earns 1" under 01 and 50 at "10 earns 3" under 0102, times the type rate 2
+            t_zt_vip_acc_flow flow = JsonConvert.DeserializeObject<t_zt_vip_acc_flow>(TestHost.Result(m.PromPOSCountVipAcc(sale, pays, "V1")).ErrorMessage);
+            Assert.Equal(40m, flow.acc_num);
+        }
+
+        [Fact]
         public void SalePointsOnTheServerGiveNothingForAnUnknownMember()
         {
             PromManager m = TestHost.Init(true);
