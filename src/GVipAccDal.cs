@@ -267,6 +267,7 @@ namespace PubVIP
             // All updates share one transaction, so a single failed card rolls back the whole
             // batch.
             IDbTransaction dbTrans = DBHelper.BeginSQLTrans();
+            IDbConnection dbConn = dbTrans.Connection;
             try
             {
                 string strSql = @" update t_zt_vip_acc_sum 
@@ -301,9 +302,9 @@ namespace PubVIP
             {
                 // The connection is closed here because the transaction came from DBHelper and
                 // nothing else closes it.
-                if (dbTrans.Connection != null && dbTrans.Connection.State != ConnectionState.Closed)
+                if (dbConn != null && dbConn.State != ConnectionState.Closed)
                 {
-                    dbTrans.Connection.Close();
+                    dbConn.Close();
                 }
             }
         }
