@@ -761,6 +761,27 @@ namespace PubVIP
         }
 
         /// <summary>
+        /// 在事务中按带参数的查询语句返回数据集
+        /// </summary>
+        /// <param name="SQLString">SQL语句</param>
+        /// <param name="iTrans">IDbTransaction</param>
+        /// <returns>返回数据集</returns>
+        public static DataTable GetData(string SQLString, SqlParameter[] cmdParms, IDbTransaction iTrans)
+        {
+            using (SqlCommand cmd = new SqlCommand())
+            {
+                PrepareCommand(cmd, (SqlConnection)iTrans.Connection, (SqlTransaction)iTrans, SQLString, cmdParms);
+                DataTable ds = new DataTable();
+                using (SqlDataAdapter da = new SqlDataAdapter(cmd))
+                {
+                    da.Fill(ds);
+                }
+                cmd.Parameters.Clear();
+                return ds;
+            }
+        }
+
+        /// <summary>
         /// 设置命令的连接、事务、语句和参数。
         /// </summary>
         public static void PrepareCommand(SqlCommand cmd, SqlConnection conn, SqlTransaction trans, string cmdText, SqlParameter[] cmdParms)

@@ -258,9 +258,9 @@ namespace PubVIP
         /// <summary>
         /// 会员返佣金额转入会员储值余额
         /// </summary>
-        internal bool WxsfSaveVipSavingAdd(t_zt_vip_recharge_flow vipSavAdd, ref string errMsg)
+        internal bool WxsfSaveVipSavingAdd(t_zt_vip_recharge_flow vipSavAdd, ref string errMsg, IDbTransaction iTrans = null)
         {
-            return _gvipDal.WxsfSaveVipSavingAdd(vipSavAdd, ref errMsg);
+            return _gvipDal.WxsfSaveVipSavingAdd(vipSavAdd, ref errMsg, iTrans);
         }
 
         /// <summary>

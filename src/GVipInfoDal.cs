@@ -1153,39 +1153,42 @@ namespace PubVIP
         /// </summary>
         /// <param name="vipNo">会员卡号</param>
         /// <param name="addAmt">增加值</param>
+        /// <param name="outTrans">调用方已开启的事务，由调用方提交</param>
         /// <returns></returns>
-        public bool SetVipNoRedualAmt(string vipNo, decimal addAmt)
+        public bool SetVipNoRedualAmt(string vipNo, decimal addAmt, IDbTransaction outTrans = null)
         {
             // addAmt is a signed delta, so a negative value deducts. Example: a stored balance
             // that decrypts to 50.00 with addAmt -20 is rewritten as the encryption of 30.00.
             string amtValue = string.Empty;
             string strEncrypt = string.Empty;
 
-            // The read happens outside the update transaction below. Two concurrent calls on the
-            // same card can both read the same old balance.
-            string mStrSql = "select residual_amt from t_zt_vip_recharge_sum where vip_no = @vipNo";
-            DataTable dt = DBHelper.GetData(mStrSql.ToString(), new SqlParameter[] { new SqlParameter("@vipNo", SISString.TryStr(vipNo)) });
-            foreach (DataRow Ndr in dt.Rows)
-            {
-                amtValue = SISString.TryStr(Ndr["residual_amt"]);
-                string resultAmt = string.Empty;
-                // A null or empty stored value is treated as 0, so the first top-up on a blank row
-                // stores addAmt itself.
-                if (!string.IsNullOrEmpty(amtValue))
-                {
-                    resultAmt = SISString.TryStr(GFunc.StrDeccrypt2020(amtValue));
-                }
-                resultAmt = SISString.TryStr(SISString.TryDec(resultAmt) + addAmt);
-                // With several summary rows, the last one read decides the new value, and the
-                // update then writes that value to all of them.
-                strEncrypt = GFunc.StrEncrypt2020(resultAmt);
-            }
-
+            // The read runs inside the update transaction and holds an update lock on the card's
+            // rows until commit, so concurrent calls on the same card wait for each other. A
+            // caller's open transaction is used as it is, and the caller commits or rolls it back.
+            string mStrSql = string.Empty;
 
             //更新余额
-            IDbTransaction mySqlTrans = DBHelper.BeginSQLTrans();
+            IDbTransaction mySqlTrans = outTrans ?? DBHelper.BeginSQLTrans();
             try
             {
+                mStrSql = "select residual_amt from t_zt_vip_recharge_sum with (updlock, holdlock) where vip_no = @vipNo";
+                DataTable dt = DBHelper.GetData(mStrSql, new SqlParameter[] { new SqlParameter("@vipNo", SISString.TryStr(vipNo)) }, mySqlTrans);
+                foreach (DataRow Ndr in dt.Rows)
+                {
+                    amtValue = SISString.TryStr(Ndr["residual_amt"]);
+                    string resultAmt = string.Empty;
+                    // A null or empty stored value is treated as 0, so the first top-up on a blank row
+                    // stores addAmt itself.
+                    if (!string.IsNullOrEmpty(amtValue))
+                    {
+                        resultAmt = SISString.TryStr(GFunc.StrDeccrypt2020(amtValue));
+                    }
+                    resultAmt = SISString.TryStr(SISString.TryDec(resultAmt) + addAmt);
+                    // With several summary rows, the last one read decides the new value, and the
+                    // update then writes that value to all of them.
+                    strEncrypt = GFunc.StrEncrypt2020(resultAmt);
+                }
+
                 mStrSql = "update t_zt_vip_recharge_sum set residual_amt= @RedualAmt where vip_no = @vipNo";
                 try
                 {
@@ -1202,19 +1205,19 @@ namespace PubVIP
                     throw ex;
                 }
 
-                mySqlTrans.Commit();
+                if (outTrans == null) mySqlTrans.Commit();
                 return true;
             }
             catch (Exception E)
             {
-                mySqlTrans.Rollback();
+                if (outTrans == null) mySqlTrans.Rollback();
                 MsgBox.Show(E.Message);
                 LogWriter.WriteErrLog(E);
                 return false;
             }
             finally
             {
-                if ((mySqlTrans.Connection != null) && (mySqlTrans.Connection.State != ConnectionState.Closed))
+                if (outTrans == null && (mySqlTrans.Connection != null) && (mySqlTrans.Connection.State != ConnectionState.Closed))
                 {
                     mySqlTrans.Connection.Close();
                 }
@@ -1226,32 +1229,35 @@ namespace PubVIP
         /// </summary>
         /// <param name="vipNo">会员卡号</param>
         /// <param name="addAmt">增加值</param>
+        /// <param name="outTrans">调用方已开启的事务，由调用方提交</param>
         /// <returns></returns>
-        public bool SetVipNoRedualAmt2(string vipNo, decimal addAmt)
+        public bool SetVipNoRedualAmt2(string vipNo, decimal addAmt, IDbTransaction outTrans = null)
         {
             // Same as SetVipNoRedualAmt but silent: errors are logged only, with no message box.
             string amtValue = string.Empty;
             string strEncrypt = string.Empty;
 
-            string mStrSql = "select residual_amt from t_zt_vip_recharge_sum where vip_no = @vipNo";
-            DataTable dt = DBHelper.GetData(mStrSql.ToString(), new SqlParameter[] { new SqlParameter("@vipNo", SISString.TryStr(vipNo)) });
-            foreach (DataRow Ndr in dt.Rows)
-            {
-                amtValue = SISString.TryStr(Ndr["residual_amt"]);
-                string resultAmt = string.Empty;
-                if (!string.IsNullOrEmpty(amtValue))
-                {
-                    resultAmt = SISString.TryStr(GFunc.StrDeccrypt2020(amtValue));
-                }
-                resultAmt = SISString.TryStr(SISString.TryDec(resultAmt) + addAmt);
-                strEncrypt = GFunc.StrEncrypt2020(resultAmt);
-            }
-
+            // As in SetVipNoRedualAmt, the read runs inside the update transaction, or inside the
+            // caller's one when it is given.
+            string mStrSql = "select residual_amt from t_zt_vip_recharge_sum with (updlock, holdlock) where vip_no = @vipNo";
 
             //更新余额
-            IDbTransaction mySqlTrans = DBHelper.BeginSQLTrans();
+            IDbTransaction mySqlTrans = outTrans ?? DBHelper.BeginSQLTrans();
             try
             {
+                DataTable dt = DBHelper.GetData(mStrSql, new SqlParameter[] { new SqlParameter("@vipNo", SISString.TryStr(vipNo)) }, mySqlTrans);
+                foreach (DataRow Ndr in dt.Rows)
+                {
+                    amtValue = SISString.TryStr(Ndr["residual_amt"]);
+                    string resultAmt = string.Empty;
+                    if (!string.IsNullOrEmpty(amtValue))
+                    {
+                        resultAmt = SISString.TryStr(GFunc.StrDeccrypt2020(amtValue));
+                    }
+                    resultAmt = SISString.TryStr(SISString.TryDec(resultAmt) + addAmt);
+                    strEncrypt = GFunc.StrEncrypt2020(resultAmt);
+                }
+
                 mStrSql = "update t_zt_vip_recharge_sum set residual_amt= @RedualAmt where vip_no = @vipNo";
                 try
                 {
@@ -1268,18 +1274,18 @@ namespace PubVIP
                     throw ex;
                 }
 
-                mySqlTrans.Commit();
+                if (outTrans == null) mySqlTrans.Commit();
                 return true;
             }
             catch (Exception E)
             {
-                mySqlTrans.Rollback();
+                if (outTrans == null) mySqlTrans.Rollback();
                 LogWriter.WriteErrLog(E);
                 return false;
             }
             finally
             {
-                if ((mySqlTrans.Connection != null) && (mySqlTrans.Connection.State != ConnectionState.Closed))
+                if (outTrans == null && (mySqlTrans.Connection != null) && (mySqlTrans.Connection.State != ConnectionState.Closed))
                 {
                     mySqlTrans.Connection.Close();
                 }
@@ -1649,7 +1655,7 @@ namespace PubVIP
                                   (select count(1) from t_zt_vip_acc_flow f where f.vip_no = b.vip_no and f.oper_type = '2') as sale_qty,
                                   sum(isnull(b.sale_amt,0)) as sale_sumamt,'   ' as memo
                                 from t_zt_vip_info a inner join t_zt_vip_acc_flow b on a.vip_no = b.vip_no
-                                where (b.oper_date between @dtBegin and @dtEnd)  and a.vip_no like @vipNo and a.card_flowno like @vipFlow and a.type_no like @vipType and a.status like @status group by b.vip_no,a.card_flowno,a.vip_name,a.type_no,a.status ";
+                                where (b.oper_date between @dtBegin and @dtEnd)  and a.vip_no like @vipNo and a.card_flowno like @vipFlow and b.branch_no like @branchNo and a.type_no like @vipType and a.status like @status group by b.vip_no,a.card_flowno,a.vip_name,a.type_no,a.status ";
 
             SugarParameter[] parameters = new SugarParameter[] { 
 					new SugarParameter("@dtBegin", dtBegin.ToString("yyyy-MM-dd HH:mm:ss"), DbType.String),
@@ -2399,7 +2405,7 @@ namespace PubVIP
                             LogWriter.WriteLog("会员卡[" + vipInfo.vip_no + "]导入初始值余额更新失败！", true);
                         }
                     }
-                    else if (vipInfo.acc_integral > 0)
+                    if (vipInfo.acc_integral > 0)
                     {
                         if (listAcc == null)
                         {
@@ -3134,11 +3140,12 @@ namespace PubVIP
         /// 会员返佣金额转入会员储值余额
         /// </summary>
         /// <param name="vipSavAdd"></param>
+        /// <param name="iTrans">调用方已开启的事务，由调用方提交</param>
         /// <returns></returns>
-        public bool WxsfSaveVipSavingAdd(t_zt_vip_recharge_flow vipSavAdd, ref string errMsg)
+        public bool WxsfSaveVipSavingAdd(t_zt_vip_recharge_flow vipSavAdd, ref string errMsg, IDbTransaction iTrans = null)
         {
             string mStrSql = string.Empty;
-            IDbTransaction mySqlTrans = DBHelper.BeginSQLTrans();
+            IDbTransaction mySqlTrans = iTrans ?? DBHelper.BeginSQLTrans();
             try
             {
                 mStrSql = @"insert into t_zt_vip_recharge_flow(vip_no,branch_no,flow_no,oper_type,pay_way,coin_rate,add_amt,pay_amt,giv_amt,giv_acc,limit_type,limit_amt,oper_id,oper_date,memo)
@@ -3174,24 +3181,23 @@ namespace PubVIP
                     throw ex;
                 }
 
-                mySqlTrans.Commit();
-                // The balance rises by add_amt plus gift, e.g. 100 + 10 gives 110. This runs after
-                // the flow commit in its own transaction. A failure there only sets errMsg, and
-                // the method still returns true.
-                if (!WxsfSetVipNoRedualAmt(vipSavAdd.vip_no, vipSavAdd.add_amt + SISString.TryDec(vipSavAdd.giv_amt)))
+                // The balance rises by add_amt plus gift, e.g. 100 + 10 gives 110. This runs in the
+                // same transaction as the flow row, so a failed credit rolls the row back too.
+                if (!SetVipNoRedualAmt2(vipSavAdd.vip_no, vipSavAdd.add_amt + SISString.TryDec(vipSavAdd.giv_amt), mySqlTrans))
                 {
-                    errMsg = "会员卡[" + vipSavAdd.vip_no + "]充值余额更新失败WxsfSetVipNoRedualAmt！";
+                    throw new Exception("会员卡[" + vipSavAdd.vip_no + "]充值余额更新失败WxsfSetVipNoRedualAmt！");
                 }
+                if (iTrans == null) mySqlTrans.Commit();
             }
             catch (Exception E)
             {
-                mySqlTrans.Rollback();
+                if (iTrans == null) mySqlTrans.Rollback();
                 errMsg = "写入充值流水失败！错误信息：" + E.Message;
                 return false;
             }
             finally
             {
-                if ((mySqlTrans.Connection != null) && (mySqlTrans.Connection.State != ConnectionState.Closed))
+                if (iTrans == null && (mySqlTrans.Connection != null) && (mySqlTrans.Connection.State != ConnectionState.Closed))
                 {
                     mySqlTrans.Connection.Close();
                 }
