@@ -92,10 +92,9 @@ namespace PubVIP
                 {
                     throw exp;
                 }
-                // Committing here means the balance and points updates below run outside the
-                // transaction; if either fails it is only logged, and the recharge row stays saved
-                // while the method still returns true.
-                tran.Commit();
+                // The recharge row is committed only after the balance is credited below; if the
+                // balance update fails the whole save is rolled back. The points update runs after
+                // the commit and a failure there is only logged.
                 
                 // Operation type "6" records the flow without crediting the balance; every other
                 // type credits add_amt plus the gift amount, e.g. add_amt 100 and giv_amt 20 add
@@ -104,11 +103,13 @@ namespace PubVIP
                 {
                     // The gift amount goes through TryDec but add_amt is added as is, so add_amt
                     // must already be a number here.
-                    if (!_gvipDal.SetVipNoRedualAmt(vipSavAdd.vip_no, (vipSavAdd.add_amt + SISString.TryDec(vipSavAdd.giv_amt))))
+                    if (!_gvipDal.SetVipNoRedualAmt(vipSavAdd.vip_no, (vipSavAdd.add_amt + SISString.TryDec(vipSavAdd.giv_amt)), tran))
                     {
                         LogWriter.WriteLog("会员卡[" + vipSavAdd.vip_no + "]充值余额更新失败SaveVipSavingAdd！", true);
+                        throw new Exception("会员卡[" + vipSavAdd.vip_no + "]充值余额更新失败！");
                     }
                 }
+                tran.Commit();
 
                 // Points are only granted when giv_acc is positive; zero or negative bonus points
                 // skip the points update entirely.
@@ -193,18 +194,19 @@ namespace PubVIP
                 {
                     throw exp;
                 }
-                // As above, the balance and points updates after this commit are not rolled back
-                // if they fail; failures are only logged.
-                tran.Commit();
+                // As above, the balance credit must succeed before the commit; the points update
+                // after the commit is only logged on failure.
 
                 // Operation type "6" skips the balance credit, matching SaveVipSavingAdd.
                 if (vipSavAdd.oper_type != "6")
                 {
-                    if (!_gvipDal.SetVipNoRedualAmt2(vipSavAdd.vip_no, (vipSavAdd.add_amt + SISString.TryDec(vipSavAdd.giv_amt))))
+                    if (!_gvipDal.SetVipNoRedualAmt2(vipSavAdd.vip_no, (vipSavAdd.add_amt + SISString.TryDec(vipSavAdd.giv_amt)), tran))
                     {
                         LogWriter.WriteLog("会员卡[" + vipSavAdd.vip_no + "]充值余额更新失败SaveVipSavingAdd！", true);
+                        throw new Exception("会员卡[" + vipSavAdd.vip_no + "]充值余额更新失败！");
                     }
                 }
+                tran.Commit();
 
                 if (vipSavAdd.giv_acc > 0)
                 {
