@@ -137,6 +137,7 @@ namespace PubVIP
         public bool InsOrUpdVipType(List<t_zt_vip_type> listEntityCollection)
         {
             IDbTransaction tran = DBHelper.BeginSQLTrans();
+            IDbConnection conn = tran.Connection;
             string insOrUpdSQL = string.Empty;
             try
             {
@@ -220,9 +221,9 @@ namespace PubVIP
             {
                 // The transaction holds its own connection open, so it is closed here on success
                 // and failure alike.
-                if (tran.Connection != null && tran.Connection.State != ConnectionState.Closed)
+                if (conn != null && conn.State != ConnectionState.Closed)
                 {
-                    tran.Connection.Close();
+                    conn.Close();
                 }
             }
         }
@@ -235,6 +236,7 @@ namespace PubVIP
         public bool DelVipType(string typeNo)
         {
             IDbTransaction tran = DBHelper.BeginSQLTrans();
+            IDbConnection conn = tran.Connection;
             try
             {
                 string sSQL = " delete from t_zt_vip_type where type_no = @type_no";
@@ -251,9 +253,9 @@ namespace PubVIP
             }
             finally
             {
-                if (tran.Connection != null && tran.Connection.State != ConnectionState.Closed)
+                if (conn != null && conn.State != ConnectionState.Closed)
                 {
-                    tran.Connection.Close();
+                    conn.Close();
                 }
             }
         }
@@ -362,6 +364,7 @@ namespace PubVIP
         public bool SaveVipAutoUpdate(List<t_zt_vip_type> listType)
         {
             IDbTransaction tran = DBHelper.BeginSQLTrans();
+            IDbConnection conn = tran.Connection;
             string insOrUpdSQL = string.Empty;
             try
             {
@@ -401,9 +404,9 @@ namespace PubVIP
             }
             finally
             {
-                if (tran.Connection != null && tran.Connection.State != ConnectionState.Closed)
+                if (conn != null && conn.State != ConnectionState.Closed)
                 {
-                    tran.Connection.Close();
+                    conn.Close();
                 }
             }
         }
@@ -458,6 +461,7 @@ namespace PubVIP
         public bool DelZtVipTypeImpoetMake()
         {
             IDbTransaction tran = DBHelper.BeginSQLTrans();
+            IDbConnection conn = tran.Connection;
             try
             {
                 string sSQL = " truncate table t_zt_vip_type";
@@ -472,9 +476,9 @@ namespace PubVIP
             }
             finally
             {
-                if (tran.Connection != null && tran.Connection.State != ConnectionState.Closed)
+                if (conn != null && conn.State != ConnectionState.Closed)
                 {
-                    tran.Connection.Close();
+                    conn.Close();
                 }
             }
         }
@@ -486,6 +490,7 @@ namespace PubVIP
         public bool SaveVipTypeSourceImport()
         {
             IDbTransaction tran = DBHelper.BeginSQLTrans();
+            IDbConnection conn = tran.Connection;
             try
             {
                 string insOrUpdSQL = @" exec pr_pub_zt_importviptype";
@@ -500,9 +505,9 @@ namespace PubVIP
             }
             finally
             {
-                if (tran.Connection != null && tran.Connection.State != ConnectionState.Closed)
+                if (conn != null && conn.State != ConnectionState.Closed)
                 {
-                    tran.Connection.Close();
+                    conn.Close();
                 }
             }
 
@@ -526,10 +531,8 @@ namespace PubVIP
                                    end";
                 DBHelper.ExecuteSql(sSQL);
 
-                // The copy and the truncate run on their own, before the insert transaction
-                // begins.
-                sSQL = "truncate table t_rm_vip_type";
-                DBHelper.ExecuteSql(sSQL);
+                // The copy runs on its own, before the insert transaction begins; the truncate
+                // runs inside that transaction.
             }
             catch (Exception ex)
             {
@@ -539,10 +542,12 @@ namespace PubVIP
             }
 
             IDbTransaction tran = DBHelper.BeginSQLTrans();
+            IDbConnection conn = tran.Connection;
             string insSQL = string.Empty;
             try
             {
                 insSQL = "";
+                DBHelper.ExecuteSql("truncate table t_rm_vip_type", tran);
                 foreach (ztVipTypeRtn item in vipType)
                 {
                     // type_no is stored as type_id. sale_way is fixed at '0', oper_id at '1001',
@@ -574,9 +579,9 @@ namespace PubVIP
             }
             finally
             {
-                if (tran.Connection != null && tran.Connection.State != ConnectionState.Closed)
+                if (conn != null && conn.State != ConnectionState.Closed)
                 {
-                    tran.Connection.Close();
+                    conn.Close();
                 }
             }
         }
