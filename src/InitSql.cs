@@ -743,7 +743,7 @@ end
 
 if not exists (select 1 from syscolumns where id = OBJECT_ID('t_zt_vip_plus_iteminfo') and name = 'branch_no')    
 begin
-    alter table t_zt_vip_plus_iteminfo add branch_no varchar(20) not null
+    alter table t_zt_vip_plus_iteminfo add branch_no varchar(20) not null default('')
 end
 
 if not exists(select 1 from sysobjects where parent_obj = object_id('t_zt_vip_plus_iteminfo') and xtype = 'PK' and name = 'PX_zt_vip_plus_planiteminfo')
@@ -1541,7 +1541,7 @@ end
 							  begin
 								--线上是一个一个更新，其他两个会传NULL
 	  							select top 1 @vip_name =vip_name,@vip_sex = vip_sex,@birthday = birthday,@social_id = social_id
-								from wxsf_vip_info where card_id=@card_id and flow_no=@flow_no and oper_type=@oper_type and is_proc='0'
+								from wxsf_vip_info where card_id=@r_card_id and flow_no=@flow_no and oper_type=@oper_type and is_proc='0'
 								set @sql2 = ''
 								if ISNULL(@vip_name,'') <> ''
 									set @sql2 = ' vip_name = @p_vip_name, '
@@ -1557,10 +1557,10 @@ end
 									set @sql2 = substring(@sql2,1,len(@sql2)-1)	 
 									set @sql = 'update t_zt_vip_info set ' + @sql2 + ' where vip_no = @p_card_id'
 		
-									exec sp_executesql @sql, N'@p_vip_name varchar(100),@p_vip_sex varchar(100),@p_birthday varchar(100),@p_social_id varchar(30),@p_card_id nvarchar(100)', @vip_name, @vip_sex, @birthday, @social_id, @card_id
+									exec sp_executesql @sql, N'@p_vip_name varchar(100),@p_vip_sex varchar(100),@p_birthday varchar(100),@p_social_id varchar(30),@p_card_id nvarchar(100)', @vip_name, @vip_sex, @birthday, @social_id, @r_card_id
 								end
 								--更新为已处理
-								update wxsf_vip_info set is_proc='1' where card_id=@card_id and flow_no=@flow_no and oper_type=@oper_type and is_proc='0'
+								update wxsf_vip_info set is_proc='1' where card_id=@r_card_id and flow_no=@flow_no and oper_type=@oper_type and is_proc='0'
 							  end
 	  
 							  --返回绑定/注册后的会员信息
@@ -2191,7 +2191,7 @@ end
                 procCln.Add("pr_wxzt_member_chk_status", procSql);
 
                 // Numbers the member's points rows newest first in a temp table, then returns rows
-                // @start through @end, inclusive. For example, page 2 of size 10 gives rows 10
+                // @start through @end, inclusive. For example, page 2 of size 10 gives rows 11
                 // through 20. @total_count is the count before paging. Types other than 0, 1 and 2
                 // are labelled as other.
                 procSql = @"create proc pr_wxzt_member_point_detail(
@@ -2206,7 +2206,7 @@ end
                                 --20201218 zhaomk   中台会员
                                 declare @start int
                                 declare @end int 
-                                select @start=(@pageindex-1)*@pagesize
+                                select @start=(@pageindex-1)*@pagesize+1
                                 select @end= @pageindex *@pagesize
 	
                                 select identity(int ,1,1) as rownum,t.* into #tmpPagingDataTable from (
