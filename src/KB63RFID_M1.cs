@@ -111,6 +111,7 @@ namespace PubVIP
 
                 #region 直接连接读卡器
 
+                _BaudRate = baudrate;
                 devstate = rf_init_com(_hDev, port1, _BaudRate);
 
                 if (devstate != 0)
@@ -651,8 +652,20 @@ namespace PubVIP
                 data = new byte[16];
 
                 devstate = rf_M1_write(_hDev, 8, data);
+                if (devstate != 0)
+                {
+                    throw new ApplicationException(Language.GetString("#0457"));
+                }
                 devstate = rf_M1_write(_hDev, 9, data);
+                if (devstate != 0)
+                {
+                    throw new ApplicationException(Language.GetString("#0463"));
+                }
                 devstate = rf_M1_write(_hDev, 10, data);
+                if (devstate != 0)
+                {
+                    throw new ApplicationException(Language.GetString("#0461"));
+                }
                 #endregion
             }
             catch (Exception ex)
