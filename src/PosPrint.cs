@@ -214,6 +214,8 @@ namespace PubVIP
                                 _CutCmd[i] = Convert.ToByte(Convert.ToInt16(strs[i].Trim()));
                         }
                     }
+                    if (_printerPort.StartsWith("COM"))
+                        _devPortType = DevPortType.COM;
                 }
             }
             catch (Exception)
