@@ -686,6 +686,8 @@ namespace PubVIP
                     }
                     InitPlusInfo();
                     MsgBox.Show("购买PLUS会员成功！");
+                    // The purchase is reported to the caller through the dialog's result.
+                    this.DialogResult = DialogResult.OK;
                 }
                 else
                 {

@@ -822,6 +822,7 @@ namespace PubVIP
                     {
                         result.ErrorCode = "0";
                         result.ErrorMessage = "取消设置！";
+                        fmPOSVipSetting.Dispose();
                         return JsonConvert.SerializeObject(result);
                     }
                 }
@@ -1983,7 +1984,7 @@ namespace PubVIP
         {
             ReVipItfcResult<string> result = new ReVipItfcResult<string>();
             result.returnCode = 0;
-            SavPayState spayState = SavPayState.PayAmt;
+            SavPayState spayState = parm.states;
 
             YunVipBll yunBll = new YunVipBll();
             GVipInfoBll vipBll = new GVipInfoBll();
@@ -2083,9 +2084,9 @@ namespace PubVIP
             }
             decimal szPosSavMin = decimal.Parse(strValue);
 
-            // With a positive reserve, the balance must stay strictly above it. The amount being
-            // paid is not subtracted in this check.
-            if (szPosSavMin > 0 && spayState == SavPayState.PayAmt && vipInfo.residual_amt - szPosSavMin <= 0)
+            // With a positive reserve, the balance must stay strictly above it, and the balance
+            // left after this payment may not fall below it.
+            if (szPosSavMin > 0 && spayState == SavPayState.PayAmt && (vipInfo.residual_amt - szPosSavMin <= 0 || vipInfo.residual_amt - parm.payAmt < szPosSavMin))
             {
                 result.message = "此卡可用余额[" + vipInfo.residual_amt.ToString("0.00") + "]低于留底金额[" + szPosSavMin.ToString("0.00") + "]，不可支付！";
                 return result;
@@ -3262,9 +3263,8 @@ namespace PubVIP
                         return JsonConvert.SerializeObject(result);
 
                     }
-                    // The commission rows are committed as paid before the stored-value credit is
-                    // written. If the credit fails, the commission stays marked paid.
-                    trans.Commit();
+                    // The commission rows are committed as paid only after the stored-value credit
+                    // is written.
 
 
                     var flow = new t_zt_vip_recharge_flow();
@@ -3292,16 +3292,18 @@ namespace PubVIP
                     }
                     else
                     {
-                        blnIn = bll.WxsfSaveVipSavingAdd(flow, ref mess);
+                        blnIn = bll.WxsfSaveVipSavingAdd(flow, ref mess, trans);
                     }
                     if (!blnIn)
                     {
+                        trans.Rollback();
                         result.ErrorCode = "0";
                         result.ErrorMessage = "提现失败：" + mess;
 
                     }
                     else
                     {
+                        trans.Commit();
                         result.ErrorCode = "1";
                         result.ErrorMessage = "提现完成！";
                     }
@@ -3997,10 +3999,17 @@ namespace PubVIP
                         vipInfo.mobile = parm.mobile;
                         vipInfo.type_no = parm.vipType;
                         plusGM = new FrmPOSPlusPurchase(vipInfo, parm.saleMan, parm.shiftNo);
-                        // The result is always "0" (cancelled), whatever the dialog returned.
-                        plusGM.ShowDialog();
-                        result.ErrorCode = "0";
-                        result.ErrorMessage = "取消购买PLUS会员！";
+                        // The result is "0" (cancelled) unless the dialog returns OK.
+                        if (plusGM.ShowDialog() != DialogResult.OK)
+                        {
+                            result.ErrorCode = "0";
+                            result.ErrorMessage = "取消购买PLUS会员！";
+                        }
+                        else
+                        {
+                            result.ErrorCode = "1";
+                            result.ErrorMessage = "";
+                        }
                     }
                     else
                     {

@@ -203,14 +203,15 @@ namespace PubVIP.Tests
             List<string> msgs = Run<FrmPOSPlusPurchase>(() => answer = mgr.PromPOSPlusVIPPurchase(json), f =>
             {
                 act(f);
-                Member(f, "btnPOSEsc_Click", null, null);
+                // a purchase closes the screen itself; otherwise the operator leaves it
+                if (f.DialogResult != DialogResult.OK) Member(f, "btnPOSEsc_Click", null, null);
             }, text => DialogResult.Yes, nested);
             r = Result(answer);
             return msgs;
         }
 
         [Fact]
-        public void PlusPurchaseChecksTheSalesmanThenBuysAndStaysOpen()
+        public void PlusPurchaseChecksTheSalesmanThenBuysAndReportsThePurchase()
         {
             string info = null, picked = null;
             ResultClass r;
@@ -244,9 +245,9 @@ namespace PubVIP.Tests
             Assert.Equal(new[] { "请输入正确的4位营业员编号！", "当前输入的营业员编号不存在，请重新输入！",
                 "当前选择购买的PLUS方案为[99.00]元，请确认是否购买？", "请注意: 未指定Windows驱动打印机名称!", "购买PLUS会员成功！" }, msgs);
             // the slip goes to the Windows driver printer, none here; the screen does the purchase
-            // itself and stays open, and the job's answer stays the cancel one
-            Assert.Equal("0", r.ErrorCode);
-            Assert.Equal("取消购买PLUS会员！", r.ErrorMessage);
+            // itself and closes, and the job answers that the member bought the plan
+            Assert.Equal("1", r.ErrorCode);
+            Assert.Equal("", r.ErrorMessage);
         }
 
         [Fact]
