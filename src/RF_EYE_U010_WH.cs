@@ -81,9 +81,9 @@ namespace PubVIP
                 { this._PortNum = -1; return; }
 
                 short portNum = Convert.ToInt16((int)(this._PortNum - 1));
-                // The test open always uses the current _BaudRate (9600 on the first call), not
-                // the baudrate argument, which is stored only after this succeeds.
-                rv = rf_init(portNum, this._BaudRate);
+                // The test open uses the baudrate argument, which is stored only after this
+                // succeeds.
+                rv = rf_init(portNum, baudrate);
                 if (rv < 0)
                 {
                     MsgBox.Show("初始化读卡器接口失败!");
@@ -563,8 +563,11 @@ namespace PubVIP
                 // 清空卡数据
                 data = new byte[16];
                 nReturn = rf_write(_hDev, 8, data);
+                if (nReturn != 0) { throw new ApplicationException(Language.GetString("#0457")); }
                 nReturn = rf_write(_hDev, 9, data);
+                if (nReturn != 0) { throw new ApplicationException(Language.GetString("#0463")); }
                 nReturn = rf_write(_hDev, 10, data);
+                if (nReturn != 0) { throw new ApplicationException(Language.GetString("#0461")); }
 
                 rf_beep(_hDev, 10);
             }
