@@ -132,9 +132,9 @@ namespace PubVIP
             }
             try
             {
-                // Takes only the fourth character as the port digit, e.g. "COM3" gives index 2. A
+                // Takes the digits after "COM" as the port number, e.g. "COM3" gives index 2. A
                 // parse failure or "COM0" falls back to index 0, so it never stops here.
-                iTmp = int.Parse(port.Substring(3, 1)) - 1;
+                iTmp = int.Parse(port.Substring(3)) - 1;
             }
             catch (Exception)
             {
@@ -165,9 +165,9 @@ namespace PubVIP
             string pass = GFunc.GetSysValue(GFunc.SysType, "M1");
             if (string.IsNullOrEmpty(pass))
             {
-                // If no M1 key is configured, this 11-character fallback is passed to
+                // If no M1 key is configured, this 12-character fallback is passed to
                 // rf_load_key_hex.
-                _KeyPass = Encoding.Default.GetBytes("00000000000");
+                _KeyPass = Encoding.Default.GetBytes("000000000000");
             }
             else
             {
