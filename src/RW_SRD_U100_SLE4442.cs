@@ -139,9 +139,9 @@ namespace PubVIP
                     return;
                 }
 
-                // Only the last character of the port name is used, so "COM12" gives port 2. A
-                // non-digit leaves _PortNum at 0, which the next line turns into -1.
-                int.TryParse(port.Substring(port.Length - 1, 1), out this._PortNum);
+                // The trailing digits of the port name are used, so "COM12" gives port 12. A name
+                // without them leaves _PortNum at 0, which the next line turns into -1.
+                int.TryParse(port.Substring(port.TrimEnd("0123456789".ToCharArray()).Length), out this._PortNum);
                 // The device library counts serial ports from 0, so COM1 maps to port 0.
                 _PortNum = _PortNum - 1; //在DLL里，COM1对应的端口是0
 
@@ -575,14 +575,14 @@ namespace PubVIP
             #region 连接设备
 
             int ai_icdev = RW_SRD_U100_SLE4442.auto_init(_PortNum, _BaudRate);
-            // If the open fails, the method goes on and passes the negative handle to the calls
-            // that follow. The same holds for the failed check below, as in SetCardPass and
-            // GetCardAmt.
+            // If the open fails, the method stops with an exception. The same holds for the
+            // failed check below, as in SetCardPass and GetCardAmt.
             if (ai_icdev < 0)
             {
                 RW_SRD_U100_SLE4442.dv_beep(ai_icdev, 20);
                 RW_SRD_U100_SLE4442.ic_exit(ai_icdev);
                 MsgBox.Show("初始化读卡器接口失败!");
+                throw new System.ApplicationException("初始化读卡器接口失败!");
             }
 
             //检查是否是发卡系统的卡
@@ -591,13 +591,14 @@ namespace PubVIP
                 RW_SRD_U100_SLE4442.dv_beep(ai_icdev, 20);
                 RW_SRD_U100_SLE4442.ic_exit(ai_icdev);
                 MsgBox.Show("初始化读卡器接口失败!");
+                throw new System.ApplicationException("初始化读卡器接口失败!");
             }
 
             #endregion 连接设备
 
-            System.Text.StringBuilder s = new System.Text.StringBuilder();
-            // An empty StringBuilder is passed as the receive buffer for the 32-byte password area
-            // at offset 0x40.
+            System.Text.StringBuilder s = new System.Text.StringBuilder(Space(32));
+            // A StringBuilder of 32 spaces is passed as the receive buffer for the 32-byte password
+            // area at offset 0x40.
             if (RW_SRD_U100_SLE4442.srd_4442(ai_icdev, 0x40, 32, s) != 0)
             {
                 RW_SRD_U100_SLE4442.dv_beep(ai_icdev, 20);
@@ -641,6 +642,7 @@ namespace PubVIP
                 RW_SRD_U100_SLE4442.dv_beep(ai_icdev, 20);
                 RW_SRD_U100_SLE4442.ic_exit(ai_icdev);
                 MsgBox.Show("初始化读卡器接口失败!");
+                throw new System.ApplicationException("初始化读卡器接口失败!");
             }
             //检查是否是发卡系统的卡
             if (!Check_ICRW_Pass(ai_icdev))
@@ -648,13 +650,14 @@ namespace PubVIP
                 RW_SRD_U100_SLE4442.dv_beep(ai_icdev, 20);
                 RW_SRD_U100_SLE4442.ic_exit(ai_icdev);
                 MsgBox.Show("初始化读卡器接口失败!");
+                throw new System.ApplicationException("初始化读卡器接口失败!");
             }
             #endregion
 
 
             try
             {
-                System.Text.StringBuilder s = new System.Text.StringBuilder();
+                System.Text.StringBuilder s = new System.Text.StringBuilder(Space(32));
                 if (RW_SRD_U100_SLE4442.srd_4442(ai_icdev, 0x20, 32, s) != 0)
                 {
                     RW_SRD_U100_SLE4442.dv_beep(ai_icdev, 20);
@@ -724,6 +727,7 @@ namespace PubVIP
                 RW_SRD_U100_SLE4442.dv_beep(ai_icdev, 20);
                 RW_SRD_U100_SLE4442.ic_exit(ai_icdev);
                 MsgBox.Show("初始化读卡器接口失败!");
+                throw new System.ApplicationException("初始化读卡器接口失败!");
             }
 
             //检查是否是发卡系统的卡
@@ -732,11 +736,12 @@ namespace PubVIP
                 RW_SRD_U100_SLE4442.dv_beep(ai_icdev, 20);
                 RW_SRD_U100_SLE4442.ic_exit(ai_icdev);
                 MsgBox.Show("初始化读卡器接口失败!");
+                throw new System.ApplicationException("初始化读卡器接口失败!");
             }
 
             #endregion 连接设备
 
-            System.Text.StringBuilder s = new System.Text.StringBuilder();
+            System.Text.StringBuilder s = new System.Text.StringBuilder(Space(32));
             // The handle is cast to Int16 here. A value outside the short range would be truncated
             // before it reaches the device library.
             if (RW_SRD_U100_SLE4442.srd_4442((Int16)ai_icdev, 0x60, 32, s) != 0)
@@ -805,7 +810,7 @@ namespace PubVIP
             #endregion
 
 
-            System.Text.StringBuilder s = new System.Text.StringBuilder();
+            System.Text.StringBuilder s = new System.Text.StringBuilder(Space(32));
             if (RW_SRD_U100_SLE4442.srd_4442(ai_icdev, 0x20, 32, s) != 0)
             {
                 RW_SRD_U100_SLE4442.dv_beep(ai_icdev, 20);
@@ -840,13 +845,13 @@ namespace PubVIP
             s1 = GFunc.Encrypt(s1);  //加密
 
             byte[] buf = System.Text.Encoding.Default.GetBytes(s1);
-            // A failed write here only beeps and returns without an exception, so the caller
-            // cannot tell it from a successful write.
+            // A failed write here beeps and throws, so the caller can tell it from a successful
+            // write.
             if (RW_SRD_U100_SLE4442.swr_4442(ai_icdev, 0x60, 32, buf) != 0)
             {
                 RW_SRD_U100_SLE4442.dv_beep(ai_icdev, 20);
                 RW_SRD_U100_SLE4442.ic_exit(ai_icdev);
-                return;
+                throw new System.ApplicationException("写卡余额失败!");
             }
             RW_SRD_U100_SLE4442.ic_exit(ai_icdev);
         }
