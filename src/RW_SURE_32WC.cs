@@ -81,7 +81,7 @@ namespace PubVIP
                     return;
                 }
 
-                _portNum = Int32.Parse(port.Substring(3, 1)) - 1;
+                _portNum = Int32.Parse(port.Substring(3)) - 1;
 
                 res = init_com(_portNum);
                 if (res != 0)
@@ -147,7 +147,7 @@ namespace PubVIP
                     return;
                 }
 
-                _portNum = Int32.Parse(port.Substring(3, 1)) - 1;
+                _portNum = Int32.Parse(port.Substring(3)) - 1;
 
                 res = init_com(_portNum);
                 if (res != 0)
@@ -355,10 +355,10 @@ namespace PubVIP
                         break;
                     case 43:
                         flag = "3624";
-                        if (wr_asc(0, 1022, 2, ref flag) < 0)
+                        if (wr_asc(0, 1022, 2, ref flag) >= 0)
                         {
                             password = "          ";
-                            if (rd_asc(0, 1022, 2, ref password) < 0)
+                            if (rd_asc(0, 1022, 2, ref password) >= 0)
                             {
                                 if (password.Trim() != flag)
                                 {
@@ -433,7 +433,7 @@ namespace PubVIP
 
             string flag = "";
             string rData = "";
-            StringBuilder sbData = new StringBuilder(flag);
+            StringBuilder sbData = new StringBuilder(flag, 33);
 
 
             if (!this.CheckIcrwPassSure()) { 
@@ -454,7 +454,7 @@ namespace PubVIP
 
             rData = sbData.ToString();
 
-            rData = this.DdecryptWord(rData.Substring(0, 32));
+            rData = this.DdecryptWord(rData.PadRight(32).Substring(0, 32));
 
             if (!string.IsNullOrEmpty(rData))
             {
