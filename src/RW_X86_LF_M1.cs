@@ -87,7 +87,7 @@ namespace PubVIP
                 {
                     portnum = 0;
                 }
-                a = lf_init(portnum, _BaudRate);
+                a = lf_init(portnum, baudrate);
                 if (a < 0)
                 {
                     MsgBox.Show("初始化读卡器接口失败!");
@@ -596,8 +596,20 @@ namespace PubVIP
 
                 data = new byte[16];
                 resInt = lf_write(_hDev, 8, data);
+                if (resInt != 0)
+                {
+                    throw new ApplicationException(Language.GetString("#0457"));
+                }
                 resInt = lf_write(_hDev, 9, data);
+                if (resInt != 0)
+                {
+                    throw new ApplicationException(Language.GetString("#0463"));
+                }
                 resInt = lf_write(_hDev, 10, data);
+                if (resInt != 0)
+                {
+                    throw new ApplicationException(Language.GetString("#0461"));
+                }
 
                 lf_beep(_hDev, 10);
             }
