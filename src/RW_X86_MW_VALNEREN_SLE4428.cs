@@ -53,7 +53,7 @@ namespace PubVIP
                     return;
                 }
 
-                Int32.TryParse(port.Substring(port.Length - 1, 1), out _PortNum);
+                Int32.TryParse(port.Substring(port.TrimEnd("0123456789".ToCharArray()).Length), out _PortNum);
                 _PortNum--;
                 _BaudRate = baudrate;
 
@@ -113,12 +113,14 @@ namespace PubVIP
 
                 rData = sbData.ToString().Trim();
 
-                if (rData == "FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF" || rData.Substring(0, 7) == "CYDEVO")
+                if (rData == "FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF" || rData.StartsWith("CYDEVO", StringComparison.Ordinal))
                 {
                     rData = "";
                 }
-
-                rData = GFunc.Decrypt(rData).Substring(0, 31).Trim();
+                else
+                {
+                    rData = GFunc.Decrypt(rData).Substring(0, 31).Trim();
+                }
 
                 ic_exit(res);
 
