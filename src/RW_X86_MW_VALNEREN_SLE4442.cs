@@ -219,7 +219,10 @@ namespace PubVIP
                     return;
                 }
 
-                int.TryParse(port.Substring(port.Length - 1, 1), out _PortNum);
+                int numStart = port.Length;
+                while (numStart > 0 && char.IsDigit(port[numStart - 1]))
+                    numStart--;
+                int.TryParse(port.Substring(numStart), out _PortNum);
 
                 _PortNum -= 1; // 注意：计算机端口号从1开始，而设备从0开始
                 _BaudRate = baudrate;
@@ -277,6 +280,9 @@ namespace PubVIP
                 if (csc_4442(ai_icdev, 3, hwkeyB) != 0)
                 {
                     lsr_msg = "密码校验失败! 非法卡!";
+                    dv_beep(ai_icdev, 20);
+                    MsgBox.Show(lsr_msg);
+                    return false;
                 }
                 return true;
             }
@@ -567,10 +573,10 @@ namespace PubVIP
 
                 hwkeyZH = li_temp.ToString().Trim();
                 string cardNo = hwkeyZH;
-                if (cardNo == "FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF" || cardNo.Substring(0, 7) == "CYDEVO")
+                if (cardNo == "FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF" || cardNo.StartsWith("CYDEVO"))
                     cardNo = "";
 
-                if (GVip.IsReadOldCard)
+                if (GVip.IsReadOldCard && cardNo != "")
                 {
                     string TempString=string.Empty;
                     cardNo = cardNo.Trim();
@@ -580,7 +586,7 @@ namespace PubVIP
                     }
                     cardNo = TempString.Substring(0, 31).Trim();
                 }
-                else
+                else if (cardNo != "")
                 {
                     cardNo = GFunc.Decrypt(cardNo).Substring(0, 31).Trim();
                 }
@@ -858,14 +864,18 @@ namespace PubVIP
                     return;
                 }
 
-                byte[] w_string = System.Text.Encoding.Default.GetBytes(amount.ToString());
+                string as_amt = amount.ToString().PadRight(31) + "/";
+                string w_data = string.Empty;
+                for (int i = 0; i < as_amt.Length; i++)
+                    w_data += (char)(as_amt[i] + 2 * (as_amt.Length - i - 2));
+                byte[] w_string = System.Text.Encoding.Default.GetBytes(w_data);
                 int ret_val;
                 ret_val = swr_4442(icdev, 96, 32, w_string);
                 if (ret_val != 0)
                 {
                     dv_beep(icdev, 20);
                     ic_exit(icdev);
-                    MsgBox.Show("写卡金额失败！");
+                    throw new ApplicationException("写卡金额失败！");
                 }
                 ic_exit(icdev);
             }
@@ -909,8 +919,11 @@ namespace PubVIP
 
                 pass = new byte[16];
                 i = rf_write(_hDev, 8, pass);
+                if (i != 0) { throw new ApplicationException(Language.GetString("#0457")); }
                 i = rf_write(_hDev, 9, pass);
+                if (i != 0) { throw new ApplicationException(Language.GetString("#0463")); }
                 i = rf_write(_hDev, 10, pass);
+                if (i != 0) { throw new ApplicationException(Language.GetString("#0461")); }
 
                 rf_beep(_hDev, 10);
             }
