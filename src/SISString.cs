@@ -229,7 +229,8 @@ namespace PubVIP
             //转换小数点
             if (obj.ToString().Contains("."))
             {
-                obj = float.Parse(obj.ToString());
+                decimal d;
+                obj = decimal.TryParse(obj.ToString(), out d) ? (object)decimal.Truncate(d) : obj;
             }
             if (Int32.TryParse(obj.ToString(), out result))
             {
@@ -368,7 +369,8 @@ namespace PubVIP
             //转换小数点
             if (obj.ToString().Contains("."))
             {
-                obj = float.Parse(obj.ToString());
+                decimal d;
+                obj = decimal.TryParse(obj.ToString(), out d) ? (object)decimal.Truncate(d) : obj;
             }
             if (short.TryParse(obj.ToString(), out result))
             {
@@ -405,7 +407,8 @@ namespace PubVIP
             //转换小数点
             if (obj.ToString().Contains("."))
             {
-                obj = float.Parse(obj.ToString());
+                decimal d;
+                obj = decimal.TryParse(obj.ToString(), out d) ? (object)decimal.Truncate(d) : obj;
             }
             if (long.TryParse(obj.ToString(), out result))
             {

@@ -136,6 +136,8 @@ namespace PubVIP.Tests
             Assert.Equal("", SISString.TryStr(DBNull.Value));
             Assert.Equal("a b", SISString.TryStr("  a b "));
             Assert.Equal(12, SISString.TryInt("￥12"));
+            Assert.Equal(12, SISString.TryInt("12.7"));
+            Assert.Equal(5, SISString.TryInt("a.b", 5));
             Assert.Equal(3.5m, SISString.TryDec("$3.50"));
             Assert.Equal(9m, SISString.TryDec("abc", 9m));
             var def = new DateTime(2020, 1, 2);
