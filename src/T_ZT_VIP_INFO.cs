@@ -514,7 +514,7 @@ namespace PubVIP
         /// <summary>
         /// 会员帐户密码
         /// </summary>
-        [RequiredDecimal("0", "20", "密码输入超长，请重新输入", false)]
+        [StringLengthEx(0, 20, "密码输入超长，请重新输入", false)]
         public string vip_pwd
         {
             set { _vip_pwd = value; }
