@@ -600,8 +600,11 @@ namespace PubVIP
                 // A zeroed block clears the card number (0x08), the amount (0x09) and the password
                 // (0x0a). A later read then returns an empty string, and the amount reads as 0.
                 ret = rf_write(_hDev, 0x08, cnt);
+                if (ret != 0) { throw new ApplicationException(Language.GetString("#0457")); }
                 ret = rf_write(_hDev, 0x09, cnt);
+                if (ret != 0) { throw new ApplicationException(Language.GetString("#0463")); }
                 ret = rf_write(_hDev, 0x0a, cnt);
+                if (ret != 0) { throw new ApplicationException(Language.GetString("#0461")); }
 
                 rf_beep(_hDev, 10);
             }
