@@ -138,7 +138,7 @@ namespace PubVIP
     [AttributeUsage(System.AttributeTargets.Property)]
     public class RequiredDefaultAttribute : AbstractCustomAttribute
     {
-        string[] _arr;
+        string[] _arr = new string[0];
         string _ErrorMessage = "";
 
         public RequiredDefaultAttribute()
