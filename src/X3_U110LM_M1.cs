@@ -385,7 +385,7 @@ fingerpirnt compare fail     5
                 }
                 else if (port == "USB")
                 {
-                    _PortNum = 1;
+                    _PortNum = 0;
                 }
                 else
                 {
@@ -908,12 +908,24 @@ fingerpirnt compare fail     5
                 // 清空卡片数据块 8
                 pData = new byte[16];
                 nret = rf_write(_hDev, 8, pData);
+                if (nret != 0)
+                {
+                    throw new ApplicationException(Language.GetString("#0457"));
+                }
 
                 // 清空卡片数据块 9
                 nret = rf_write(_hDev, 9, pData);
+                if (nret != 0)
+                {
+                    throw new ApplicationException(Language.GetString("#0463"));
+                }
 
                 // 清空卡片数据块 10
                 nret = rf_write(_hDev, 10, pData);
+                if (nret != 0)
+                {
+                    throw new ApplicationException(Language.GetString("#0461"));
+                }
 
                 dv_beep(_hDev, 10);
             }
