@@ -93,15 +93,15 @@ namespace PubVIP
                     throw ex;
                 }
 
-                // The balance change runs only after the commit and outside the transaction. If it
-                // fails, the flow row stays and the failure is only logged.
-                tran.Commit();
-
+                // The balance change runs in the same transaction. If it fails, the flow row is
+                // rolled back as well.
                 //更新会员余额
-                if (!_gvipDal.SetVipNoRedualAmt(vipNo, payAmt * -1))
+                if (!_gvipDal.SetVipNoRedualAmt(vipNo, payAmt * -1, tran))
                 {
                     LogWriter.WriteLog("会员卡[" + vipNo + "]充值余额更新失败！", true);
+                    throw new Exception("会员卡[" + vipNo + "]充值余额更新失败！");
                 }
+                tran.Commit();
             }
             catch (Exception ex)
             {
@@ -169,13 +169,13 @@ namespace PubVIP
                     throw ex;
                 }
 
-                tran.Commit();
-
                 //更新会员余额
-                if (!_gvipDal.SetVipNoRedualAmt2(vipNo, payAmt * -1))
+                if (!_gvipDal.SetVipNoRedualAmt2(vipNo, payAmt * -1, tran))
                 {
                     LogWriter.WriteLog("会员卡[" + vipNo + "]充值余额更新失败！", true);
+                    throw new Exception("会员卡[" + vipNo + "]充值余额更新失败！");
                 }
+                tran.Commit();
             }
             catch (Exception ex)
             {
