@@ -599,13 +599,16 @@ namespace PubVIP
                 {
                     throw new ApplicationException(Language.GetString("#0465"));
                 }
-                // Zeros blocks 8, 9 and 10. Their return codes are not checked, so a failed write
-                // still ends in the success beep.
+                // Zeros blocks 8, 9 and 10. A failed write stops with its error, before the success
+                // beep.
                 blockData = new byte[16];
                 _res = rf_write(_hDev, 8, blockData);
+                if (_res != 0) { throw new ApplicationException(Language.GetString("#0457")); }
                 _res = rf_write(_hDev, 9, blockData);
+                if (_res != 0) { throw new ApplicationException(Language.GetString("#0463")); }
 
                 _res = rf_write(_hDev, 10, blockData);
+                if (_res != 0) { throw new ApplicationException(Language.GetString("#0461")); }
                 rf_beep(_hDev, 10);
             }
             catch (Exception ex)

@@ -100,9 +100,8 @@ namespace PubVIP
                 }
 
                 short PortNum = Convert.ToInt16(_PortNum - 1);
-                // The probe uses _BaudRate before it is assigned from baudrate, so it runs at 9600
-                // on the first call or at the previous setting on later calls.
-                hDev = rf_init(PortNum, _BaudRate);
+                // The probe uses the baudrate argument, which is stored only after it succeeds.
+                hDev = rf_init(PortNum, baudrate);
                 // On failure _PortNum is left valid, so later operations still try the port and
                 // throw their own error.
                 if (hDev < 0)
@@ -611,13 +610,16 @@ namespace PubVIP
                 {
                     throw new ApplicationException(Language.GetString("#0465"));
                 }
-                // Zeros blocks 8, 9 and 10. Their return codes are not checked, so the success
-                // beep sounds even if one of the writes failed.
+                // Zeros blocks 8, 9 and 10. A failed write stops with its error, before the success
+                // beep.
                 blockData = new byte[16];
                 _res = rf_write(_hDev, 8, blockData);
+                if (_res != 0) { throw new ApplicationException(Language.GetString("#0457")); }
                 _res = rf_write(_hDev, 9, blockData);
+                if (_res != 0) { throw new ApplicationException(Language.GetString("#0463")); }
 
                 _res = rf_write(_hDev, 10, blockData);
+                if (_res != 0) { throw new ApplicationException(Language.GetString("#0461")); }
                 rf_beep(_hDev, 10);
             }
             catch (Exception ex)
