@@ -102,7 +102,7 @@ namespace PosHost
                 sale_price = 10, source_price = 10, sale_qnty = 2, sale_money = 20, sell_way = "A", oper_id = Oper, oper_date = DateTime.Now, posid = "01" } };
         }
 
-        // The jobs of JOBS.md in their order (1-20), each with a small sample request; the screens open their dialog.
+        // The jobs of the job list in their order (1-20), each with a small sample request; the screens open their dialog.
         static List<KeyValuePair<string, Func<string>>> Jobs(PromManager m, string initJson)
         {
             string grant = J(new PromSetClass { grantString = "111" });
