@@ -1165,13 +1165,12 @@ namespace PubVIP
             // The read runs inside the update transaction and holds an update lock on the card's
             // rows until commit, so concurrent calls on the same card wait for each other. A
             // caller's open transaction is used as it is, and the caller commits or rolls it back.
-            string mStrSql = string.Empty;
+            string mStrSql = "select residual_amt from t_zt_vip_recharge_sum with (updlock, holdlock) where vip_no = @vipNo";
 
             //更新余额
             IDbTransaction mySqlTrans = outTrans ?? DBHelper.BeginSQLTrans();
             try
             {
-                mStrSql = "select residual_amt from t_zt_vip_recharge_sum with (updlock, holdlock) where vip_no = @vipNo";
                 DataTable dt = DBHelper.GetData(mStrSql, new SqlParameter[] { new SqlParameter("@vipNo", SISString.TryStr(vipNo)) }, mySqlTrans);
                 foreach (DataRow Ndr in dt.Rows)
                 {
