@@ -1893,10 +1893,19 @@ namespace PubVIP
                     if (spCont.Gparam.Yun_YesOrNo == "1")
                     {
                         YunVipBll yun = new YunVipBll();
-                        // Cloud mode always calls the payment method, even for a return request.
-                        var yunresult = yun.SavVipPOSPay2(parm.vipNo, parm.branchNo, parm.flowNo, parm.saleAmt, parm.payAmt, parm.operId, "自助储值支付.");
-                        result.ErrorCode = yunresult.returnCode == 1000 ? "1" : "0";
-                        result.ErrorMessage = yunresult.message;
+                        // A return request is refunded against the original receipt; every other request pays.
+                        if (parm.states == SavPayState.BackAmt)
+                        {
+                            bool bRet = yun.SaveVipSavingRet(new t_zt_vip_recharge_flow { vip_no = parm.vipNo, branch_no = parm.branchNo, flow_no = parm.flowNo, add_amt = parm.payAmt }, parm.retFlowNo);
+                            result.ErrorCode = bRet ? "1" : "0";
+                            result.ErrorMessage = bRet ? "" : "自助接口储值退款失败";
+                        }
+                        else
+                        {
+                            var yunresult = yun.SavVipPOSPay2(parm.vipNo, parm.branchNo, parm.flowNo, parm.saleAmt, parm.payAmt, parm.operId, "自助储值支付.");
+                            result.ErrorCode = yunresult.returnCode == 1000 ? "1" : "0";
+                            result.ErrorMessage = yunresult.message;
+                        }
                     }
                     else
                     {
