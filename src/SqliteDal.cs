@@ -1498,7 +1498,8 @@ namespace PubVIP
                 string memo = SISString.TryStr(dr["memo"]) + "断网上传";
 
                 // The existence check is keyed on member, branch, receipt and oper_date, so
-                // uploading the same movement again does not insert a second copy.
+                // uploading the same movement again does not insert a second copy, nor add its
+                // points to the totals a second time.
                 string op = @"if not exists(select 1 from t_zt_vip_acc_flow where vip_no = @vip_no and branch_no = @branch_no and flow_no = @flow_no and oper_date = @oper_date)
                                  begin
                                     insert into t_zt_vip_acc_flow(vip_no,branch_no,flow_no,oper_type,acc_num,old_accnum,new_accnum,after_num,oper_id,oper_date,memo)
@@ -1507,7 +1508,7 @@ namespace PubVIP
 
                 try
                 {
-                    DBHelper.ExecuteSql(op,
+                    int inserted = DBHelper.ExecuteSql(op,
                             new System.Data.SqlClient.SqlParameter("@vip_no", vipNo),
                             new System.Data.SqlClient.SqlParameter("@branch_no", branchNo),
                             new System.Data.SqlClient.SqlParameter("@flow_no", flowNo),
@@ -1570,12 +1571,15 @@ namespace PubVIP
 					                            surplus_num = @acc_supnum
 				                            where vip_no = @vip_no
                                         end";
-                    DBHelper.ExecuteSql(op,
+                    if (inserted > 0)
+                    {
+                        DBHelper.ExecuteSql(op,
                                             new System.Data.SqlClient.SqlParameter("@vip_no", vipNo),
                                             new System.Data.SqlClient.SqlParameter("@acc_num", GFunc.StrEncrypt2020(iAccNum.ToString())),
                                             new System.Data.SqlClient.SqlParameter("@acc_supnum", GFunc.StrEncrypt2020(iSurplusNum.ToString())),
                                             new System.Data.SqlClient.SqlParameter("@oper_id", operId),
                                             new System.Data.SqlClient.SqlParameter("@oper_date", operDate));
+                    }
                     #endregion
 
 
@@ -1662,6 +1666,7 @@ namespace PubVIP
                 return;
             }
             IDbTransaction tran = DBHelper.BeginSQLTrans();
+            IDbConnection conn = tran.Connection;
             try
             {
                 foreach (DataRow dr in dt.Rows)
@@ -1741,7 +1746,11 @@ namespace PubVIP
             }
             catch (Exception ex)
             {
-                tran.Rollback();
+                // After the commit (a failed local delete) there is nothing left to roll back.
+                if (tran.Connection != null)
+                {
+                    tran.Rollback();
+                }
                 // Errors are shown to the user and logged instead of being rethrown, so the caller
                 // carries on.
                 MsgBox.Show(ex.Message);
@@ -1750,9 +1759,9 @@ namespace PubVIP
             finally
             {
                 // The server connection is closed here whether the upload committed or failed.
-                if (tran.Connection != null && tran.Connection.State != ConnectionState.Closed)
+                if (conn != null && conn.State != ConnectionState.Closed)
                 {
-                    tran.Connection.Close();
+                    conn.Close();
                 }
             }
         }
@@ -1776,6 +1785,7 @@ namespace PubVIP
                 return;
             }
             IDbTransaction tran = DBHelper.BeginSQLTrans();
+            IDbConnection conn = tran.Connection;
             try
             {
                 foreach (DataRow dr in dt.Rows)
@@ -1836,15 +1846,19 @@ namespace PubVIP
             }
             catch (Exception ex)
             {
-                tran.Rollback();
+                // After the commit (a failed local zeroing) there is nothing left to roll back.
+                if (tran.Connection != null)
+                {
+                    tran.Rollback();
+                }
                 MsgBox.Show(ex.Message);
                 LogWriter.WriteErrLog(ex);
             }
             finally
             {
-                if (tran.Connection != null && tran.Connection.State != ConnectionState.Closed)
+                if (conn != null && conn.State != ConnectionState.Closed)
                 {
-                    tran.Connection.Close();
+                    conn.Close();
                 }
             }
         }
