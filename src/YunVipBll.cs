@@ -602,7 +602,7 @@ namespace PubVIP
                     FinanceAccount savMod = yun.GetSavVipInfoMod(item.cardNo).dataInfo;
                     if (savMod != null)
                     {
-                        dr["pay_sumamt"] = SISString.TryDec(savMod.consumeAmount*100);
+                        dr["pay_sumamt"] = SISString.TryDec(savMod.consumeAmount / 100.00M);
                         dr["pay_qty"] = SISString.TryDec(savMod.consumeQuantity);
                     }
                     dr["mobile"] = item.memberMobile;
@@ -926,7 +926,7 @@ namespace PubVIP
                     if (savMod != null)
                     {
                         retMod.residual_amt = SISString.TryDec(savMod.balance / 100.00M);
-                        retMod.pay_sumamt = SISString.TryDec(savMod.consumeAmount * 100.0);
+                        retMod.pay_sumamt = SISString.TryDec(savMod.consumeAmount / 100.00M);
                         retMod.pay_qty = SISString.TryDec(savMod.consumeQuantity);
                     }
                     retMod.father_card = item.parentCardNo;
@@ -1012,7 +1012,7 @@ namespace PubVIP
                     if (savMod != null)
                     {
                         retMod.residual_amt = SISString.TryDec(savMod.balance / 100.00M);
-                        retMod.pay_sumamt = SISString.TryDec(savMod.consumeAmount * 100.0);
+                        retMod.pay_sumamt = SISString.TryDec(savMod.consumeAmount / 100.00M);
                         retMod.pay_qty = SISString.TryDec(savMod.consumeQuantity);
                     }
                     retMod.father_card = item.parentCardNo;
@@ -1085,7 +1085,7 @@ namespace PubVIP
                     if (savMod != null)
                     {
                         retMod.residual_amt = SISString.TryDec(savMod.balance / 100.00M);
-                        retMod.pay_sumamt = SISString.TryDec(savMod.consumeAmount * 100.0);
+                        retMod.pay_sumamt = SISString.TryDec(savMod.consumeAmount / 100.00M);
                         retMod.pay_qty = SISString.TryDec(savMod.consumeQuantity);
                     }
                     retMod.father_card = item.parentCardNo;
@@ -2813,7 +2813,7 @@ namespace PubVIP
                     // they are shown as 0.
                     dr["old_accnum"] = 0.00M;
                     dr["new_accnum"] = 0.00M;
-                    dr["sale_amt"] = SISString.TryDec(item.amount * 100);
+                    dr["sale_amt"] = SISString.TryDec(item.amount / 100.00M);
                     dr["oper_id"] = item.operateId;
                     dr["oper_date"] = YunMember.StampToDateTime(item.operateTime);
                     dr["memo"] = item.remark;
@@ -2897,8 +2897,8 @@ namespace PubVIP
                         default: oper_type = "其他"; break;
                     }
                     dr["oper_type"] = oper_type;
-                    dr["add_amt"] = SISString.TryDec(item.amount * 100);
-                    dr["pay_amt"] = SISString.TryDec(item.realAmount * 100);
+                    dr["add_amt"] = SISString.TryDec(item.amount / 100.00M);
+                    dr["pay_amt"] = SISString.TryDec(item.realAmount / 100.00M);
                     dr["oper_id"] = item.operateId;
                     dr["oper_date"] = YunMember.StampToDateTime(item.operateTime);
                     dr["memo"] = item.description;
@@ -2964,8 +2964,8 @@ namespace PubVIP
                     dr["type_no"] = item.levelName;
                     dr["status"] = "正常";
                     dr["branch_no"] = "[" + item.branchNo + "]" + item.branchName;
-                    dr["add_sumamt"] = SISString.TryDec(item.amount * 100);
-                    dr["pay_sumamt"] = SISString.TryDec(item.realAmount * 100);
+                    dr["add_sumamt"] = SISString.TryDec(item.amount / 100.00M);
+                    dr["pay_sumamt"] = SISString.TryDec(item.realAmount / 100.00M);
                     // The remaining balance is not part of this summary and is shown as 0. add_qty
                     // and pay_qty both show the single quantity returned.
                     dr["residual_amt"] = 0.00;
