@@ -1826,10 +1826,10 @@ namespace PubVIP
                                  select b.vip_no,a.card_flowno,a.type_no,a.status,
                                  sum(case when b.oper_type in ('0','1','5') then 1 else 0 end * isnull(b.add_amt,0)) as add_sumamt,
                                  sum(case when b.oper_type = '2' then 1 else 0 end * isnull(b.add_amt,0)) as pay_sumamt,
-                                 (select count(1) from t_zt_vip_recharge_flow rf where rf.vip_no = b.vip_no and left(rf.branch_no,dbo.fn_gethqlen()) = left(b.branch_no,dbo.fn_gethqlen()) and rf.oper_type in ('0','1','5')) as add_qty,
-                                 ((select count(1) from t_zt_vip_recharge_flow rf where rf.vip_no = b.vip_no and left(rf.branch_no,dbo.fn_gethqlen()) = left(b.branch_no,dbo.fn_gethqlen()) and rf.oper_type in ('2'))) as pay_qty
+                                 (select count(1) from t_zt_vip_recharge_flow rf where rf.vip_no = b.vip_no and left(rf.branch_no,dbo.fn_gethqlen()) = left(b.branch_no,dbo.fn_gethqlen()) and (rf.oper_date between @dtBegin and @dtEnd) and rf.oper_type in ('0','1','5')) as add_qty,
+                                 ((select count(1) from t_zt_vip_recharge_flow rf where rf.vip_no = b.vip_no and left(rf.branch_no,dbo.fn_gethqlen()) = left(b.branch_no,dbo.fn_gethqlen()) and (rf.oper_date between @dtBegin and @dtEnd) and rf.oper_type in ('2'))) as pay_qty
                                 from t_zt_vip_info a inner join t_zt_vip_recharge_flow b on a.vip_no = b.vip_no
-                                where 1=1 and b.oper_type in ('0','1','5','2')  and a.vip_no like @vipNo and a.card_flowno like @vipFlow and b.branch_no like @branchNo and a.type_no like @vipType and a.status like @status group by b.vip_no,a.card_flowno,a.type_no,a.status,left(b.branch_no,dbo.fn_gethqlen()) )t  inner join t_zt_vip_info ti on t.vip_no = ti.vip_no  inner join t_zt_vip_recharge_sum c on t.vip_no = c.vip_no group by t.vip_no,t.card_flowno,t.type_no,t.status,c.residual_amt,ti.branch_no,ti.vip_name ";
+                                where (b.oper_date between @dtBegin and @dtEnd) and b.oper_type in ('0','1','5','2')  and a.vip_no like @vipNo and a.card_flowno like @vipFlow and b.branch_no like @branchNo and a.type_no like @vipType and a.status like @status group by b.vip_no,a.card_flowno,a.type_no,a.status,left(b.branch_no,dbo.fn_gethqlen()) )t  inner join t_zt_vip_info ti on t.vip_no = ti.vip_no  inner join t_zt_vip_recharge_sum c on t.vip_no = c.vip_no group by t.vip_no,t.card_flowno,t.type_no,t.status,c.residual_amt,ti.branch_no,ti.vip_name ";
 
             SugarParameter[] parameters = new SugarParameter[] { 
 					new SugarParameter("@dtBegin", temp.dtBegin.ToString("yyyy-MM-dd HH:mm:ss"), DbType.String),
