@@ -19,7 +19,7 @@ namespace PubVIP
        
         internal DataTable GetPlusVipPlanDt(string sheetNo, DateTime bDate, DateTime eDate, string status)
         {
-            string sql = " select p.plus_planno,p.plus_planname,p.sale_price,p.valid_days,p.vip_type as type_no,\r\n\t                                (case when (select 1 from t_zt_vip_plusplan_giftitem where plus_planno = p.plus_planno and plan_type = '0' and gift_type = '0') > 0 then '是' else '否' end) as new_givgift,\r\n\t                                (case when (select 1 from t_zt_vip_plusplan_giftitem where plus_planno = p.plus_planno and plan_type = '1' and gift_type = '0') > 0 then '是' else '否' end) as fix_givfift,\r\n                                    (case when isnull(p.stop_flag,'') = '1' then '1' else '0' end)  as stop_flag,memo\r\n                                from t_zt_vip_plusplan p\r\n                                where  p.stop_flag <> '2' and p.stop_flag is not null and \r\n                                    (convert(char(10),oper_date,120) between '" + bDate.ToString("yyyy-MM-dd") + "' and '" + eDate.ToString("yyyy-MM-dd") + "') and  (plus_planno like '" + SqlStr(sheetNo.Trim()) + "' or plus_planname like '" + SqlStr(sheetNo.Trim()) + "') ";
+            string sql = " select p.plus_planno,p.plus_planname,p.sale_price,p.valid_days,p.vip_type as type_no,\r\n\t                                (case when (select count(1) from t_zt_vip_plusplan_giftitem where plus_planno = p.plus_planno and plan_type = '0' and gift_type = '0') > 0 then '是' else '否' end) as new_givgift,\r\n\t                                (case when (select count(1) from t_zt_vip_plusplan_giftitem where plus_planno = p.plus_planno and plan_type = '1' and gift_type = '0') > 0 then '是' else '否' end) as fix_givfift,\r\n                                    (case when isnull(p.stop_flag,'') = '1' then '1' else '0' end)  as stop_flag,memo\r\n                                from t_zt_vip_plusplan p\r\n                                where  p.stop_flag <> '2' and p.stop_flag is not null and \r\n                                    (convert(char(10),oper_date,120) between '" + bDate.ToString("yyyy-MM-dd") + "' and '" + eDate.ToString("yyyy-MM-dd") + "') and  (plus_planno like '" + SqlStr(sheetNo.Trim()) + "' or plus_planname like '" + SqlStr(sheetNo.Trim()) + "') ";
             if(!string.IsNullOrEmpty(status))
             {
                 sql += status;
@@ -319,10 +319,14 @@ namespace PubVIP
                     throw e;
                 }
 
+                // Ending (1) or deleting (2) the plan removes its item prices; a restore (0) deletes none.
                 string sqlProcess = "delete t_zt_vip_plus_iteminfo where sheet_no ='" + SqlStr(sheetNo.Trim()) + "'";
                 try
                 {
-                    DBHelper.ExecuteSql(sqlProcess, iTrans);
+                    if (type != "0")
+                    {
+                        DBHelper.ExecuteSql(sqlProcess, iTrans);
+                    }
                 }
                 catch (Exception e)
                 {
