@@ -826,7 +826,7 @@ namespace PubVIP
                 int iret = 0;
                 // The flow row is inserted first, and the balance is updated only after that
                 // succeeds. A non-positive result from either call returns with the dialog still
-                // open and no message shown.
+                // open; a failed balance update after the row is written says so.
                 iret = _gVipABll.Insert(flow);
                 if (iret <= 0)
                 {
@@ -835,6 +835,7 @@ namespace PubVIP
                 iret = _gVipABll.SetVipAccNum(flow);
                 if (iret <= 0)
                 {
+                    MsgBox.Show("更新积分信息失败！");
                     return;
                 }
 

@@ -447,6 +447,7 @@ namespace PubVIP
                 }
                 if (_gVipABll.SetVipAccNum(_vipAcc) <= 0)
                 {
+                    MsgBox.Show("更新积分信息失败！");
                     return;
                 }
                 // Re-running the lookup reloads the balance from storage and resets the points,
@@ -669,6 +670,15 @@ namespace PubVIP
                 this.txtPhone.Focus();
                 this.txtPhone.SelectAll();
                 MsgBox.Show("此手机号未关联会员卡，请重试！");
+                return;
+            }
+            //是否跨门店使用
+            if (_spCont.Gparam.branchModel == "2"
+                && vipInfo.branch_no != _spCont.Gparam.BranchNo)
+            {
+                this.txtPhone.Focus();
+                this.txtPhone.SelectAll();
+                MsgBox.Show("无此卡号或此卡非本门店卡，不可使用，请重新输入！");
                 return;
             }
             //存在当前会员信息合法校验
