@@ -102,12 +102,13 @@ namespace PubVIP
                 short PortNum = Convert.ToInt16(_PortNum - 1);
                 // The probe uses the baudrate argument, which is stored only after it succeeds.
                 hDev = rf_init(PortNum, baudrate);
-                // On failure _PortNum is left valid, so later operations still try the port and
-                // throw their own error.
+                // On failure _PortNum is cleared, as for a bad port, because the device key is
+                // not built yet; later operations refuse with "#0451".
                 if (hDev < 0)
                 {
                     MsgBox.Show("初始化读卡器接口失败!");
                     rf_exit(hDev);
+                    _PortNum = -1;
                     return;
                 }
                 _BaudRate = baudrate;

@@ -226,6 +226,10 @@ namespace PubVIP
 
                 _PortNum -= 1; // 注意：计算机端口号从1开始，而设备从0开始
                 _BaudRate = baudrate;
+                // Sector key for the rf_ calls, as the other readers build it: one byte a character, 0xFF where none.
+                _DevRwPass = new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
+                for (int i = 0; pass != null && i < pass.Length && i < 6; i++)
+                    _DevRwPass[i] = (byte)pass[i];
 
                 // Open Card Device
                 icdev = auto_init(_PortNum, _BaudRate);
@@ -471,6 +475,7 @@ namespace PubVIP
             if (_PortNum < 0)
                 throw new ApplicationException(Language.GetString("#0451"));
 
+            _hDev = rf_init((short)_PortNum, _BaudRate);
             if (_hDev < 0)
                 throw new ApplicationException(Language.GetString("#0452"));
 

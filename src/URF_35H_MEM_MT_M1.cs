@@ -93,6 +93,7 @@ namespace PubVIP
                 if (ret < 0)
                 {
                     MsgBox.Show("初始化读卡器接口失败!");
+                    _PortNum = -1;
                     Close_USB(ret); return;
                 }
 
