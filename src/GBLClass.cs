@@ -300,7 +300,15 @@ namespace PubVIP
                 else if (p.ComparOper == ComparOperators.NotIn
                     || p.ComparOper == ComparOperators.In)
                 {
-                    one_sentence = p.ColumnName + str_oper + "( " + p.Value + " )";
+                    // Each item of the comma-separated list ("'A','B'" or "1,2") becomes a parameter of its own.
+                    string[] items = p.Value.ToString().Split(',');
+                    Array.Resize(ref this._sqlParms, this._sqlParms.Length + items.Length);
+                    for (int i = 0; i < items.Length; i++)
+                    {
+                        this._sqlParms[liArrayCount++] = new System.Data.SqlClient.SqlParameter("@" + strParmName + "_" + i, items[i].Trim().Trim('\''));
+                        items[i] = "@" + strParmName + "_" + i;
+                    }
+                    one_sentence = p.ColumnName + str_oper + "( " + string.Join(",", items) + " )";
                 }
                 else
                 {
