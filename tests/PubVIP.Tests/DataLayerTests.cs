@@ -157,6 +157,16 @@ namespace PubVIP.Tests
         }
 
         [Fact]
+        public void WhereSentencePassesAnInListItemByItemAsParameters()
+        {
+            var list = new ListParams();
+            list.Add("branch_no", ComparOperators.In, ParamDataType.String, "'0001','0002'");
+            list.Add("vip_no", ComparOperators.Like, ParamDataType.String, "88%");
+            Assert.Equal(" WHERE ( branch_no in ( @branch_no_0,@branch_no_1 ) And vip_no like @vip_no ) ", list.GetWhereSentence());
+            Assert.Equal(new object[] { "0001", "0002", "'0001','0002'", "88%" }, list.SqlParms.Select(p => p.Value));
+        }
+
+        [Fact]
         public void GFuncEncodingsRoundTrip()
         {
             Assert.NotEqual("abc123", GFunc.Encrypt("abc123"));

@@ -120,6 +120,21 @@ namespace PubVIP.Tests
         }
 
         [Fact]
+        public void UploadGoesOnToTheSaleTotalsWhenTheTillCannotClearItsRebateRows()
+        {
+            PromManager till = TillWithMember();
+            Assert.Equal("5.00", TestHost.Result(till.PromPOSPlusVipSaleSum(Sale(), "V1", "")).ErrorMessage);
+            Local.ExecuteSql("create trigger keep_rebates before delete on t_zt_vip_savgiv_flow begin select raise(abort, 'locked'); end");
+            PromManager server = TestHost.InitAt(SpContext.GetMcContext().Gparam.AppDir, true);
+            ResultClass r = null;
+            List<string> texts = TestHost.Run<System.Windows.Forms.Form>(() => r = TestHost.Result(server.PromUpVipInfo("{\"grantString\":\"0\"}")));
+            Assert.Equal("1", r.ErrorCode);
+            Assert.Contains("locked", Assert.Single(texts));
+            Assert.Equal(1m, Count("select count(*) from t_zt_vip_savgiv_flow"));
+            Assert.Equal(0m, Count("select count(*) from t_zt_vip_plusconsume where newsale_qty <> 0"));
+        }
+
+        [Fact]
         public void LookupsOnTheTillReadTheLocalStore()
         {
             PromManager m = TillWithMember();

@@ -41,6 +41,29 @@ namespace PubVIP.Tests
         }
 
         [Fact]
+        public void VipAccModByPhoneRefusesAnotherBranchsCardInSingleBranchMode()
+        {
+            var mgr = TestHost.Init(true);
+            using (TestHost.Cloud(new Dictionary<string, string>
+            {
+                ["/member/account/check"] = "{\"returnCode\":1000,\"dataInfo\":[{\"cardNo\":\"V2\",\"cardFaceNo\":\"F2\",\"memberName\":\"Li\",\"endDate\":\"4102444800000\",\"status\":1,\"levelNo\":\"01\",\"branchNo\":\"0002\"}]}",
+                ["/member/level/list"] = "{\"returnCode\":1000,\"dataInfo\":[{\"levelNo\":\"01\",\"scoredAbility\":1}]}"
+            }, new List<string>()))
+            {
+                SpContext.GetMcContext().Gparam.branchModel = "2";
+                string shown = null;
+                var texts = Run<FrmVipAccMod>(() => mgr.POSVipAccMod("{\"grantString\":\"111\"}", "会员积分扣减"), f =>
+                {
+                    Member<TextBox>(f, "txtPhone").Text = "13800138000";
+                    Member(f, "txtPhone_Validated", null, EventArgs.Empty);
+                    shown = Member<Control>(f, "lbVipNo").Text;
+                });
+                Assert.Equal(new[] { "无此卡号或此卡非本门店卡，不可使用，请重新输入！" }, texts);
+                Assert.Equal("", shown);
+            }
+        }
+
+        [Fact]
         public void VipAccToSavAmtWithoutRateSaysSetTheRate()
         {
             var mgr = TestHost.Init(true);

@@ -77,6 +77,27 @@ namespace PubVIP.Tests
         }
 
         [Fact]
+        public void InCloudModeAFaceLookupShowsSpendingInYuanAndAReturnIsRefunded()
+        {
+            PromManager m = TestHost.Init(true);
+            var paths = new List<string>();
+            using (TestHost.Cloud(new Dictionary<string, string>
+            {
+                ["/member/account/face"] = "{\"returnCode\":1000,\"dataInfo\":[{\"cardNo\":\"V1\",\"status\":1}]}",
+                ["/member/account/get"] = "{\"returnCode\":1000,\"dataInfo\":{\"cardNo\":\"V1\",\"status\":1,\"levelNo\":\"01\",\"limitQuantity\":9}}",
+                ["/finance/account/get"] = "{\"returnCode\":1000,\"dataInfo\":{\"cardNo\":\"V1\",\"balance\":5000,\"consumeAmount\":1234}}",
+                ["/member/level/list"] = "{\"returnCode\":1000,\"dataInfo\":[{\"levelNo\":\"01\",\"financeAbility\":1}]}"
+            }, paths))
+            {
+                Assert.Equal(12.34m, JsonConvert.DeserializeObject<ResultResponse<t_zt_vip_info>>(m.PromPOSGetVipInfoByFaceid("FACE1")).data.pay_sumamt);
+                ResultClass r = R(m.PromPOSVIPRechargePay("{\"vipNo\":\"V1\",\"branchNo\":\"001\",\"flowNo\":\"F3\",\"retFlowNo\":\"F2\",\"saleAmt\":10,\"payAmt\":10,\"operId\":\"1001\",\"states\":1}"));
+                Assert.Equal("1", r.ErrorCode);
+            }
+            Assert.Contains("/finance/order/refund", paths);
+            Assert.DoesNotContain("/finance/order/add", paths);
+        }
+
+        [Fact]
         public void StoredValuePayChecksTheRequestAndIsRefusedAtAnOfflineTill()
         {
             PromManager m = TestHost.Init(true);

@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 
@@ -59,6 +62,45 @@ namespace PubVIP.Tests
             ResultClass result = JsonConvert.DeserializeObject<ResultClass>(mgr.Init(JsonConvert.SerializeObject(parm)));
             if (result.ErrorCode != "1") throw new InvalidOperationException("Init: " + result.ErrorMessage);
             return mgr;
+        }
+
+        // Cloud mode (Yun_YesOrNo "1") against a member service on 127.0.0.1 that answers each path from replies
+        // ({"returnCode":1000} when unlisted) and records the paths called, until disposed.
+        public static IDisposable Cloud(Dictionary<string, string> replies, List<string> paths)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            Task.Run(() =>
+            {
+                HttpListenerContext ctx;
+                while ((ctx = Next(listener)) != null)
+                {
+                    string reply;
+                    lock (paths) paths.Add(ctx.Request.Url.AbsolutePath);
+                    byte[] b = Encoding.UTF8.GetBytes(replies.TryGetValue(ctx.Request.Url.AbsolutePath, out reply) ? reply : "{\"returnCode\":1000}");
+                    ctx.Response.KeepAlive = false;
+                    ctx.Response.ContentLength64 = b.Length;
+                    ctx.Response.OutputStream.Write(b, 0, b.Length);
+                    ctx.Response.Close();
+                }
+            });
+            GParm g = SpContext.GetMcContext().Gparam;
+            g.Yun_YesOrNo = "1";
+            g.YunVipUrl = "http://127.0.0.1:" + port;
+            g.YunMerchantId = 5;
+            g.YunMerchantKey = "Key";
+            return listener;
+        }
+
+        private static HttpListenerContext Next(HttpListener listener)
+        {
+            try { return listener.GetContext(); }
+            catch (Exception) { return null; }
         }
 
         public static ResultClass Result(string json)
