@@ -775,8 +775,8 @@ namespace PubVIP
         {
 
             List<VipInfoVO> re = yun.GetVipInfoMobile(mobile).dataInfo;
-            // Only the first card registered to the mobile is used. A null list returns null.
-            if (re == null || (re != null && re[0] == null))
+            // Only the first card registered to the mobile is used. A null or empty list returns null.
+            if (re == null || re.Count == 0 || re[0] == null)
             {
                 return null;
             }

@@ -77,7 +77,7 @@ namespace PubVIP.Tests
         }
 
         [Fact]
-        public void InCloudModeAFaceLookupShowsSpendingInYuanAndAReturnIsRefunded()
+        public void InCloudModeLookupsGiveYuanOrNotFoundAndAReturnIsRefunded()
         {
             PromManager m = TestHost.Init(true);
             var paths = new List<string>();
@@ -95,6 +95,8 @@ namespace PubVIP.Tests
             }
             Assert.Contains("/finance/order/refund", paths);
             Assert.DoesNotContain("/finance/order/add", paths);
+            using (TestHost.Cloud(new Dictionary<string, string> { ["/member/account/mobile"] = "{\"returnCode\":1000,\"dataInfo\":[]}" }, paths))
+                Assert.Equal("101", R(m.PromPOSGetVipInfo("13900000000")).ErrorCode);
         }
 
         [Fact]
