@@ -9,7 +9,7 @@ using static PubVIP.Tests.TestHost;
 
 namespace PubVIP.Tests
 {
-    // Jobs 5-7: member enquiry (server and till), points adjustment and points into stored value (server, empty database).
+    // Jobs 5-7: member enquiry (server and till), points adjustment and points into stored value (server, empty database; the phone lookup in cloud mode).
     public class JobsQueryAndPointsTests
     {
         [Fact]

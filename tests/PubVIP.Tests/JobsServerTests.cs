@@ -9,7 +9,7 @@ namespace PubVIP.Tests
     // Jobs 15-18, the calls without a screen: register, face id and update of a member; stored value
     // top-up and payment; points; distributor commission. On the empty server stand-in every member
     // is unknown, so each job answers "not found"; the request checks and the till branches are
-    // checked besides.
+    // checked besides, and cloud mode against a member service that the test starts.
     public class JobsServerTests
     {
         const string Offline = "必须在联网状态下才可使用该功能！";
