@@ -68,13 +68,8 @@ namespace PubVIP.Tests
         // ({"returnCode":1000} when unlisted) and records the paths called, until disposed.
         public static IDisposable Cloud(Dictionary<string, string> replies, List<string> paths)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
+            string baseUri;
+            HttpListener listener = Listen(out baseUri);
             Task.Run(() =>
             {
                 HttpListenerContext ctx;
@@ -91,9 +86,23 @@ namespace PubVIP.Tests
             });
             GParm g = SpContext.GetMcContext().Gparam;
             g.Yun_YesOrNo = "1";
-            g.YunVipUrl = "http://127.0.0.1:" + port;
+            g.YunVipUrl = baseUri;
             g.YunMerchantId = 5;
             g.YunMerchantKey = "Key";
+            return listener;
+        }
+
+        // An HTTP listener, started, on a free port of 127.0.0.1 (baseUri without the trailing slash).
+        public static HttpListener Listen(out string baseUri)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            baseUri = "http://127.0.0.1:" + port;
+            var listener = new HttpListener();
+            listener.Prefixes.Add(baseUri + "/");
+            listener.Start();
             return listener;
         }
 

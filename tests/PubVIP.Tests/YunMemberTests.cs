@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
@@ -17,14 +16,7 @@ namespace PubVIP.Tests
         /// <summary>Answers one request with status/reply and hands back what was posted.</summary>
         private static Task<Call> Serve(out string baseUri, int status, string reply)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            baseUri = "http://127.0.0.1:" + port;
-            var listener = new HttpListener();
-            listener.Prefixes.Add(baseUri + "/");
-            listener.Start();
+            HttpListener listener = TestHost.Listen(out baseUri);
             return Task.Run(() =>
             {
                 try
