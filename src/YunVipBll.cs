@@ -719,7 +719,7 @@ namespace PubVIP
                     retMod.vip_email = mod.memberInfo.email;
                     retMod.vip_add = mod.memberInfo.livePlace;
                     // Cloud blood type and salary level are shifted down by one, and 0 stays "0".
-                    // UpdateVipInfo adds one back for blood type.
+                    // UpdateVipInfo adds one back for both.
                     retMod.blood_type = SISString.TryInt(mod.memberInfo.bloodType) == 0 ? "0" : (SISString.TryInt(mod.memberInfo.bloodType) - 1).ToString();
                     retMod.company = mod.memberInfo.company;
                     retMod.homeplace = mod.memberInfo.birthPlace;
@@ -2168,12 +2168,12 @@ namespace PubVIP
                 nation = "7";
             }
             re.nation = nation;
-            // Local blood type is shifted up by one to get the cloud code, except "0", which is
-            // sent unchanged.
-            re.bloodType = vip.blood_type == "0" ? "0" : SISString.TryStr(SISString.TryInt(vip.blood_type) + 1);
+            // Local blood type and salary level are shifted up by one to get the cloud code, except
+            // an empty value, which is sent as "0".
+            re.bloodType = string.IsNullOrEmpty(vip.blood_type) ? "0" : SISString.TryStr(SISString.TryInt(vip.blood_type) + 1);
             re.registerPlace = vip.reg_place;
             re.remark = vip.memo;
-            re.salaryLevel = vip.salary_level;
+            re.salaryLevel = string.IsNullOrEmpty(vip.salary_level) ? "0" : SISString.TryStr(SISString.TryInt(vip.salary_level) + 1);
             re.telephone = vip.vip_tel;
             re.weight = vip.weight;
             ReVipInfoDTO mod = yun.UpdateVipInfo(re, vip.vip_no);
