@@ -398,9 +398,9 @@ namespace PubVIP
                 {
                     upList.Add(@"alter table t_zt_vip_info add vip_mobile varchar(200) ");
                 }
-                // A failed ALTER is swallowed and the loop moves on. The version is still written
-                // afterwards, so a column that failed here is not retried until dbUpVersion
-                // changes again.
+                // A failed ALTER is logged and the loop moves on. The version is then not written,
+                // so the next start tries the missing columns again.
+                bool upDone = true;
                 foreach (string upSql in upList)
                 {
                     try
@@ -409,7 +409,8 @@ namespace PubVIP
                     }
                     catch (Exception ex)
                     {
-                        string msg = ex.Message;
+                        upDone = false;
+                        LogWriter.WriteErrLog(ex);
                     }
                 }
 
@@ -422,7 +423,10 @@ namespace PubVIP
                 catch
                 { }
 
-                GFunc.SIIniFile.SetLocalSysParam("VipVersion", "VipUpDateVersion", dbUpVersion, patch);
+                if (upDone)
+                {
+                    GFunc.SIIniFile.SetLocalSysParam("VipVersion", "VipUpDateVersion", dbUpVersion, patch);
+                }
             }
         }
         /// <summary>
@@ -892,9 +896,9 @@ namespace PubVIP
                     string condition = "";
                     foreach (DataRow dr in dt.Rows)
                     {
-                        // Rows of any other type are skipped without moving the stamp. The saved
-                        // stamp therefore comes from the last recognised row.
-                        if ("I/T/S".IndexOf(dr["vipdel_type"].ToString().Trim().ToUpper()) >= 0)
+                        // Rows of any other type, an empty one included, are skipped without moving
+                        // the stamp. The saved stamp therefore comes from the last recognised row.
+                        if (Array.IndexOf(new string[] { "I", "T", "S" }, dr["vipdel_type"].ToString().Trim().ToUpper()) >= 0)
                         {
                             //删除单据档案
                             if (dr["vipdel_type"].ToString().Trim().ToUpper() == "I")
@@ -1109,10 +1113,9 @@ namespace PubVIP
                 {
                     foreach (DataRow dr in dt.Rows)
                     {
-                        // The delete uses sheet_no, item_no and branch_no, while the local primary
-                        // key is item_no plus branch_no. Because of that, the "or ignore" insert
-                        // keeps an existing row from another sheet for the same item and branch.
-                        string strsql = "delete from t_zt_vip_plus_iteminfo where sheet_no = '{0}' and item_no = '{1}' and branch_no = '{2}' ";
+                        // The delete uses item_no and branch_no, the local primary key, so a newer
+                        // sheet's row replaces the one another sheet left for the same item and branch.
+                        string strsql = "delete from t_zt_vip_plus_iteminfo where item_no = '{1}' and branch_no = '{2}' ";
                         strsql = string.Format(strsql.ToString(), dr["sheet_no"].ToString().Replace("'", "''"), dr["item_no"].ToString().Replace("'", "''"), dr["branch_no"].ToString().Replace("'", "''"));
 
                         this._sqliteHelp.ExecuteSql(strsql, null, tran);
