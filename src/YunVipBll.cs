@@ -476,8 +476,9 @@ namespace PubVIP
         {
             t_zt_vip_info mod = GetVipInfoMod(vipNo);
             DateTime dt = DateTime.Now;
-            // Both ends of the validity window count as valid, and the check uses local time.
-            if (mod.start_date <= dt && mod.end_date >= dt)
+            // Both ends of the validity window count as valid, and the check uses local time. An
+            // unknown card is not valid.
+            if (mod != null && mod.start_date <= dt && mod.end_date >= dt)
             {
                 return true;
             }
@@ -1475,8 +1476,8 @@ namespace PubVIP
             }
             else if (vipSavAdd.giv_acc > 0)
             {
-                // The bonus points are written before the stored-value order. If the points write
-                // fails, the method returns false and no top-up is sent.
+                // The bonus points are written after the stored-value order, so a refused top-up
+                // grants none. A failed points write shows its own message, and the top-up stands.
                 Random random = new Random();
                 string c = SISString.TryStr(random.Next(0, 99));
                 // The points flow number is branch + card + timestamp + a random 0–98 suffix. The
@@ -1489,11 +1490,13 @@ namespace PubVIP
                 giv_accMod.memo = "储值卡充值赠送";
                 giv_accMod.branchNo = re.branchNo;
                 giv_accMod.oper_type = "1";
-                // oper_type "1" falls into VipAddAcc's award branch and is sent as subtype 101.
-                if (!VipAddAcc(giv_accMod))
+                if (!yun.SaveVipSavingAdd(re))
                 {
                     return false;
                 }
+                // oper_type "1" falls into VipAddAcc's award branch and is sent as subtype 101.
+                VipAddAcc(giv_accMod);
+                return true;
             }
             return yun.SaveVipSavingAdd(re);
         }
@@ -2316,12 +2319,18 @@ namespace PubVIP
         internal string GetVipTypeStr(string vipNo)
         {
             t_zt_vip_info mod = GetVipInfoMod(vipNo);
-            return mod.type_no;
+            // An unknown card has no type.
+            return mod == null ? null : mod.type_no;
         }
 
         internal decimal GetVipAcc(string vipNo)
         {
             AccVipAccount mod = yun.GetAccVipInfoMod(vipNo).dataInfo;
+            // A missing points account counts as 0.
+            if (mod == null)
+            {
+                return 0.00M;
+            }
             return mod.surplusScore;
         }
         internal decimal GetVipAccSum(string vipNo)
