@@ -10,7 +10,7 @@ using static PubVIP.Tests.TestHost;
 namespace PubVIP.Tests
 {
     // Jobs 3 and 4: the member card desk (POSVipCard) and the stored-value top-up (VipSavingAdd + EventActionDown),
-    // in server mode against the empty SQL Server stand-in.
+    // in server mode against the empty SQL Server stand-in, and in cloud mode against a member service that the test starts.
     public class JobsCardTests
     {
         // The reader's "put the card on" prompt is answered OK; every other box is closed (Cancel).
@@ -112,6 +112,46 @@ namespace PubVIP.Tests
             finally { DropD3Reader(card); }
         }
 
+        // Cloud mode: the desk saves blood type and salary level under the codes it read them by, and refuses to
+        // write a card for a member number the service does not know.
+        [Fact]
+        public void CardDeskInCloudModeSavesWhatItReadAndRefusesAnUnknownMembersCard()
+        {
+            PromManager mgr = TestHost.Init(true);
+            var bodies = new List<string>();
+            List<string> boxes;
+            using (TestHost.Cloud(new Dictionary<string, string>
+            {
+                ["/member/account/get"] = "{\"returnCode\":1000,\"dataInfo\":{\"cardNo\":\"V1\",\"cardFaceNo\":\"F1\",\"status\":1,\"levelNo\":\"01\"," +
+                    "\"endDate\":\"4102444800000\",\"memberInfo\":{\"memberName\":\"Li\",\"bloodType\":\"1\",\"salaryLevel\":\"3\"}}}",
+                ["/member/level/list"] = "{\"returnCode\":1000,\"dataInfo\":[{\"levelNo\":\"01\"}]}"
+            }, new List<string>(), bodies))
+                boxes = Run<FrmVipCard>(() => mgr.POSVipCard("{\"grantString\":\"111\"}", "QueryICD"), f =>
+                {
+                    Member<TextBox>(f, "txtVipCardId").Text = "V1";
+                    Click(f, "tliQuery");
+                    Click(f, "tliSave");
+                    Click(f, "tliClose");
+                });
+            Assert.Equal(new[] { "保存成功!" }, boxes);
+            PubVIP.Model.MemberInfoParam saved = JsonConvert.DeserializeObject<PubVIP.Model.MemberInfoParam>(bodies.Last(b => b.Contains("bloodType")));
+            Assert.Equal(("1", "3"), (saved.bloodType, saved.salaryLevel));
+
+            string card = UseD3Reader(null);
+            try
+            {
+                using (TestHost.Cloud(new Dictionary<string, string> { ["/member/level/list"] = "{\"returnCode\":1000,\"dataInfo\":[]}" }, new List<string>()))
+                    boxes = Run<FrmVipCard>(() => mgr.POSVipCard("{\"grantString\":\"111\"}", "QueryICD"), f =>
+                    {
+                        Member<TextBox>(f, "txtVipId").Text = "8800999";
+                        Click(f, "tliSend");
+                        Click(f, "tliClose");
+                    }, PutCardOn);
+                Assert.Equal(new[] { "当前卡为非储值卡，不能写卡！" }, boxes);
+            }
+            finally { DropD3Reader(card); }
+        }
+
         [Fact]
         public void ScreensNeedTheServerAndTheOpenGrant()
         {
@@ -160,6 +200,29 @@ namespace PubVIP.Tests
             Assert.Equal("1", result.ErrorCode);
             Assert.Equal(new[] { "输入的会员卡号不存在！请重试！", "请先查询正确的会员卡号！" }, boxes);
             Assert.Empty(events);
+        }
+
+        // Cloud mode: bonus points (as a chosen plan sets them) follow only an accepted stored-value order.
+        [Fact]
+        public void InCloudModeARefusedTopUpGrantsNoBonusPoints()
+        {
+            PromManager mgr = TestHost.Init(true);
+            var paths = new List<string>();
+            List<string> boxes;
+            using (TestHost.Cloud(new Dictionary<string, string>
+            {
+                ["/finance/order/add"] = "{\"returnCode\":2001,\"message\":\"refused\"}",
+                ["/member/level/list"] = "{\"returnCode\":1000,\"dataInfo\":[{\"levelNo\":\"01\"}]}"
+            }, paths))
+                boxes = Run<FrmVipSavingAdd>(() => mgr.VipSavingAdd("{\"grantString\":\"111\",\"shift_no\":\"1\"}"), f =>
+                {
+                    Member<NumericUpDown>(f, "nudGivAcc").Value = 5;
+                    TopUp(f, 100, 100);
+                    Click(f, "tliClose");
+                });
+            Assert.Equal(new[] { "写入储值信息失败！错误信息：refused" }, boxes);
+            Assert.Contains("/finance/order/add", paths);
+            Assert.DoesNotContain("/scored/order/add", paths);
         }
 
         // The payment settings read empty against the stand-in, so they are set as Init (InitSys) would set them.

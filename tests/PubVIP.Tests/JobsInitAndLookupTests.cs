@@ -72,6 +72,24 @@ namespace PubVIP.Tests
             Assert.Null(GVip.CardReadWirter);   // no reader chosen yet
             Assert.Equal(6, SpContext.GetMcContext().Gparam.tabCount);
 
+            // a store of an older version, busy with another writer: the missing column is not added, the version
+            // stays unsaved, and the next start adds it
+            Local.ExecuteSql("alter table t_zt_vip_info drop column vip_mobile");
+            GFunc.SIIniFile.SetLocalSysParam("VipVersion", "VipUpDateVersion", "20200101", ini);
+            using (var other = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(dir, "PubVIPData.db")))
+            using (var busy = other.CreateCommand())
+            {
+                other.Open();
+                busy.CommandText = "begin immediate";
+                busy.ExecuteNonQuery();
+                TestHost.InitAt(dir, false);
+                busy.CommandText = "rollback";
+                busy.ExecuteNonQuery();
+            }
+            Assert.Equal("20200101", GFunc.SIIniFile.GetLocalSysParam("VipVersion", "VipUpDateVersion", "NONE", ini));
+            TestHost.InitAt(dir, false);
+            Assert.Equal(1m, Count("select count(1) from pragma_table_info('t_zt_vip_info') where name = 'vip_mobile'"));
+
             Local.ExecuteSql("insert into t_zt_vip_system(vip_typeno,vip_sys_id,vip_sys_value) values('VIPTYPE','pos_vip_card_type','1'),('VIPTYPE','vip_tabcount','8')");
             GFunc.SIIniFile.SetLocalSysParam("vip", "vip_viptype", "德卡D3", ini);
             GFunc.SIIniFile.SetLocalSysParam("vip", "vip_com", "COM1", ini);

@@ -11,7 +11,7 @@ using static PubVIP.Tests.TestHost;
 namespace PubVIP.Tests
 {
     // Jobs 8-10: paying at the till from stored value, with points, and buying a PLUS membership,
-    // in server mode against the empty SQL Server stand-in.
+    // in server mode against the empty SQL Server stand-in (the cancel also in cloud mode).
     public class JobsTillPayTests
     {
         private static string SalePayJson(SavPayState state, string vipNo)
@@ -180,13 +180,16 @@ namespace PubVIP.Tests
         }
 
         [Fact]
-        public void CancelAccPayOnAServerWithoutTheMemberFails()
+        public void CancelAccPayFailsWithoutTheMemberOnTheServerAndCountsNoPointsAccountAsZeroInTheCloud()
         {
             PromManager mgr = TestHost.Init(true);
             var json = JsonConvert.SerializeObject(new POSVIPAccPay { vipNo = "88001", payAmt = 10m, accNum = 100m, branchNo = "0001", flowNo = "F0001", operId = "1001" });
             ResultClass r = Result(mgr.PromPOSVIPCancelAccPay(json));
             Assert.Equal("0", r.ErrorCode);
             Assert.Equal("取消会员卡积分支付失败！", r.ErrorMessage);
+            // in cloud mode a card without a points account counts 0 points, and the cancel goes through
+            using (TestHost.Cloud(new Dictionary<string, string>(), new List<string>()))
+                Assert.Equal("取消会员卡积分支付成功！", Result(mgr.PromPOSVIPCancelAccPay(json)).ErrorMessage);
         }
 
         private static readonly t_zt_vip_plusplan Plan = new t_zt_vip_plusplan

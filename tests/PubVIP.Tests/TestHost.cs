@@ -65,8 +65,8 @@ namespace PubVIP.Tests
         }
 
         // Cloud mode (Yun_YesOrNo "1") against a member service on 127.0.0.1 that answers each path from replies
-        // ({"returnCode":1000} when unlisted) and records the paths called, until disposed.
-        public static IDisposable Cloud(Dictionary<string, string> replies, List<string> paths)
+        // ({"returnCode":1000} when unlisted) and records the paths called (and the bodies, when asked), until disposed.
+        public static IDisposable Cloud(Dictionary<string, string> replies, List<string> paths, List<string> bodies = null)
         {
             string baseUri;
             HttpListener listener = Listen(out baseUri);
@@ -77,6 +77,7 @@ namespace PubVIP.Tests
                 {
                     string reply;
                     lock (paths) paths.Add(ctx.Request.Url.AbsolutePath);
+                    if (bodies != null) lock (bodies) bodies.Add(new StreamReader(ctx.Request.InputStream).ReadToEnd());
                     byte[] b = Encoding.UTF8.GetBytes(replies.TryGetValue(ctx.Request.Url.AbsolutePath, out reply) ? reply : "{\"returnCode\":1000}");
                     ctx.Response.KeepAlive = false;
                     ctx.Response.ContentLength64 = b.Length;
