@@ -1115,8 +1115,8 @@ namespace PubVIP
                     {
                         // The delete uses item_no and branch_no, the local primary key, so a newer
                         // sheet's row replaces the one another sheet left for the same item and branch.
-                        string strsql = "delete from t_zt_vip_plus_iteminfo where item_no = '{1}' and branch_no = '{2}' ";
-                        strsql = string.Format(strsql.ToString(), dr["sheet_no"].ToString().Replace("'", "''"), dr["item_no"].ToString().Replace("'", "''"), dr["branch_no"].ToString().Replace("'", "''"));
+                        string strsql = "delete from t_zt_vip_plus_iteminfo where item_no = '{0}' and branch_no = '{1}' ";
+                        strsql = string.Format(strsql.ToString(), dr["item_no"].ToString().Replace("'", "''"), dr["branch_no"].ToString().Replace("'", "''"));
 
                         this._sqliteHelp.ExecuteSql(strsql, null, tran);
 
